@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BackgroundFade : MonoBehaviour {
+
+	public Image bg;
+
+	public float duration = 0.75f;
+
+	public float targetAlpha = 0.7f;
+
+	/// <summary>
+	/// Cancels running tweens first, so re-enabling during a fade-out restarts from alpha 0
+	/// cleanly.
+	/// </summary>
+	private void OnEnable(){
+		LeanTween.cancel(gameObject);
+		LeanTween.value(gameObject, SetAlpha, 0, targetAlpha, duration);
+	}
+
+	private void SetAlpha(float pAlpha){
+		var col = bg.color;
+		col.a = pAlpha;
+		bg.color = col;
+	}
+
+	public void Disable(){
+		LeanTween.cancel(gameObject);
+		// Fades from the current alpha, so a fade-out started mid fade-in does not jump.
+		LeanTween.value(gameObject, SetAlpha, bg.color.a
+		                , 0, duration);
+		// The delayed deactivation is not tied to this object, so the cancel in OnEnable does not
+		// stop it.
+		LeanTween.delayedCall(duration,DisableFnk);
+	}
+
+	private void DisableFnk(){
+		gameObject.SetActive(false);
+	}
+
+	private void Start () {
+	
+	}
+
+	private void Update () {
+	
+	}
+
+}

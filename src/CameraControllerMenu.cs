@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class CameraControllerMenu : MonoBehaviour {
+
+	public Transform followPoint;
+
+	private Vector3 shouldPosition;
+	public Vector3 cameraOffset = new Vector3(-1, 1, -1);
+	private Vector3 shouldOffset;
+	public float cameraZoom = 1;
+
+	private void Awake(){
+		SetCameraPositionDirect(followPoint);
+	}
+
+	private void Start () {
+		
+	}
+	
+	private void Update () {
+		if (followPoint == null){
+			return;
+		}
+
+		SetCameraPosition(followPoint);
+	}
+
+	/// <summary>
+	/// Moves a share of Time.smoothDeltaTime times 2 of the gap each frame, so the camera eases
+	/// toward the follow point and never overshoots.
+	/// </summary>
+	private void SetCameraPosition(Transform pVehicle){
+		shouldOffset = cameraOffset;
+		shouldPosition = pVehicle.transform.position + shouldOffset * cameraZoom;
+		transform.position = Vector3.Lerp(transform.position, shouldPosition, Time.smoothDeltaTime * 2f);
+		// Looks along the negated offset; with offset (-1,1,-1) it looks down toward +x and +z.
+		transform.LookAt(transform.position - shouldOffset);
+		
+	}
+	
+	/// <summary>
+	/// Snaps with no easing; it throws if pVehicle is null, unlike Update.
+	/// </summary>
+	public void SetCameraPositionDirect(Transform pVehicle){
+		shouldPosition = pVehicle.transform.position + cameraOffset *cameraZoom;
+		transform.position = shouldPosition;
+		// shouldOffset is only set in SetCameraPosition, so on the first call it is still zero.
+		transform.LookAt(transform.position - shouldOffset);
+		
+	}
+
+}

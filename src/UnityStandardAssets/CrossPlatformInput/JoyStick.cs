@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Zenvavex;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+	/// <summary>
+	/// On-screen stick that turns drag distance from its rest point into horizontal and vertical
+	/// axis events.
+	/// </summary>
+	public class Joystick : MonoBehaviour
+	{
+		public Vector3 m_StartPos;
+		public RectTransform center;
+
+		public float MovementRange = 130;
+
+		void OnEnable()
+		{
+
+		}
+		// Use this for initialization
+		void Awake ()
+		{
+			// The rest position is captured in Awake, so the stick must start at its centre.
+			m_StartPos = transform.position;
+
+		}
+		
+		// Use this for initialization
+		void Start ()
+		{
+			
+			// Scales the range from reference units to screen pixels; e.g. 130 at scale 1.5 gives
+			// 195.
+			MovementRange *= GameGUIController.Instance.ScreenScale;
+		}
+		
+		void UpdateAxes(Vector3 value )
+		{
+			Vector3 temp = new Vector3();
+			// The offset divided by the range gives roughly -1..1 per axis; the two sign flips
+			// give right and up positive.
+			temp+=m_StartPos-value;
+			temp.y = -temp.y;
+			temp/= MovementRange;
+			GameGUIController.Instance.LeftJoyStickHorizontalSet(-temp.x);
+			GameGUIController.Instance.LeftJoyStickVerticalSet(temp.y);
+			
+		}
+		
+		
+		public void OnDragSet(PointerEventData data)
+		{
+			Vector3 newPos = Vector3.zero;
+			
+			// Each axis is truncated to whole pixels and boxed to the range before the radius
+			// clamp below.
+			float delta = (int)(data.position.x-m_StartPos.x);
+			delta = Mathf.Clamp(delta, -MovementRange, MovementRange );
+			newPos.x = delta;
+			
+			delta = (int)(data.position.y-m_StartPos.y);
+			delta = Mathf.Clamp(delta, -MovementRange, MovementRange );
+			newPos.y = delta;
+			
+			transform.position = new Vector3(m_StartPos.x, m_StartPos.y, m_StartPos.z) + Vector3.ClampMagnitude(new Vector3(newPos.x, newPos.y, newPos.z), MovementRange);
+			UpdateAxes(transform.position);
+			
+		}	
+		
+		public void OnPointerUpSet()
+		{
+			// Returning to rest sends no axis update, so listeners keep the last values.
+			transform.position = m_StartPos;
+		}
+		
+		public void OnPointerDownSet(PointerEventData data)
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class VehicleSpeed : VehicleShip {
+
+	public Transform[] leMotor;
+
+	public override void Update() {
+		base.Update ();
+	}
+
+	public override void FixedUpdate() {
+		base.FixedUpdate ();
+		// The steering value is clamped to plus or minus 45 degrees and applied mirrored around
+		// the Y axis, so a steering of 60 turns every motor to -45.
+		var left = Mathf.Clamp(steering, -45, 45);
+
+		foreach (var le in leMotor){
+			le.transform.localEulerAngles = new Vector3(0, -left,0);
+		}
+	}
+}
