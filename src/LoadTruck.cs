@@ -75,12 +75,3 @@ public class LoadTruck : LoadBase {
 
 
 }
-
-
-[System.Serializable]
-public class AxleInfo {
-    public WheelCollider leftUniWheel;
-    public WheelCollider rightUniWheel;
-    public bool motor;
-    public bool steering;
-}

@@ -14,7 +14,7 @@ public interface IReleaseLoad
 /// Base for every drivable vehicle. It turns left-joystick or button input into motor and steering
 /// values each physics step, then applies them to the axles and plays crash sounds.
 /// </summary>
-public class VehicleBase : MonoBehaviour, IReleaseLoad {
+public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 
 	[ HideInInspector]
 	public Rigidbody rb;
@@ -107,6 +107,32 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad {
 		engineSoundResult = MasterAudio.PlaySound(engineSoundType.ToString());
 		}
 		
+	}
+
+	/// <summary>
+	/// Counterpart of OnVehicleSelect: exhausts off and the engine sound stopped.
+	/// </summary>
+	public virtual void OnVehicleDeSelect()
+	{
+		SetExhaust(false);
+		if (engineSoundResult != null)
+		{
+			engineSoundResult.ActingVariation.Stop();
+			engineSoundResult = null;
+		}
+	}
+
+	/// <summary>
+	/// A destroyed vehicle is no longer driven: deactivated, deselected and its select marker hidden.
+	/// </summary>
+	public virtual void DeactivateVehicle()
+	{
+		isActivated = false;
+		OnVehicleDeSelect();
+		if (myCarSelect != null)
+		{
+			myCarSelect.gameObject.SetActive(false);
+		}
 	}
 
 	public virtual void SetExhaust(bool pOn)

@@ -1,0 +1,7 @@
+/// <summary>
+/// A vehicle that stops being driven when it is destroyed.
+/// </summary>
+public interface IDeactiveVehicle
+{
+	void DeactivateVehicle();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something a blast destroys.
+/// </summary>
+public interface IExplosionDamage
+{
+	void MakeDestruction();
+}

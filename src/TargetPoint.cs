@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Trigger point of a load; tells a TargetBox which load entered or left.
+/// </summary>
+public class TargetPoint : MonoBehaviour
+{
+	public LoadBase load;
+
+	void Awake()
+	{
+		if (load == null)
+		{
+			load = GetComponentInParent<LoadBase>();
+		}
+	}
+}

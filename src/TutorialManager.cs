@@ -1,0 +1,22 @@
+/// <summary>
+/// Moves the tutorial on each time a briefing is dismissed.
+/// </summary>
+public class TutorialManager : Singleton<TutorialManager>
+{
+	public int step;
+
+	public void TutorialClick()
+	{
+		step++;
+		MissionManager missionManager = Singleton<MissionManager>.Instance;
+		if (missionManager == null || missionManager.currentMission == null)
+		{
+			return;
+		}
+		Tutorial tutorial = missionManager.currentMission.GetComponent<Tutorial>();
+		if (tutorial != null)
+		{
+			tutorial.clicked = true;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Imported by several scripts; nothing in it is used.
+/// </summary>
+namespace Zenvavex
+{
+}

@@ -1,0 +1,144 @@
+// Stand-in for DarkTonic MasterAudio: sound groups played as variations with an AudioSource, buses and the playlist as readable state.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DarkTonic.MasterAudio
+{
+	public class MasterAudio : MonoBehaviour
+	{
+		/// <summary>Variations a sound group keeps; when all are playing the oldest is restarted.</summary>
+		const int VoicesPerGroup = 3;
+
+		static MasterAudio instance;
+
+		static MasterAudio()
+		{
+			Engine.Resetting += ResetState;
+		}
+
+		static readonly Dictionary<string, List<SoundGroupVariation>> groups = new Dictionary<string, List<SoundGroupVariation>>();
+
+		/// <summary>Buses muted by MuteBus and not yet unmuted.</summary>
+		public static readonly HashSet<string> MutedBuses = new HashSet<string>();
+		/// <summary>Buses StopBus was called on, in call order.</summary>
+		public static readonly List<string> StoppedBuses = new List<string>();
+		public static bool PlaylistMuted;
+		/// <summary>The volume the playlist was last faded to (the fade itself is not timed).</summary>
+		public static float PlaylistVolume = 1f;
+		public static readonly List<string> PlayedSounds = new List<string>();
+
+		/// <summary>The scene's MasterAudio object, or null when the scene has none.</summary>
+		public static MasterAudio Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					instance = FindObjectOfType(typeof(MasterAudio)) as MasterAudio;
+				}
+				return instance;
+			}
+			set { instance = value; }
+		}
+
+		/// <summary>Forgets buses, playlist and played sounds (runs on Engine.Reset).</summary>
+		public static void ResetState()
+		{
+			MutedBuses.Clear();
+			StoppedBuses.Clear();
+			PlayedSounds.Clear();
+			PlaylistMuted = false;
+			PlaylistVolume = 1f;
+			groups.Clear();
+		}
+
+		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+		{
+			SoundGroupVariation variation = FreeVariation(sType);
+			variation.Play(volumePercentage, pitch ?? 1f);
+			PlayedSounds.Add(sType);
+			Engine.Report("sound: " + sType + (MutedBuses.Count > 0 ? " (muted)" : ""));
+			return new PlaySoundResult { ActingVariation = variation, SoundPlayed = true };
+		}
+
+		public static bool PlaySoundAndForget(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null)
+		{
+			return PlaySound(sType, volumePercentage, pitch, delaySoundTime, variationName).SoundPlayed;
+		}
+
+		public static void MuteBus(string busName)
+		{
+			MutedBuses.Add(busName);
+		}
+
+		public static void UnmuteBus(string busName)
+		{
+			MutedBuses.Remove(busName);
+		}
+
+		/// <summary>Stops every playing variation (the stand-in puts every group on every bus).</summary>
+		public static void StopBus(string busName)
+		{
+			StoppedBuses.Add(busName);
+			foreach (List<SoundGroupVariation> list in groups.Values)
+			{
+				foreach (SoundGroupVariation v in list)
+				{
+					if (v != null)
+					{
+						v.Stop();
+					}
+				}
+			}
+		}
+
+		public static void MutePlaylist()
+		{
+			PlaylistMuted = true;
+		}
+
+		public static void UnmutePlaylist()
+		{
+			PlaylistMuted = false;
+		}
+
+		public static void FadePlaylistToVolume(string playlistControllerName, float targetVolume, float fadeTime)
+		{
+			PlaylistVolume = targetVolume;
+		}
+
+		static SoundGroupVariation FreeVariation(string pGroup)
+		{
+			List<SoundGroupVariation> list;
+			if (!groups.TryGetValue(pGroup, out list))
+			{
+				list = new List<SoundGroupVariation>();
+				groups[pGroup] = list;
+			}
+			list.RemoveAll(v => v == null);
+			foreach (SoundGroupVariation v in list)
+			{
+				if (!v.IsPlaying)
+				{
+					return v;
+				}
+			}
+			if (list.Count >= VoicesPerGroup)
+			{
+				SoundGroupVariation oldest = list[0];
+				list.RemoveAt(0);
+				list.Add(oldest);
+				return oldest;
+			}
+			GameObject go = new GameObject(pGroup);
+			if (Instance != null)
+			{
+				go.transform.SetParent(Instance.transform);
+			}
+			SoundGroupVariation created = go.AddComponent<SoundGroupVariation>();
+			created.VarAudio = go.AddComponent<AudioSource>();
+			list.Add(created);
+			return created;
+		}
+	}
+}
