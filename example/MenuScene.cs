@@ -101,6 +101,7 @@ public class MenuScene
 		p.background = Img("Background", c, 1920, 1080);
 		Add<BackgroundFade>(p.background).bg = p.background.GetComponent<Image>();
 		p.skipLevelButton = Button("SkipLevel", c, p, "SkipLevelMenu", null, 0, -450);
+		p.skipLevelButton.SetActive(false);
 
 		// The pop-ups, each sliding in over the menu.
 		for (int i = 0; i < 4; i++)

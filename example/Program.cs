@@ -87,7 +87,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		{
 			throw new Exception(w[1] + " is hidden");
 		}
-		switch (w[0].ToLowerInvariant())
+		switch (verb)
 		{
 			case "tap":
 				Tap(w);
@@ -96,7 +96,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 			case "down":
 			case "up":
 				Need(w, 2);
-				if (Pointer(Find(w[1]), w[0] == "down" ? "OnPointerDown" : "OnPointerUp", PointerData(Find(w[1]), Vector2.zero)) == 0)
+				if (Pointer(Find(w[1]), verb == "down" ? "OnPointerDown" : "OnPointerUp", PointerData(Find(w[1]), Vector2.zero)) == 0)
 				{
 					throw new Exception(w[1] + " takes no pointer");
 				}
@@ -149,6 +149,12 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		return float.Parse(pText, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>Runs one input line (tests can drive the host's grammar with it).</summary>
+	public static void Do(string pLine)
+	{
+		Run(Split(pLine));
+	}
+
 	static string[] Split(string pLine)
 	{
 		return Tokens(pLine).ToArray();
@@ -192,7 +198,13 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		}
 		// The handler's component: on the object, else up its parents, else below it.
 		List<Component> comps = go.GetComponents<Component>().Concat(go.GetComponentsInParent<Component>(true)).Concat(go.GetComponentsInChildren<Component>(true)).ToList();
-		List<Component> named = comps.Where(c => string.Equals(c.GetType().Name, w[2], StringComparison.OrdinalIgnoreCase)).ToList();
+		Func<Component, bool> isNamed = c => string.Equals(c.GetType().Name, w[2], StringComparison.OrdinalIgnoreCase);
+		List<Component> named = comps.Where(isNamed).ToList();
+		if (named.Count == 0 && char.IsUpper(w[2][0]) && w.Length > 3)
+		{
+			// An On Click list may call any object of the scene.
+			named = AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>()).Where(isNamed).Take(1).ToList();
+		}
 		int at = named.Count > 0 ? 3 : 2;
 		Need(w, at + 1);
 		string arg = w.Length > at + 1 ? string.Join(" ", w.Skip(at + 1)) : null;
@@ -312,7 +324,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 	{
 		GameObject a = Find(w[1]), b = Find(w[2]);
 		string phase = char.ToUpperInvariant(w[3][0]) + w[3].Substring(1).ToLowerInvariant();
-		if (w[0] == "trigger")
+		if (w[0].ToLowerInvariant() == "trigger")
 		{
 			Contacts.Trigger(a, b, phase);
 			return;
@@ -464,7 +476,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 	/// <summary>Prints the public fields and properties of the object's components, as the inspector shows them.</summary>
 	static void Look(GameObject pGo, string pComponent)
 	{
-		Console.WriteLine("  " + Name(pGo) + (pGo.activeInHierarchy ? "" : " (inactive)") + " layer " + pGo.layer);
+		Console.WriteLine("  " + Name(pGo) + (pGo.activeInHierarchy ? "" : " (hidden)") + " layer " + pGo.layer + " at " + pGo.transform.position);
 		foreach (Component c in pGo.GetComponents<Component>())
 		{
 			if (pComponent != null && !string.Equals(c.GetType().Name, pComponent, StringComparison.OrdinalIgnoreCase))

@@ -56,6 +56,7 @@ namespace DarkTonic.MasterAudio
 		{
 			SoundGroupVariation variation = FreeVariation(sType);
 			variation.Play(volumePercentage, pitch ?? 1f);
+			variation.VarAudio.mute = MutedBuses.Count > 0;
 			PlayedSounds.Add(sType);
 			Engine.Report("sound: " + sType + (MutedBuses.Count > 0 ? " (muted)" : ""));
 			return new PlaySoundResult { ActingVariation = variation, SoundPlayed = true };
@@ -66,27 +67,34 @@ namespace DarkTonic.MasterAudio
 			return PlaySound(sType, volumePercentage, pitch, delaySoundTime, variationName).SoundPlayed;
 		}
 
+		// The stand-in puts every sound group on every bus: a muted bus mutes them all.
 		public static void MuteBus(string busName)
 		{
 			MutedBuses.Add(busName);
+			ForEachVariation(v => v.VarAudio.mute = true);
 		}
 
 		public static void UnmuteBus(string busName)
 		{
 			MutedBuses.Remove(busName);
+			ForEachVariation(v => v.VarAudio.mute = MutedBuses.Count > 0);
 		}
 
-		/// <summary>Stops every playing variation (the stand-in puts every group on every bus).</summary>
 		public static void StopBus(string busName)
 		{
 			StoppedBuses.Add(busName);
+			ForEachVariation(v => v.Stop());
+		}
+
+		static void ForEachVariation(System.Action<SoundGroupVariation> pAction)
+		{
 			foreach (List<SoundGroupVariation> list in groups.Values)
 			{
 				foreach (SoundGroupVariation v in list)
 				{
 					if (v != null)
 					{
-						v.Stop();
+						pAction(v);
 					}
 				}
 			}
