@@ -181,7 +181,15 @@ public class MenuScene
 		crew.headlines = new GameObject[CrewCount];
 		Set(crew.headlines, i => LocLabel("CrewHeadline" + i, t, "CREW_" + (i + 1), 0, 380).gameObject);
 		Text name = LocLabel("CrewName", t, "CREW_1", 0, 300);
-		Add<LocalizeCrewName>(name.gameObject).loc = name.GetComponent<I2.Loc.Localize>();
+		LocalizeCrewName crewName = Add<LocalizeCrewName>(name.gameObject);
+		crewName.loc = name.GetComponent<I2.Loc.Localize>();
+		// Next and Previous also rename the crew (a second entry in their On Click lists).
+		foreach (GameObject b in new[] { crew.nextButton, crew.previousButton })
+		{
+			OnClick rename = Add<OnClick>(b);
+			rename.target = crewName;
+			rename.method = "SetName";
+		}
 		return crew;
 	}
 

@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 /// <summary>
 /// Game state kept across the menu and the levels: current world, level and crew, settings, stars
 /// per level, unlocks and purchases, saved through PlayerPrefs. Purchases go through the store
-/// and unlock only on a paid answer; ads show only while useAds.
+/// and unlock only on a paid answer; banners and interstitials show only while useAds.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -91,6 +91,11 @@ public class GameManager : MonoBehaviour
 		if (IsBought(PRODUCT_NOADS) || IsBought(PRODUCT_ALL))
 		{
 			useAds = false;
+			// A purchase kept from before hides the menu's no-ads button (MenuGUI.Awake runs Init).
+			if (Singleton<MenuGUI>.Instance != null)
+			{
+				Singleton<MenuGUI>.Instance.RemoveAdButton();
+			}
 		}
 		allWorldsUnlocked = IsBought(PRODUCT_ALLWORLDS) || IsBought(PRODUCT_ALL);
 	}
@@ -344,9 +349,13 @@ public class GameManager : MonoBehaviour
 		ShowAd(interstitialPlacement, null);
 	}
 
+	/// <summary>
+	/// Interstitials only while useAds; a reward video is the player's own choice (its skip
+	/// buttons show whatever useAds says), so it plays after no-ads too.
+	/// </summary>
 	void ShowAd(string pPlacement, System.Action pOnFinished)
 	{
-		if (!useAds || !Advertisement.IsReady(pPlacement))
+		if (!useAds && pPlacement != rewardPlacement || !Advertisement.IsReady(pPlacement))
 		{
 			return;
 		}

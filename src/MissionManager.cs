@@ -11,7 +11,8 @@ public class MissionManager : Singleton<MissionManager>
 	public List<MissionEntry> missions = new List<MissionEntry>();
 	public MissionBase currentMission;
 	/// <summary>
-	/// Time limit in seconds; 0 is untimed. GameGUIController runs the clock.
+	/// Time limit in seconds; 0 is untimed. GameGUIController runs the clock; it stops at the
+	/// level's end, when this is set to 0.
 	/// </summary>
 	public float time;
 	public bool showCarSelects;
@@ -118,6 +119,7 @@ public class MissionManager : Singleton<MissionManager>
 			return;
 		}
 		levelFinished = true;
+		time = 0;
 		StopVehicle();
 		GameManager.Instance().SetCurrentStars(Singleton<LevelManager>.Instance.levelStars);
 		Singleton<PopUpManager>.Instance.MakeSuccessPopUp();
@@ -133,6 +135,7 @@ public class MissionManager : Singleton<MissionManager>
 			return;
 		}
 		levelFailed = true;
+		time = 0;
 		StopVehicle();
 		StartCoroutine(ShowFailed(pReason));
 	}

@@ -16,6 +16,8 @@ public class PopUpBase : MonoBehaviour
 
     public virtual void MakeIntro()
     {
+        // Stops an outro still running, so its delayed deactivation cannot hide the pop-up again.
+        LeanTween.cancel(gameObject);
         gameObject.SetActive(true);
         LeanTween.value(gameObject, SetPopUpMissionPosition, startPosition, endPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
     }
@@ -24,8 +26,8 @@ public class PopUpBase : MonoBehaviour
     {
         LeanTween.value(gameObject, SetPopUpMissionPosition, gameObject.GetComponent<RectTransform>().anchoredPosition, outPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
         // Deactivation is timed to match the 0.5 s slide; changing one duration without the other
-        // cuts off or leaves the panel visible.
-        LeanTween.delayedCall(0.5f, Deactivate);
+        // cuts off or leaves the panel visible. It is tied to this object so MakeIntro can cancel it.
+        LeanTween.delayedCall(gameObject, 0.5f, Deactivate);
     }
 
     void Deactivate()

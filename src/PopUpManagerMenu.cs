@@ -72,7 +72,7 @@ public class PopUpManagerMenu : Singleton<PopUpManagerMenu>
             {
                 shop.gameObject.SetActive(false);
             }
-            background.gameObject.SetActive(true);
+            background.gameObject.GetComponent<BackgroundFade>().Enable();
             close.gameObject.SetActive(true);
             settings.gameObject.SetActive(false);
         }

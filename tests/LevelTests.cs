@@ -1,0 +1,526 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The level jobs, through the host's level scene.</summary>
+public class LevelTests
+{
+	static readonly List<string> reports = new List<string>();
+
+	static LevelTests()
+	{
+		Engine.Reported += reports.Add;
+	}
+
+	/// <summary>A fresh run straight into Level_world_level, with the test's extra objects.</summary>
+	static LevelScene Load(int pWorld = 1, int pLevel = 1, Action<LevelScene> pExtra = null, int pCrew = 0)
+	{
+		SceneKit.Install();
+		Engine.Reset();
+		SceneKit.OnMenu = null;
+		SceneKit.OnLevel = pExtra;
+		GameManager gm = GameManager.Instance();
+		gm.currentWorld = pWorld;
+		gm.currentLevel = pLevel;
+		gm.currentCrewNumber = pCrew;
+		reports.Clear();
+		SceneManager.LoadScene(gm.GetCurrentLevelName());
+		Engine.Step(1);
+		return SceneKit.Level;
+	}
+
+	static LevelScene Play(Action<LevelScene> pExtra = null)
+	{
+		LevelScene s = Load(pExtra: pExtra);
+		Program.Do("tap PopUpMission");
+		return s;
+	}
+
+	static void NoErrors()
+	{
+		Assert.DoesNotContain(reports, r => r.StartsWith("error"));
+	}
+
+	static Vector3 FollowPoint(CameraFocusPoint pFocus)
+	{
+		return pFocus.cameraFocusPoint.position + pFocus.cameraOffset * pFocus.cameraZoom;
+	}
+
+	[Fact]
+	public void Start_SetsUpWorldCameraMarkersClockAndFirstBriefing()
+	{
+		List<string> added = new List<string>();
+		Action<Scene, LoadSceneMode> onLoad = (scene, mode) => { if (mode == LoadSceneMode.Additive) added.Add(scene.name); };
+		SceneManager.sceneLoaded += onLoad;
+		LevelScene s;
+		try
+		{
+			s = Load(2, 4, l => l.LevelManager.addScene = "Level_2_4_Water");
+		}
+		finally
+		{
+			SceneManager.sceneLoaded -= onLoad;
+		}
+		Assert.Equal(new[] { "Level_2_4_Water" }, added);
+		Assert.Equal(100, s.Truck.GetComponent<Rigidbody>().maxAngularVelocity);
+		Assert.Equal(new[] { false, true, false, false }, s.Clients.world.Select(w => w.activeSelf));
+		Assert.Equal(ColorManager.Instance().worldBGColors[1], s.Camera.backgroundColor);
+		Assert.Same(s.Truck, s.CameraController.currentFocusVehicle);
+		Assert.False(s.CameraController.autoMode);
+		Assert.Same(s.Truck, s.Truck.myCarSelect.followCar);
+		Assert.Contains(s.Gui.markers.GetComponentsInChildren<GrabbableLoad>(true), m => m.focusPoint == s.Load.transform);
+		Assert.Contains(s.Gui.targetMarkers.GetComponentsInChildren<GenericMarker>(true), m => m.followTransform == s.Target.transform);
+		Assert.True(s.Gui.clock.activeSelf);
+		Assert.Equal("MISSION 1/1", s.PopUps.popUpMission.count.text);
+		Assert.Equal("Bring the load into the marked zone.", s.PopUps.popUpMission.text.text);
+		Engine.Step(60);
+		Assert.Contains("sound: ambient_world2", reports);
+		Assert.Equal(-120, s.PopUps.popUpMission.GetComponent<RectTransform>().anchoredPosition.y, 1);
+		// The camera flew to the first target while the briefing shows.
+		Assert.True(Vector3.Distance(FollowPoint(s.Target.GetComponent<CameraFocusPoint>()), s.Camera.transform.position) < 0.1f);
+		Assert.False(s.Truck.isActivated);
+		NoErrors();
+
+		// An untimed level hides the clock; a crew's client replaces the world's.
+		s = Load(1, 1, l => l.Missions.time = 0, 3);
+		Assert.False(s.Gui.clock.activeSelf);
+		Assert.Equal(new[] { false, false, true, false, false }, s.Clients.crews.Select(c => c.activeSelf));
+		Assert.DoesNotContain(s.Clients.world, w => w.activeSelf);
+		Program.Do("tap PopUpMission");
+		Engine.Step(600);
+		Assert.False(s.Missions.levelFailed);
+	}
+
+	[Fact]
+	public void TakeControl_TapOnBriefingHandsTheVehicleBack()
+	{
+		LevelScene s = Play();
+		Assert.False(s.Missions.isShowingMessage);
+		Assert.True(s.Truck.isActivated);
+		Assert.True(s.CameraController.autoMode);
+		Assert.True(s.Gui.leftAnalogJoystick.activeSelf);
+		Assert.True(s.Gui.missionButton.activeSelf);
+		Assert.False(s.PopUps.background.gameObject.activeSelf);
+		Assert.Contains("sound: ignition", reports);
+		Engine.Step(60);
+		Assert.Equal("04:58", s.Gui.clockTime.text);
+		Assert.Equal(250, s.PopUps.popUpMission.GetComponent<RectTransform>().anchoredPosition.y, 1);
+
+		// The mission button shows the briefing again and takes control away.
+		Program.Do("tap Mission");
+		Assert.True(s.Missions.isShowingMessage);
+		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Gui.leftAnalogJoystick.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TakeControl_AutoCheckTutorialMovesOnInstead()
+	{
+		Tutorial tutorial = null;
+		LevelScene s = Load(pExtra: l =>
+		{
+			MissionBase intro = l.AddMission("Intro", "MISSION_DELIVER", l.Truck);
+			tutorial = SceneKit.Add<Tutorial>(intro.gameObject);
+			tutorial.autoCheck = true;
+			l.Missions.missions.Reverse();
+		});
+		Assert.Equal("TUTORIAL", s.PopUps.popUpMission.count.text);
+		Program.Do("tap PopUpMission");
+		Assert.True(tutorial.clicked);
+		Assert.Equal(1, s.Tutorials.step);
+		Assert.Equal("MISSION 2/2", s.PopUps.popUpMission.count.text);
+		Assert.True(s.Missions.isShowingMessage);
+		Assert.False(s.Truck.isActivated);
+		Program.Do("tap PopUpMission");
+		Assert.True(s.Truck.isActivated);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SelectVehicle_MarkerSwitchesAndTouchControlLooksAround()
+	{
+		VehicleTruck other = null;
+		LevelScene s = Load(pExtra: l => other = LevelScene.AddTruck("Truck2", new Vector3(-20, 0.5f, 0)));
+		other.myCarSelect.SelectCar();
+		Assert.False(other.isActivated);
+
+		Program.Do("tap PopUpMission");
+		Program.Do("tap TouchControl");
+		Assert.Same(s.Dummy, s.CameraController.currentFocusVehicle);
+		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Gui.leftAnalogJoystick.activeSelf);
+		Assert.True(other.myCarSelect.normalButton.activeSelf);
+		Vector3 start = s.Dummy.transform.position;
+		Program.Do("drag TouchControl 50 0");
+		Assert.True(Vector3.Distance(start + new Vector3(-3.536f, 0, 3.536f), s.Dummy.transform.position) < 0.01f);
+		Program.Do("drag TouchControl 5000 0");
+		Vector3 flat = s.Dummy.transform.position;
+		flat.y = 0;
+		Assert.Equal(100, flat.magnitude, 2);
+		Program.Do("scroll 10");
+		Assert.Equal(100, s.Dummy.cameraProperties.cameraZoom);
+		Program.Do("scroll -10");
+		Assert.Equal(15, s.Dummy.cameraProperties.cameraZoom);
+
+		reports.Clear();
+		other.myCarSelect.SelectCar();
+		Engine.Step(1);
+		Assert.True(other.isActivated);
+		Assert.False(s.Truck.isActivated);
+		Assert.Same(other, s.CameraController.currentFocusVehicle);
+		Assert.True(s.Gui.leftAnalogJoystick.activeSelf);
+		Assert.False(other.myCarSelect.normalButton.activeSelf);
+		Assert.Contains("sound: ignition", reports);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Deliver_FullTargetsMoveTheMissionsOnAndFinishTheLevel()
+	{
+		TargetBase second = null;
+		LoadNormal load2 = null;
+		LevelScene s = Play(l =>
+		{
+			load2 = LevelScene.AddLoad("Load2", new Vector3(5, 0.5f, 15));
+			second = LevelScene.AddTarget<TargetBase>("Target2", new Vector3(-20, 0, 20), load2);
+			l.AddMission("Mission2", "MISSION_DELIVER", l.Truck, second);
+		});
+		Program.Do("trigger TargetPoint TargetBox enter");
+		Assert.True(s.Target.isFull);
+		Assert.Contains("sound: BoxComplete", reports);
+		Assert.Equal("MISSION 2/2", s.PopUps.popUpMission.count.text);
+		Assert.True(s.Missions.isShowingMessage);
+		Assert.False(s.Truck.isActivated);
+		Engine.Step(70);
+		Assert.All(s.Target.visualMarkers, m => Assert.Equal(1.2f, m.transform.localScale.x, 2));
+		Assert.All(s.Target.visualMarkers, m => Assert.True(m.GetComponent<MarkerColor>().isActive));
+
+		Program.Do("tap PopUpMission");
+		Contacts.Trigger(load2.GetComponentInChildren<TargetPoint>().gameObject, second.targetBoxes[0].gameObject, "Enter");
+		Assert.True(s.Missions.levelFinished);
+		Assert.False(s.Truck.isActivated);
+		Assert.True(s.PopUps.popUpSuccess.gameObject.activeSelf);
+		Assert.Equal(0, GameManager.Instance().GetStars(1, 0));
+		NoErrors();
+	}
+
+	[Fact]
+	public void Targets_FullOnlyWithEveryListedLoad_EmptyAgainUnlessMarkersRemovedOrSnapped()
+	{
+		LoadNormal a = null, b = null, stranger = null;
+		TargetBase pair = null, removing = null, snapping = null;
+		LevelScene s = Play(l =>
+		{
+			a = LevelScene.AddLoad("A", new Vector3(30, 0.5f, 0));
+			b = LevelScene.AddLoad("B", new Vector3(35, 0.5f, 0));
+			stranger = LevelScene.AddLoad("C", new Vector3(40, 0.5f, 0));
+			pair = LevelScene.AddTarget<TargetBase>("Pair", new Vector3(30, 0, 30), a, b);
+			removing = LevelScene.AddTarget<TargetBase>("Removing", new Vector3(40, 0, 30), a);
+			removing.removeMarkers = true;
+			snapping = LevelScene.AddTarget<TargetBase>("Snapping", new Vector3(50, 0, 30), b);
+			snapping.snapping = SNAPPINGTYPE.TARGET_TRANSFORM;
+		});
+		Action<LoadBase, TargetBase, string> touch = (load, target, phase) =>
+			Contacts.Trigger(load.GetComponentInChildren<TargetPoint>().gameObject, target.targetBoxes[0].gameObject, phase);
+
+		touch(stranger, pair, "Enter");
+		touch(a, pair, "Enter");
+		Assert.False(pair.isFull);
+		touch(b, pair, "Enter");
+		Assert.True(pair.isFull);
+		touch(a, pair, "Exit");
+		Assert.False(pair.isFull);
+		Assert.False(pair.visualMarkers[0].GetComponent<MarkerColor>().isActive);
+
+		touch(a, removing, "Enter");
+		touch(a, removing, "Exit");
+		Assert.True(removing.isFull);
+		Assert.False(removing.symbolMarkers[0].activeSelf);
+
+		touch(b, snapping, "Enter");
+		Assert.True(Vector3.Distance(snapping.transform.position, b.transform.position) < 0.001f);
+		Assert.Same(snapping.transform, b.transform.parent);
+		touch(b, snapping, "Exit");
+		Assert.True(snapping.isFull);
+		Assert.False(s.Missions.levelFinished);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Stars_VehicleCollectsStarIntoTheBar()
+	{
+		StarCollect missed = null;
+		LevelScene s = Play(l => missed = LevelScene.AddStar("Star2", new Vector3(30, 1, 0)));
+		Program.Do("trigger Truck Star enter");
+		Assert.False(s.Star.gameObject.activeSelf);
+		Assert.Equal(1, s.LevelManager.levelStars);
+		Assert.Contains("sound: CelestaUp", reports);
+		Assert.True(s.Stars.stars[0].gameObject.activeSelf);
+		Engine.Step(40);
+		Assert.True(Vector2.Distance(s.Stars.starsBG[0].anchoredPosition, s.Stars.stars[0].anchoredPosition) < 0.01f);
+
+		// Only the vehicles' layer collects.
+		Contacts.Trigger(s.Load.gameObject, missed.gameObject, "Enter");
+		Assert.True(missed.gameObject.activeSelf);
+		Assert.Equal(1, s.LevelManager.levelStars);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Win_ShowsResultStoresStarsAndGoesToTheNextLevel()
+	{
+		LevelScene s = Play();
+		Program.Do("trigger Truck Star enter");
+		Program.Do("trigger TargetPoint TargetBox enter");
+		Assert.True(s.Missions.levelFinished);
+		Assert.Equal("LEVEL #1", s.PopUps.popUpSuccess.level.text);
+		Assert.Equal("Suburbs", s.PopUps.popUpSuccess.world.text);
+		Assert.Equal(1, GameManager.Instance().GetStars(1, 0));
+		Assert.Contains("sound: win", reports);
+		string clock = s.Gui.clockTime.text;
+		Engine.Step(120);
+		Assert.Equal(clock, s.Gui.clockTime.text);
+		Assert.Equal(new[] { true, false, false }, s.PopUps.popUpSuccess.stars.Select(t => t.gameObject.activeSelf));
+		Assert.Equal(0, s.PopUps.popUpSuccess.GetComponent<RectTransform>().anchoredPosition.y, 1);
+		// Pausing is refused once the level ended.
+		Program.Do("key Escape");
+		Assert.False(s.PopUps.isPaused);
+
+		Program.Do("tap NextLevel");
+		Program.Do("tap RepeatLevel");
+		Engine.Step(60);
+		Assert.Equal("Level_1_2", SceneManager.GetActiveScene().name);
+		Assert.Equal(2, GameManager.Instance().currentLevel);
+		Assert.False(GameManager.Instance().levelRepeat);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Win_RepeatReloadsMenuReturnsAndTheLastLevelLeadsToTheMenu()
+	{
+		LevelScene s = Play();
+		Program.Do("tap Repeat");
+		Engine.Step(60);
+		Assert.Equal("Level_1_1", SceneManager.GetActiveScene().name);
+		Assert.True(GameManager.Instance().levelRepeat);
+		Assert.NotSame(s, SceneKit.Level);
+
+		SceneKit.Level.PopUps.ReturnToMenu();
+		Engine.Step(60);
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+		Assert.False(GameManager.Instance().levelRepeat);
+
+		s = Load(3, 30);
+		s.PopUps.NextLevel();
+		Engine.Step(60);
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+		Assert.Equal(30, GameManager.Instance().currentLevel);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Fail_FallShowsTheReasonOnceAndRetries()
+	{
+		GameObject water = null;
+		LevelScene s = Play(l =>
+		{
+			water = SceneKit.Go("Water", null, new Vector3(0, -5, 0));
+			SceneKit.Add<BoxCollider>(water).isTrigger = true;
+			SceneKit.Add<FallingTrigger>(water);
+		});
+		Program.Do("trigger Truck Water enter");
+		Assert.True(s.Missions.levelFailed);
+		Assert.False(s.Truck.isActivated);
+		Assert.False(s.PopUps.popUpFailed.gameObject.activeSelf);
+		string clock = s.Gui.clockTime.text;
+		Engine.Step(60);
+		Assert.True(s.PopUps.popUpFailed.gameObject.activeSelf);
+		Assert.Equal("Something fell down!", s.PopUps.popUpFailed.reason.text);
+		Assert.Equal("LEVEL #1", s.PopUps.popUpFailed.level.text);
+		Assert.Equal(clock, s.Gui.clockTime.text);
+
+		// Once: later reasons and deliveries change nothing.
+		s.Missions.MakeLevelFailedDelay(FAILREASON.KILL);
+		Program.Do("trigger TargetPoint TargetBox enter");
+		Engine.Step(90);
+		Assert.Equal("Something fell down!", s.PopUps.popUpFailed.reason.text);
+		Assert.False(s.Missions.levelFinished);
+		Assert.True(s.Truck.GetComponent<Rigidbody>().isKinematic);
+		Assert.Equal(-1, GameManager.Instance().GetStars(1, 0));
+
+		Program.Do("tap RepeatLevelFail");
+		Engine.Step(60);
+		Assert.NotSame(s, SceneKit.Level);
+		Assert.True(GameManager.Instance().levelRepeat);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Fail_ClockRunningOutAndLoadsFallingDontFailTwice()
+	{
+		LevelScene s = Play(l =>
+		{
+			GameObject water = SceneKit.Go("Water");
+			SceneKit.Add<BoxCollider>(water).isTrigger = true;
+			SceneKit.Add<FallingTrigger>(water);
+		});
+		// A falling load is frozen but fails nothing.
+		Program.Do("trigger Load Water enter");
+		Engine.Step(150);
+		Assert.True(s.Load.GetComponent<Rigidbody>().isKinematic);
+		Assert.False(s.Missions.levelFailed);
+
+		s.Gui.time = 0.5f;
+		Engine.Step(40);
+		Assert.Contains("log: TIME UP", reports);
+		Assert.Equal("00:00", s.Gui.clockTime.text);
+		Engine.Step(60);
+		Assert.Equal("Time is up!", s.PopUps.popUpFailed.reason.text);
+		Assert.Single(reports, "log: TIME UP");
+		NoErrors();
+	}
+
+	[Fact]
+	public void Pause_StopsTheClockAndSwitchesSteering()
+	{
+		LevelScene s = Play();
+		Program.Do("tap Pause");
+		Assert.True(s.PopUps.isPaused);
+		Assert.True(s.PopUps.popUpPause.gameObject.activeSelf);
+		Assert.True(s.PopUps.noTouch.activeSelf);
+		string clock = s.Gui.clockTime.text;
+		Engine.Step(120);
+		Assert.Equal(clock, s.Gui.clockTime.text);
+
+		Program.Do("tap AlternativeSteer");
+		Assert.True(GameManager.Instance().alternativeSteering);
+		Assert.False(s.PopUps.popUpPause.normalSteer.isOn);
+		Assert.False(s.Gui.leftAnalogJoystick.activeSelf);
+		Assert.All(s.Gui.alternativeControls, c => Assert.True(c.activeSelf));
+		Program.Do("tap NormalSteer");
+		Assert.False(GameManager.Instance().alternativeSteering);
+		Assert.True(s.Gui.leftAnalogJoystick.activeSelf);
+		Assert.All(s.Gui.alternativeControls, c => Assert.False(c.activeSelf));
+
+		Program.Do("tap Resume");
+		Assert.False(s.PopUps.isPaused);
+		Assert.False(s.PopUps.popUpPause.gameObject.activeSelf);
+		Engine.Step(120);
+		Assert.NotEqual(clock, s.Gui.clockTime.text);
+
+		Program.Do("key Escape");
+		Assert.True(s.PopUps.isPaused);
+		Program.Do("key Escape");
+		Assert.False(s.PopUps.isPaused);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Camera_FollowsShakesMovesToFocusAreasAndSeesThroughWalls()
+	{
+		GameObject wall = null;
+		TransparentEntity glass = null;
+		LevelScene s = Play(l =>
+		{
+			wall = SceneKit.Go("Wall", null, new Vector3(50, 0, 0));
+			SceneKit.Add<BoxCollider>(wall);
+			GameObject house = SceneKit.Go("House", null, new Vector3(-14.3f, 21.9f, -14.3f));
+			SceneKit.Add<BoxCollider>(house).size = new Vector3(4, 4, 4);
+			SceneKit.Add<MeshRenderer>(SceneKit.Go("Roof", house.transform)).sharedMaterial = new Material(Shader.Find("Standard"));
+			glass = SceneKit.Add<TransparentEntity>(house);
+			glass.activated = true;
+		});
+		CameraFocusPoint truck = s.Truck.cameraProperties;
+		Engine.Step(300);
+		Vector3 rest = s.Camera.transform.position;
+		Assert.True(Vector3.Distance(FollowPoint(truck), rest) < 0.05f);
+		Assert.Equal(BlendMode.Transparent, glass.blendMode);
+		Assert.True(glass.alpha < 0.5f);
+
+		// A hard crash shakes the camera, a soft one doesn't.
+		Rigidbody body = s.Truck.GetComponent<Rigidbody>();
+		body.velocity = new Vector3(0.05f, 0, 0);
+		Contacts.Collide(s.Truck.gameObject, wall, "Enter", Vector3.right);
+		body.velocity = Vector3.zero;
+		Engine.Step(1);
+		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) < 0.001f);
+		body.velocity = new Vector3(5, 0, 0);
+		Contacts.Collide(s.Truck.gameObject, wall, "Enter", Vector3.right);
+		body.velocity = Vector3.zero;
+		Engine.Step(1);
+		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) > 0.01f);
+		Assert.Contains(reports, r => r.StartsWith("sound: vehicle_crash_small_new"));
+
+		// A focus area: the vehicle standing in it becomes the linked point the camera is sent to.
+		GameObject lift = SceneKit.Go("Lift", null, new Vector3(30, 0, 0));
+		CameraFocusPoint linked = SceneKit.Add<CameraFocusPoint>(lift);
+		linked.cameraZoom = 20;
+		GameObject zone = SceneKit.Go("LiftZone");
+		SceneKit.Add<BoxCollider>(zone).isTrigger = true;
+		CameraFocusTriggerArea area = SceneKit.Add<CameraFocusTriggerArea>(zone);
+		area.linkedCameraFocusPoint = linked;
+		Engine.Step(1);
+		Program.Do("trigger Truck LiftZone enter");
+		Assert.Same(s.Truck.transform, linked.cameraFocusPoint);
+		s.CameraController.StartCoroutine(PlatformUtils.SetCamera(linked, area));
+		Assert.Same(linked, s.CameraController.cameraFocusPoint);
+		Assert.False(s.Truck.isActivated);
+		Engine.Step(300);
+		Assert.True(Vector3.Distance(FollowPoint(linked), s.Camera.transform.position) < 0.05f);
+		area.Reset();
+		Assert.Same(lift.transform, linked.cameraFocusPoint);
+		// A tap hands the camera back to the vehicle.
+		Program.Do("tap TouchControl");
+		Assert.Null(s.CameraController.cameraFocusPoint);
+		Assert.True(s.Truck.isActivated);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SkipAndShare_RewardVideoSkipsAnUnwonLevel_ShareSendsTheResult()
+	{
+		LevelScene s = Play();
+		Advertisement.MakeReady(true);
+		GameManager.Instance().useAds = false;
+		s.Missions.MakeLevelFailedDelay(FAILREASON.CARCRASH);
+		Engine.Step(120);
+		Assert.Equal("You crashed!", s.PopUps.popUpFailed.reason.text);
+		Assert.True(s.PopUps.skipLevelButton.activeSelf);
+		Assert.True(s.PopUps.skipLevelButtonPause.activeSelf);
+		Assert.DoesNotContain("ad: video -> Finished", reports);
+		Program.Do("tap PopUpFailed/SkipLevel");
+		Assert.Contains("ad: rewardedVideo -> Finished", reports);
+		Assert.Equal(0, GameManager.Instance().GetStars(1, 0));
+		Engine.Step(60);
+		Assert.Equal("Level_1_2", SceneManager.GetActiveScene().name);
+
+		// No skip for a won level, nor without a ready ad.
+		s = Play();
+		GameManager.Instance().SetCurrentStars(2);
+		Advertisement.MakeReady(true);
+		s.Missions.MakeLevelFailedDelay(FAILREASON.GENERICFAIL);
+		Engine.Step(120);
+		Assert.False(s.PopUps.skipLevelButton.activeSelf);
+		Assert.Contains("ad: video -> Finished", reports);
+		s = Play();
+		s.Missions.MakeLevelFailedDelay(FAILREASON.EXPLOSION);
+		Engine.Step(120);
+		Assert.False(s.PopUps.skipLevelButton.activeSelf);
+
+		s = Play();
+		Program.Do("trigger Truck Star enter");
+		Program.Do("trigger TargetPoint TargetBox enter");
+		Program.Do("tap Twitter");
+		Program.Do("tap Facebook");
+		Program.Do("tap ShareLevel");
+		Assert.Contains(reports, r => r.StartsWith("share: twitter: I just reached 1 stars in level 1 world 1!"));
+		Assert.Contains(reports, r => r.StartsWith("share: facebook: I just reached 1 stars in level 1 world 1!"));
+		Assert.Contains(reports, r => r.StartsWith("android:") && r.Contains("I just reached 1 stars in level 1 world 1!"));
+		NoErrors();
+	}
+}
