@@ -18,7 +18,7 @@ public class LevelPopUp : PopUpBase {
 	public override void MakeIntro(){
 		base.MakeIntro ();
 
-		// Worlds 3 and 4 share one title term; any other number keeps the old headline.
+		// One title term per world; any other number keeps the old headline.
 		if(worldNumber == 1){
 			headline.text = I2.Loc.LocalizationManager.GetTermTranslation("WORLD_SUBURBS");
 		}
@@ -29,7 +29,7 @@ public class LevelPopUp : PopUpBase {
 			headline.text = I2.Loc.LocalizationManager.GetTermTranslation("WORLD_DESERT");
 		}
 		if (worldNumber == 4){
-			headline.text = I2.Loc.LocalizationManager.GetTermTranslation("WORLD_DESERT");
+			headline.text = I2.Loc.LocalizationManager.GetTermTranslation("WORLD_FUN");
 		}
 
 		Singleton<PopUpManagerMenu>.Instance.ResetSkipLevel();
