@@ -58,6 +58,9 @@ public class LevelScene
 		s.LevelManager.selfMovingLayerMask = 1 << VehicleLayer;
 		s.Particles = Add<SpawnPool>(Go("Particles"));
 		s.Particles.poolName = "Particles";
+		GameObject burst = Go("Destruction");
+		Add<DestructionParticle>(burst).ps = Add<ParticleSystem>(burst);
+		s.Particles.prefabs.Add(Engine.Prefab(burst));
 		s.Tutorials = Add<TutorialManager>(Go("TutorialManager"));
 		Add<MenuBounds>(Go("MenuBounds")).radius = 100;
 		Add<CameraColorManager>(Go("CameraColorManager"));
@@ -79,6 +82,7 @@ public class LevelScene
 
 		// The yard: a truck, a load to bring into the target, and a star on the way.
 		s.Truck = AddTruck("Truck", new Vector3(0, 0.5f, 0));
+		s.Truck.transform.rotation = Quaternion.Euler(0, 225, 0); // its front faces away from the camera
 		s.Load = AddLoad("Load", new Vector3(0, 0.5f, 15));
 		s.LoadPoint = s.Load.GetComponentInChildren<TargetPoint>();
 		s.Target = AddTarget<TargetBase>("Target", new Vector3(20, 0, 20), s.Load);
@@ -308,7 +312,9 @@ public class LevelScene
 
 	/// <summary>
 	/// A vehicle wired like the truck: body, box collider, camera focus point, a steered front
-	/// axle and a driven rear axle of UniversalWheels, a back light, on the Vehicles layer.
+	/// axle and a driven rear axle of UniversalWheels, a back light, on the Vehicles layer, with
+	/// skid marks under the driven wheels. The game's vehicles face their local -z (negative motor
+	/// drives forward), so the front axle sits at -z and the back light at +z.
 	/// </summary>
 	public static T AddVehicle<T>(string pName, Vector3 pPosition, GameGUIConfig pGui = null) where T : VehicleBase
 	{
@@ -321,17 +327,22 @@ public class LevelScene
 		T vehicle = Add<T>(go);
 		vehicle.vehicleGUI = pGui ?? new GameGUIConfig { leftAnalogJoystick = true };
 		vehicle.engineSoundType = ENGINESOUNDTYPE.engine_truck;
-		vehicle.backlights = new[] { Go("Backlight", go.transform, new Vector3(0, 1, -3)) };
-		vehicle.axleInfos.Add(Axle(go.transform, 2, true, false));
-		vehicle.axleInfos.Add(Axle(go.transform, -2, false, true));
+		vehicle.backlights = new[] { Go("Backlight", go.transform, new Vector3(0, 1, 3)) };
+		vehicle.axleInfos.Add(Axle(go.transform, -2, true, false));
+		vehicle.axleInfos.Add(Axle(go.transform, 2, false, true));
 		return vehicle;
 	}
 
 	static AxleInfo Axle(Transform pVehicle, float pZ, bool pSteering, bool pMotor)
 	{
 		AxleInfo axle = Fill(new AxleInfo { steering = pSteering, motor = pMotor });
-		axle.leftUniWheel = Add<UniversalWheel>(Go("Wheel" + (pZ > 0 ? "FL" : "RL"), pVehicle, new Vector3(-1.2f, -0.5f, pZ)));
-		axle.rightUniWheel = Add<UniversalWheel>(Go("Wheel" + (pZ > 0 ? "FR" : "RR"), pVehicle, new Vector3(1.2f, -0.5f, pZ)));
+		axle.leftUniWheel = Add<UniversalWheel>(Go("Wheel" + (pSteering ? "FL" : "RL"), pVehicle, new Vector3(-1.2f, -0.5f, pZ)));
+		axle.rightUniWheel = Add<UniversalWheel>(Go("Wheel" + (pSteering ? "FR" : "RR"), pVehicle, new Vector3(1.2f, -0.5f, pZ)));
+		if (pMotor)
+		{
+			Add<SkiddingUniversalSkript>(axle.leftUniWheel.gameObject).wheel = axle.leftUniWheel;
+			Add<SkiddingUniversalSkript>(axle.rightUniWheel.gameObject).wheel = axle.rightUniWheel;
+		}
 		return axle;
 	}
 
@@ -339,8 +350,8 @@ public class LevelScene
 	public static VehicleTruck AddTruck(string pName, Vector3 pPosition)
 	{
 		VehicleTruck truck = AddVehicle<VehicleTruck>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, disconnectButton = true });
-		truck.connect = Go("ConnectPoint", truck.transform, new Vector3(0, 0.5f, -3.5f)).transform;
-		GameObject trigger = Go("ConnectTrigger", truck.transform, new Vector3(0, 0.5f, -3.5f));
+		truck.connect = Go("ConnectPoint", truck.transform, new Vector3(0, 0.5f, 3.5f)).transform;
+		GameObject trigger = Go("ConnectTrigger", truck.transform, new Vector3(0, 0.5f, 3.5f));
 		Add<BoxCollider>(trigger).isTrigger = true;
 		Add<ConnectTrigger>(trigger).vehicle = truck.gameObject;
 		return truck;
