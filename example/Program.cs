@@ -331,7 +331,19 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		}
 		Vector3 direction = b.transform.position - a.transform.position;
 		direction = direction.sqrMagnitude > 0 ? direction.normalized : Vector3.forward;
-		Contacts.Collide(a, b, phase, direction * (w.Length > 4 ? Number(w[4]) : 1f));
+		Vector3 hit = direction * (w.Length > 4 ? Number(w[4]) : 1f);
+		// a runs into b: its body has that velocity while the contact is reported (scripts read it).
+		Rigidbody body = a.GetComponentInParent<Rigidbody>();
+		Vector3 was = body != null ? body.velocity : Vector3.zero;
+		if (body != null && !body.isKinematic)
+		{
+			body.velocity = hit;
+		}
+		Contacts.Collide(a, b, phase, hit);
+		if (body != null && !body.isKinematic)
+		{
+			body.velocity = was;
+		}
 	}
 
 	// Objects

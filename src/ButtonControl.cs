@@ -59,9 +59,9 @@ public class ButtonControl : MonoBehaviour
 		Joystick stick = Stick;
 		if (stick != null)
 		{
-			stick.OnPointerUpSet();
 			if (Singleton<GameGUIController>.Instance != null)
 			{
+				stick.OnPointerUpSet();
 				Singleton<GameGUIController>.Instance.LeftJoyStickActiveSet(false);
 			}
 			return;

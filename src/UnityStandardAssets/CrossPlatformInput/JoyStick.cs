@@ -71,8 +71,9 @@ namespace UnityStandardAssets.CrossPlatformInput
 		
 		public void OnPointerUpSet()
 		{
-			// Returning to rest sends no axis update, so listeners keep the last values.
+			// Back at rest the axes read zero, so the next touch starts from a centred stick.
 			transform.position = m_StartPos;
+			UpdateAxes(m_StartPos);
 		}
 		
 		public void OnPointerDownSet(PointerEventData data)
