@@ -3,31 +3,24 @@ using static SceneKit;
 
 /// <summary>
 /// A level's machinery and props as its scene file holds them: floor buttons and what they drive,
-/// destructibles, people to spare, the crew, water and moving scenery, and the particles of the
-/// "Particles" pool. The fun park (every level of world 4) holds one of each; tests place them
-/// through SceneKit.OnLevel.
+/// destructibles, people to spare, the crew, water and moving scenery. The fun park (every level
+/// of world 4) holds one of each; tests place them through SceneKit.OnLevel.
 /// </summary>
 public static class WorldProps
 {
-	static GameObject destructionPrefab, splatterPrefab;
+	static GameObject splatterPrefab;
 
-	/// <summary>The particle prefabs of the level's "Particles" pool; each despawns itself after its burst.</summary>
-	public static GameObject[] Particles()
+	/// <summary>The splatter a person leaves, for the level's "Particles" pool; it despawns itself after a while.</summary>
+	public static GameObject Splatter()
 	{
-		if (destructionPrefab == null)
+		if (splatterPrefab == null)
 		{
-			GameObject go = Go("Destruction");
-			DestructionParticle particle = Add<DestructionParticle>(go);
-			particle.ps = Add<ParticleSystem>(go);
-			particle.soundType = DESTRUCTIONSOUNDTYPE.destruction_wood;
-			Add<DespawnSelf>(go).time = 2;
-			destructionPrefab = Engine.Prefab(go);
 			splatterPrefab = Go("BloodSplatter");
 			Add<ParticleSystem>(splatterPrefab);
 			Add<DespawnSelf>(splatterPrefab).time = 2;
 			Engine.Prefab(splatterPrefab);
 		}
-		return new[] { destructionPrefab, splatterPrefab };
+		return splatterPrefab;
 	}
 
 	/// <summary>A floor button: a red and a green light, and a pad whose trigger hands vehicles to the button.</summary>
@@ -189,7 +182,8 @@ public static class WorldProps
 	/// <summary>
 	/// The fun park beside the yard: a floor button raising a lift, one lowering a bridge and
 	/// opening a barrier, one turning a turntable and a catapult; a kill and a destroy mission after
-	/// the delivery, an easter egg with the crew at the gate, and the scenery.
+	/// the delivery, an easter egg with the crew at the gate, the scenery, a wobbling mission button
+	/// and clicking pause and repeat buttons.
 	/// </summary>
 	public static void FunPark(LevelScene s)
 	{
@@ -202,16 +196,22 @@ public static class WorldProps
 		Catapult catapult = AddTurnTable<Catapult>("Catapult", new Vector3(60, 0, 60), 0, 60);
 		AddFloorButton("TableButton", new Vector3(30, 0, 60), false, table.gameObject, catapult.gameObject);
 
+		s.Particles.prefabs.Add(Splatter());
 		DyingEntity person = AddPerson("Scarecrow", new Vector3(-20, 0, 20));
-		AddTarget<TargetKill>("KillTarget", new Vector3(-20, 0, 20)).deadGroup = new[] { person.gameObject };
-		s.AddMission("Mission2", "MISSION_KILL", s.Truck, GameObject.Find("KillTarget").GetComponent<TargetBase>());
+		TargetKill kill = LevelScene.AddTarget<TargetKill>("KillTarget", new Vector3(-20, 0, 20));
+		kill.deadGroup = new[] { person.gameObject };
+		s.AddMission("Mission2", "MISSION_KILL", s.Truck, kill);
 		DestructionDamage crate = AddBarrel("Crate", new Vector3(-20, 0.5f, 40));
-		AddTarget<TargetDestroy>("DestroyTarget", new Vector3(-20, 0, 40)).destroyGroup = new[] { crate.gameObject };
-		s.AddMission("Mission3", "MISSION_DESTROY", s.Truck, GameObject.Find("DestroyTarget").GetComponent<TargetBase>());
+		TargetDestroy destroy = LevelScene.AddTarget<TargetDestroy>("DestroyTarget", new Vector3(-20, 0, 40));
+		destroy.destroyGroup = new[] { crate.gameObject };
+		s.AddMission("Mission3", "MISSION_DESTROY", s.Truck, destroy);
 
 		AddEasterEgg("EasterEgg", new Vector3(0, 1, 40), 2);
 		AddCrewSwap("GateKeeper", new Vector3(25, 0, 25));
 		AddCrewPosition("Visitor", new Vector3(25, 0, 35));
 		AddScenery(new Vector3(0, 0, -40));
+		Add<ButtonWobble>(s.Gui.missionButton);
+		Add<ButtonSound>(s.Gui.pauseButton);
+		Add<ButtonSound>(s.Gui.repeatButton);
 	}
 }

@@ -14,10 +14,11 @@ namespace ZenFulcrum.Track
 			rotation = pRotation;
 		}
 
-		/// <summary>The same place facing the other way (a new value; this one is unchanged).</summary>
+		/// <summary>Turns to face the other way, in place (callers turn a cart's pose with it), and returns the result.</summary>
 		public SimpleTransform AboutFace()
 		{
-			return new SimpleTransform(position, rotation * Quaternion.AngleAxis(180f, Vector3.up));
+			rotation = rotation * Quaternion.AngleAxis(180f, Vector3.up);
+			return this;
 		}
 
 		/// <summary>b expressed in a's space, as a child transform of a.</summary>
