@@ -551,6 +551,13 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		{
 			return "{" + string.Join(", ", type.GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.Name + "=" + Format(f.GetValue(pValue), pDepth + 1))) + "}";
 		}
-		return Convert.ToString(pValue, CultureInfo.InvariantCulture);
+		string text = Convert.ToString(pValue, CultureInfo.InvariantCulture);
+		if (type.IsValueType && text == type.FullName && pDepth < 2)
+		{
+			// A struct without its own ToString (a joint's motor, limits, drive): its values.
+			return "{" + string.Join(", ", type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetIndexParameters().Length == 0)
+				.Select(p => p.Name + "=" + Format(p.GetValue(pValue), pDepth + 1))) + "}";
+		}
+		return text;
 	}
 }
