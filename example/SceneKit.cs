@@ -8,8 +8,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Builds scene objects in code the way a scene file holds them, and hooks the scene builders to
-/// SceneManager: build index 1 ("Menu") is the menu, any other scene name is a level (world 4's
-/// levels are the fun park, see WorldProps).
+/// SceneManager: build index 1 ("Menu") is the menu, any other scene name is a level (the second
+/// level of world 1 is the fun park, see WorldProps).
 /// </summary>
 public static class SceneKit
 {
@@ -50,7 +50,7 @@ public static class SceneKit
 		else
 		{
 			Level = LevelScene.Build();
-			if (pScene.name.StartsWith("Level_4_"))
+			if (pScene.name == "Level_1_2")
 			{
 				WorldProps.FunPark(Level);
 			}

@@ -3,8 +3,8 @@ using static SceneKit;
 
 /// <summary>
 /// A level's machinery and props as its scene file holds them: floor buttons and what they drive,
-/// destructibles, people to spare, the crew, water and moving scenery. The fun park (every level
-/// of world 4) holds one of each; tests place them through SceneKit.OnLevel.
+/// destructibles, people to spare, the crew, water and moving scenery. The fun park (the second
+/// level of world 1) holds one of each; tests place them through SceneKit.OnLevel.
 /// </summary>
 public static class WorldProps
 {

@@ -17,16 +17,16 @@ public class WorldTests
 		Engine.Reported += reports.Add;
 	}
 
-	/// <summary>A fresh run into Level_world_1 with the test's props, the first briefing dismissed.</summary>
-	static LevelScene Play(int pWorld, Action<LevelScene> pProps = null, int pCrew = 0, bool pDebug = false)
+	/// <summary>A fresh run into Level_1_<level> with the test's props, the first briefing dismissed.</summary>
+	static LevelScene Play(int pLevel, Action<LevelScene> pProps = null, int pCrew = 0, bool pDebug = false)
 	{
 		SceneKit.Install();
 		Engine.Reset();
 		SceneKit.OnMenu = null;
 		SceneKit.OnLevel = pProps;
 		GameManager gm = GameManager.Instance();
-		gm.currentWorld = pWorld;
-		gm.currentLevel = 1;
+		gm.currentWorld = 1;
+		gm.currentLevel = pLevel;
 		gm.currentCrewNumber = pCrew;
 		gm.DEBUGMODE = pDebug;
 		SceneManager.LoadScene(gm.GetCurrentLevelName());
@@ -65,7 +65,7 @@ public class WorldTests
 	[Fact]
 	public void FloorButtons_DriveLiftGateAndTables_ZoomAndHandControlBack()
 	{
-		LevelScene s = Play(4);
+		LevelScene s = Play(2);
 		Transform deck = Program.Find("Lift/Deck").transform;
 		Do("trigger Truck LiftButton enter");
 		Assert.True(Program.Find("LiftButton/Green").activeSelf);
@@ -235,7 +235,7 @@ public class WorldTests
 	[Fact]
 	public void KillAndDestroyTargets_MoveTheMissionsOn()
 	{
-		LevelScene s = Play(4);
+		LevelScene s = Play(2);
 		Do("trigger Truck Star enter", "trigger TargetPoint TargetBox enter", "wait 1s");
 		Assert.Equal("MISSION 2/3", s.PopUps.popUpMission.count.text);
 		Assert.Equal("Knock over the scarecrow.", s.PopUps.popUpMission.text.text);
@@ -291,7 +291,7 @@ public class WorldTests
 		Assert.Equal(new[] { "CrewGuy3(Clone)", "CrewGuy3(Clone)" }, Program.Find("Spot").GetComponentsInChildren<Transform>(true).Skip(1).Select(t => t.name));
 		Assert.Equal("CrewGuy3(Clone)", Program.Find("Spot").GetComponentsInChildren<Transform>().Skip(1).Single().name);
 
-		LevelScene s = Play(4);
+		LevelScene s = Play(2);
 		Do("trigger Load EasterEgg enter");
 		Assert.True(Program.Find("EasterEgg").activeSelf);
 		Assert.True(Program.Find("Visitor/CrewGuy0(Clone)").activeSelf);
@@ -320,7 +320,7 @@ public class WorldTests
 	[Fact]
 	public void Scenery_Animates_ButtonsWobbleAndClick_TimedObjectsGo()
 	{
-		LevelScene s = Play(4, null, 0, true);
+		LevelScene s = Play(2, null, 0, true);
 		Assert.True(s.Gui.FPS.activeInHierarchy);
 		Do("wait 1s");
 		Assert.Matches(@"^\d+\.\d ms \(\d+ fps\)$", s.Gui.FPS.GetComponent<UnityEngine.UI.Text>().text);
@@ -344,7 +344,7 @@ public class WorldTests
 		Assert.Contains("sound: click", reports);
 		Assert.True(s.PopUps.isPaused);
 
-		s = Play(4);
+		s = Play(2);
 		Assert.False(s.Gui.FPS.activeInHierarchy);
 		Do("trigger Truck Star enter", "trigger Truck Scarecrow enter");
 		Transform splatter = s.Particles.Spawned.Single(x => x.name == "BloodSplatter");
