@@ -182,7 +182,7 @@ public class GameGUIController : Singleton<GameGUIController> {
 		}
 		upButton.SetActive(pGUI.upButton);
 		downButton.SetActive(pGUI.downButton);
-		upButton.SetActive(pGUI.upButton);
+		grabButton.SetActive(pGUI.grabButton);
 		leftButton.SetActive(pGUI.leftButton);
 		rightButton.SetActive(pGUI.rightButton);
 		connectButton.SetActive(pGUI.connectButton);

@@ -259,6 +259,13 @@ public class VehicleTests
 			s.Vehicles.ReleaseLoad(s.Load);
 			Engine.Step(1);
 			Assert.True(HookJoint(crane) == null, type.Name);
+
+			// Selecting another vehicle takes the crane's Grab button away.
+			Program.Do("trigger HookTrigger Load stay");
+			Assert.True(Shown("Grab"));
+			s.Truck.myCarSelect.SelectCar();
+			Engine.Step(1);
+			Assert.False(Shown("Grab"), type.Name);
 		}
 	}
 
