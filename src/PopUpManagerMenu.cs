@@ -152,7 +152,7 @@ public class PopUpManagerMenu : Singleton<PopUpManagerMenu>
     void Start()
     {
         // On return from a level, an interstitial is shown once and the flag cleared so later menu
-        // loads skip it.
+        // loads skip it; then a newly opened world's message shows, or else the world's levels.
         if (GameManager.Instance().returningFromGame)
         {
             GameManager.Instance().ShowInterstitialMenu();
@@ -162,6 +162,7 @@ public class PopUpManagerMenu : Singleton<PopUpManagerMenu>
             {
                 return;
             }
+            SetWorld();
         }
     }
 

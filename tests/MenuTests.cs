@@ -377,11 +377,12 @@ public class MenuTests
 		Do("tap Message");
 		Assert.False(s.PopUps.messageGO.activeSelf);
 
-		// Next return: an ad again, no second message. A plain menu load asks for no ad.
+		// Next return: an ad again, no second message but the world's levels. A plain menu load asks for no ad.
 		Gm.returningFromGame = true;
 		s = Reopen();
 		Assert.Contains("ad: video -> Finished", reports);
 		Assert.False(s.PopUps.messageGO.activeSelf);
+		Assert.True(s.Worlds[1].gameObject.activeSelf);
 		s = Reopen();
 		Assert.DoesNotContain(reports, r => r.StartsWith("ad: video"));
 
