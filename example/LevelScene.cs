@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,15 +30,9 @@ public class LevelScene
 	public SpawnPool Particles;
 	public VehicleTruck Truck;
 	public LoadNormal Load;
-	public TargetPoint LoadPoint;
 	public TargetBase Target;
-	public TargetBox TargetBox;
 	public StarCollect Star;
 	public ShareAndRate Share;
-	/// <summary>The on-screen controls by name (the CrossPlatformInput button each one holds).</summary>
-	public Dictionary<string, GameObject> Controls = new Dictionary<string, GameObject>();
-
-	static GameObject[] crewGuys;
 
 	public static LevelScene Build()
 	{
@@ -68,7 +61,8 @@ public class LevelScene
 		CrewManager crews = Add<CrewManager>(Go("CrewManager"));
 		for (int i = 0; i < MenuScene.CrewCount; i++)
 		{
-			crews.crews.Add(new Crew { name = "Crew" + i, crewPrefabs = new[] { CrewGuy(i) } });
+			string guy = "CrewGuy" + i;
+			crews.crews.Add(new Crew { name = "Crew" + i, crewPrefabs = new[] { Prefab(guy, () => Go(guy)) } });
 		}
 
 		s.Vehicles = Add<VehicleController>(Go("VehicleController"));
@@ -84,25 +78,13 @@ public class LevelScene
 		s.Truck = AddTruck("Truck", new Vector3(0, 0.5f, 0));
 		s.Truck.transform.rotation = Quaternion.Euler(0, 225, 0); // its front faces away from the camera
 		s.Load = AddLoad("Load", new Vector3(0, 0.5f, 15));
-		s.LoadPoint = s.Load.GetComponentInChildren<TargetPoint>();
 		s.Target = AddTarget<TargetBase>("Target", new Vector3(20, 0, 20), s.Load);
-		s.TargetBox = s.Target.targetBoxes[0];
 		s.Star = AddStar("Star", new Vector3(10, 1, 5));
 
 		s.Missions = Add<MissionManager>(Go("MissionManager"));
 		s.Missions.time = 300;
 		s.Mission = s.AddMission("Mission1", "MISSION_DELIVER", s.Truck, s.Target);
 		return s;
-	}
-
-	static GameObject CrewGuy(int pCrew)
-	{
-		if (crewGuys == null || crewGuys[pCrew] == null)
-		{
-			crewGuys = crewGuys ?? new GameObject[MenuScene.CrewCount];
-			crewGuys[pCrew] = Engine.Prefab(Go("CrewGuy" + pCrew));
-		}
-		return crewGuys[pCrew];
 	}
 
 	static void BuildGui(LevelScene s)
@@ -118,29 +100,29 @@ public class LevelScene
 		// The controls; each holds the virtual button of its name.
 		g.leftBottomControls = Ui("LeftBottomControls", c, 600, 600, -700, -250).GetComponent<RectTransform>();
 		Transform lb = g.leftBottomControls;
-		g.leftAnalogJoystick = s.Control("Joystick", lb, 0, 0);
+		g.leftAnalogJoystick = Control("Joystick", lb, 0, 0);
 		Joystick stick = Add<Joystick>(Img("Stick", g.leftAnalogJoystick.transform, 120, 120));
 		stick.center = stick.GetComponent<RectTransform>();
 		g.joystickLeftDirection = Add<Image>(Ui("DirectionArrow", g.leftAnalogJoystick.transform, 200, 200));
 		g.leftDigitalJoystick = Ui("DigitalJoystick", lb, 300, 300);
 		foreach (string d in new[] { "Digital_Up", "Digital_Down", "Digital_Left", "Digital_Right" })
 		{
-			s.Control(d, g.leftDigitalJoystick.transform, 0, 0);
+			Control(d, g.leftDigitalJoystick.transform, 0, 0);
 		}
-		g.alternativeControls = new[] { s.Control("UpAlternative", c, -500, -300), s.Control("DownAlternative", c, -500, -450),
-			s.Control("LeftAlternative", c, -850, -400), s.Control("RightAlternative", c, -700, -400) };
-		g.upButton = s.Control("Up", c, 800, -200);
-		g.downButton = s.Control("Down", c, 800, -400);
-		g.leftButton = s.Control("Left", c, 650, -300);
-		g.rightButton = s.Control("Right", c, 900, -300);
-		g.plusButton = s.Control("Plus", c, 650, -200);
-		g.minusButton = s.Control("Minus", c, 650, -400);
-		g.grabButton = s.Control("Grab", c, 800, -100);
-		g.releaseButton = s.Control("Release", c, 650, -100);
-		g.connectButton = s.Control("Connect", c, 500, -100);
-		g.disconnectButton = s.Control("Disconnect", c, 500, -250);
-		g.modeButton = s.Control("Mode", c, 500, -400);
-		g.missionButton = s.Control("Mission", c, -850, 450);
+		g.alternativeControls = new[] { Control("UpAlternative", c, -500, -300), Control("DownAlternative", c, -500, -450),
+			Control("LeftAlternative", c, -850, -400), Control("RightAlternative", c, -700, -400) };
+		g.upButton = Control("Up", c, 800, -200);
+		g.downButton = Control("Down", c, 800, -400);
+		g.leftButton = Control("Left", c, 650, -300);
+		g.rightButton = Control("Right", c, 900, -300);
+		g.plusButton = Control("Plus", c, 650, -200);
+		g.minusButton = Control("Minus", c, 650, -400);
+		g.grabButton = Control("Grab", c, 800, -100);
+		g.releaseButton = Control("Release", c, 650, -100);
+		g.connectButton = Control("Connect", c, 500, -100);
+		g.disconnectButton = Control("Disconnect", c, 500, -250);
+		g.modeButton = Control("Mode", c, 500, -400);
+		g.missionButton = Control("Mission", c, -850, 450);
 		g.missionButtonImage = Img("MissionIcon", g.missionButton.transform, 100, 100).GetComponent<Image>();
 		g.pauseButton = Img("Pause", c, 100, 100, 850, 450);
 		g.repeatButton = Img("Repeat", c, 100, 100, 740, 450);
@@ -152,10 +134,10 @@ public class LevelScene
 		Add<FPS>(g.FPS).textUI = Add<Text>(g.FPS);
 		g.markers = Ui("Markers", c, 1920, 1080).transform;
 		g.targetMarkers = Ui("TargetMarkers", c, 1920, 1080).transform;
-		g.markerPrefab = MarkerPrefab();
-		g.genericMarker = GenericMarkerPrefab();
-		g.grabbableLoadPrefab = LoadMarkerPrefab("LoadMarker");
-		g.explosionLoadPrefab = LoadMarkerPrefab("ExplosionMarker");
+		g.markerPrefab = Prefab("CarMarker", CarMarker);
+		g.genericMarker = Prefab("TargetArrow", TargetArrow);
+		g.grabbableLoadPrefab = Prefab("LoadMarker", () => LoadMarker("LoadMarker"));
+		g.explosionLoadPrefab = Prefab("ExplosionMarker", () => LoadMarker("ExplosionMarker"));
 
 		// The star bar.
 		s.Stars = Add<StarManager>(g.stars);
@@ -253,61 +235,36 @@ public class LevelScene
 	}
 
 	/// <summary>An on-screen control: the ButtonControl holds the virtual button of its name.</summary>
-	GameObject Control(string pName, Transform pParent, float pX, float pY)
+	static GameObject Control(string pName, Transform pParent, float pX, float pY)
 	{
 		GameObject go = Img(pName, pParent, 120, 120, pX, pY);
 		Add<ButtonControl>(go);
-		Controls[pName] = go;
 		return go;
 	}
 
-	static GameObject markerPrefab, genericMarkerPrefab, loadMarkerPrefab, explosionMarkerPrefab;
-
 	/// <summary>The tappable marker over a vehicle (CarSelect.SelectCar is its button).</summary>
-	static GameObject MarkerPrefab()
+	static GameObject CarMarker()
 	{
-		if (markerPrefab == null)
-		{
-			GameObject go = Ui("CarMarker", null, 100, 100);
-			CarSelect select = Add<CarSelect>(go);
-			select.normalButton = Button("SelectButton", go.transform, select, "SelectCar");
-			markerPrefab = Engine.Prefab(go);
-		}
-		return markerPrefab;
+		GameObject go = Ui("CarMarker", null, 100, 100);
+		CarSelect select = Add<CarSelect>(go);
+		select.normalButton = Button("SelectButton", go.transform, select, "SelectCar");
+		return go;
 	}
 
-	static GameObject GenericMarkerPrefab()
+	static GameObject TargetArrow()
 	{
-		if (genericMarkerPrefab == null)
-		{
-			GameObject go = Ui("TargetArrow", null, 80, 80);
-			Add<GenericMarker>(go).image = Img("Arrow", go.transform, 80, 80).GetComponent<Image>();
-			genericMarkerPrefab = Engine.Prefab(go);
-		}
-		return genericMarkerPrefab;
+		GameObject go = Ui("TargetArrow", null, 80, 80);
+		Add<GenericMarker>(go).image = Img("Arrow", go.transform, 80, 80).GetComponent<Image>();
+		return go;
 	}
 
-	static GameObject LoadMarkerPrefab(string pName)
+	static GameObject LoadMarker(string pName)
 	{
-		GameObject cached = pName == "LoadMarker" ? loadMarkerPrefab : explosionMarkerPrefab;
-		if (cached != null)
-		{
-			return cached;
-		}
 		GameObject go = Ui(pName, null, 100, 100);
 		GrabbableLoad marker = Add<GrabbableLoad>(go);
 		marker.normalButton = Img("Button", go.transform, 100, 100);
 		marker.image = Img("Icon", go.transform, 80, 80).GetComponent<Image>();
-		cached = Engine.Prefab(go);
-		if (pName == "LoadMarker")
-		{
-			loadMarkerPrefab = cached;
-		}
-		else
-		{
-			explosionMarkerPrefab = cached;
-		}
-		return cached;
+		return go;
 	}
 
 	/// <summary>

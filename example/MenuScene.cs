@@ -26,9 +26,6 @@ public class MenuScene
 	public TouchControlMenuSwipe Swipe;
 	public ShareAndRate Share;
 	public Transform[] Islands = new Transform[4];
-	public GameObject LevelButtonPrefab;
-
-	static GameObject levelButtonPrefab;
 
 	public static MenuScene Build()
 	{
@@ -127,7 +124,6 @@ public class MenuScene
 		p.messageHeadline = Label("MessageHeadline", p.messageGO.transform, "", 0, 150);
 		p.messageText = Label("MessageText", p.messageGO.transform, "", 0, 0);
 		p.messageGO.SetActive(false);
-		s.LevelButtonPrefab = levelButtonPrefab;
 		return s;
 	}
 
@@ -145,17 +141,13 @@ public class MenuScene
 		w.headline = Label("Headline", w.transform, "", 0, 400);
 		w.levelButtonContainer = Ui("Levels", w.transform, 1300, 700);
 		w.grid = Add<GridLayoutGroup>(w.levelButtonContainer);
-		w.levelButtonPreFab = MakeLevelButtonPrefab();
+		w.levelButtonPreFab = Prefab("LevelButton", MakeLevelButton);
 		return w;
 	}
 
 	/// <summary>A level button: its number and one child per LEVELBUTTONSTATE, in the enum's order.</summary>
-	public static GameObject MakeLevelButtonPrefab()
+	static GameObject MakeLevelButton()
 	{
-		if (levelButtonPrefab != null)
-		{
-			return levelButtonPrefab;
-		}
 		GameObject go = Img("LevelButton", null, 120, 120);
 		LevelButton button = Add<LevelButton>(go);
 		OnClick click = Add<OnClick>(go);
@@ -165,8 +157,7 @@ public class MenuScene
 		string[] states = System.Enum.GetNames(typeof(LEVELBUTTONSTATE));
 		button.buttonStates = new GameObject[states.Length];
 		Set(button.buttonStates, i => Img(states[i], go.transform, 120, 120));
-		levelButtonPrefab = Engine.Prefab(go);
-		return levelButtonPrefab;
+		return go;
 	}
 
 	static CrewPopUp CrewPopUp(Transform pCanvas, MenuGUI pGui)

@@ -69,7 +69,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 			Console.WriteLine("> " + input);
 			try
 			{
-				Run(Split(input));
+				Do(input);
 			}
 			catch (Exception e)
 			{
@@ -152,12 +152,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 	/// <summary>Runs one input line (tests can drive the host's grammar with it).</summary>
 	public static void Do(string pLine)
 	{
-		Run(Split(pLine));
-	}
-
-	static string[] Split(string pLine)
-	{
-		return Tokens(pLine).ToArray();
+		Run(Tokens(pLine).ToArray());
 	}
 
 	static IEnumerable<string> Tokens(string pLine)
@@ -422,11 +417,6 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		return i < 0;
 	}
 
-	static Component Comp(GameObject pGo, string pType)
-	{
-		return pGo.GetComponents<Component>().FirstOrDefault(c => string.Equals(c.GetType().Name, pType, StringComparison.OrdinalIgnoreCase));
-	}
-
 	// Output
 
 	static string Name(GameObject pGo)
@@ -458,7 +448,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 			bool had = before.TryGetValue(go, out View old);
 			// Objects made at play time count once they show on the canvas (markers, level buttons).
 			bool seen = had || go.transform is RectTransform;
-			if (!fresh && seen && v.on != (had && old.on) && Topmost(go, now, v.on))
+			if (!fresh && seen && v.on != (had && old.on) && Topmost(go, now))
 			{
 				Console.WriteLine("  " + (v.on ? "shown: " : "hidden: ") + Name(go));
 			}
@@ -470,7 +460,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		before = now;
 	}
 
-	static bool Topmost(GameObject pGo, Dictionary<GameObject, View> pNow, bool pOn)
+	static bool Topmost(GameObject pGo, Dictionary<GameObject, View> pNow)
 	{
 		Transform parent = pGo.transform.parent;
 		if (parent == null || !pNow.TryGetValue(parent.gameObject, out View p))

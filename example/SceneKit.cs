@@ -84,6 +84,18 @@ public static class SceneKit
 		}
 	}
 
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+	/// <summary>The prefab pMake builds, made once (again after an engine reset destroyed it).</summary>
+	public static GameObject Prefab(string pName, Func<GameObject> pMake)
+	{
+		if (!prefabs.TryGetValue(pName, out GameObject prefab) || prefab == null)
+		{
+			prefabs[pName] = prefab = Engine.Prefab(pMake());
+		}
+		return prefab;
+	}
+
 	/// <summary>A plain object, optionally under a parent at a local position.</summary>
 	public static GameObject Go(string pName, Transform pParent = null, Vector3 pPosition = default(Vector3))
 	{

@@ -8,19 +8,16 @@ using static SceneKit;
 /// </summary>
 public static class WorldProps
 {
-	static GameObject splatterPrefab;
-
 	/// <summary>The splatter a person leaves, for the level's "Particles" pool; it despawns itself after a while.</summary>
 	public static GameObject Splatter()
 	{
-		if (splatterPrefab == null)
+		return Prefab("BloodSplatter", () =>
 		{
-			splatterPrefab = Go("BloodSplatter");
-			Add<ParticleSystem>(splatterPrefab);
-			Add<DespawnSelf>(splatterPrefab).time = 2;
-			Engine.Prefab(splatterPrefab);
-		}
-		return splatterPrefab;
+			GameObject go = Go("BloodSplatter");
+			Add<ParticleSystem>(go);
+			Add<DespawnSelf>(go).time = 2;
+			return go;
+		});
 	}
 
 	/// <summary>A floor button: a red and a green light, and a pad whose trigger hands vehicles to the button.</summary>

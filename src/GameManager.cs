@@ -53,10 +53,8 @@ public class GameManager : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			GameObject go = new GameObject("GameManager");
-			instance = go.AddComponent<GameManager>();
-			DontDestroyOnLoad(go);
-			instance.Init();
+			// Awake registers it; a scene being built holds Awake back, so it is called here too (a second call does nothing).
+			new GameObject("GameManager").AddComponent<GameManager>().Awake();
 		}
 		return instance;
 	}

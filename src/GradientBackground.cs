@@ -6,11 +6,9 @@ using UnityEngine;
 public class GradientBackground : MonoBehaviour
 {
 	public Gradient gradient;
-	public int world;
 
 	public void SetColorWorld(int pWorld)
 	{
-		world = pWorld;
 		Gradient[] gradients = ColorManager.Instance().worldBGGradients;
 		if (gradients != null && pWorld >= 1 && pWorld <= gradients.Length)
 		{

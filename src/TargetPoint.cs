@@ -6,12 +6,4 @@ using UnityEngine;
 public class TargetPoint : MonoBehaviour
 {
 	public LoadBase load;
-
-	void Awake()
-	{
-		if (load == null)
-		{
-			load = GetComponentInParent<LoadBase>();
-		}
-	}
 }

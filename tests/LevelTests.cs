@@ -5,44 +5,16 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestRun;
 
 /// <summary>The level jobs, through the host's level scene.</summary>
 public class LevelTests
 {
-	static readonly List<string> reports = new List<string>();
-
-	static LevelTests()
-	{
-		Engine.Reported += reports.Add;
-	}
-
-	/// <summary>A fresh run straight into Level_world_level, with the test's extra objects.</summary>
-	static LevelScene Load(int pWorld = 1, int pLevel = 1, Action<LevelScene> pExtra = null, int pCrew = 0)
-	{
-		SceneKit.Install();
-		Engine.Reset();
-		SceneKit.OnMenu = null;
-		SceneKit.OnLevel = pExtra;
-		GameManager gm = GameManager.Instance();
-		gm.currentWorld = pWorld;
-		gm.currentLevel = pLevel;
-		gm.currentCrewNumber = pCrew;
-		reports.Clear();
-		SceneManager.LoadScene(gm.GetCurrentLevelName());
-		Engine.Step(1);
-		return SceneKit.Level;
-	}
-
 	static LevelScene Play(Action<LevelScene> pExtra = null)
 	{
 		LevelScene s = Load(pExtra: pExtra);
 		Program.Do("tap PopUpMission");
 		return s;
-	}
-
-	static void NoErrors()
-	{
-		Assert.DoesNotContain(reports, r => r.StartsWith("error"));
 	}
 
 	static Vector3 FollowPoint(CameraFocusPoint pFocus)

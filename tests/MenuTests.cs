@@ -7,24 +7,15 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestRun;
 
 /// <summary>The menu jobs, through the host's menu scene driven by the host's input lines.</summary>
 public class MenuTests
 {
-	static readonly List<string> reports = new List<string>();
-
-	static MenuTests()
-	{
-		Engine.Reported += reports.Add;
-	}
-
 	/// <summary>A fresh run; pSetup prepares the saved game before the menu opens.</summary>
 	static MenuScene Open(Action<GameManager> pSetup = null)
 	{
-		SceneKit.Install();
-		Engine.Reset();
-		SceneKit.OnMenu = null;
-		SceneKit.OnLevel = null;
+		Fresh();
 		pSetup?.Invoke(GameManager.Instance());
 		return Reopen();
 	}
@@ -44,12 +35,10 @@ public class MenuTests
 		{
 			Program.Do(line);
 		}
-		Assert.DoesNotContain(reports, r => r.StartsWith("error"));
+		NoErrors();
 	}
 
 	static GameManager Gm => GameManager.Instance();
-
-	static bool On(string pName) => Program.Find(pName).activeInHierarchy;
 
 	/// <summary>Saves pStars for levels 1..pCount of a world, as winning them does.</summary>
 	static void Win(int pWorld, int pCount, int pStars = 3)
@@ -115,7 +104,7 @@ public class MenuTests
 		Assert.Contains("purchase: all_worlds -> unpaid", reports);
 		Assert.Equal(POPUPTYPEMENU.NONE, s.PopUps.currentPopUp);
 		Assert.False(s.Worlds[1].gameObject.activeSelf);
-		Assert.True(On("MainElements"));
+		Assert.True(Shown("MainElements"));
 	}
 
 	[Fact]
@@ -246,12 +235,12 @@ public class MenuTests
 		Engine.Step(60);
 		Assert.Equal(POPUPTYPEMENU.SHOP, s.PopUps.currentPopUp);
 		Assert.True(s.Shop.gameObject.activeSelf && s.PopUps.close.activeSelf && s.PopUps.background.activeSelf);
-		Assert.False(On("MainElements") || s.PopUps.settings.activeSelf || s.PopUps.shop.activeSelf);
+		Assert.False(Shown("MainElements") || s.PopUps.settings.activeSelf || s.PopUps.shop.activeSelf);
 		Do("tap Close");
 		Engine.Step(60);
 		Assert.Equal(POPUPTYPEMENU.NONE, s.PopUps.currentPopUp);
 		Assert.False(s.Shop.gameObject.activeSelf || s.PopUps.close.activeSelf || s.PopUps.background.activeSelf);
-		Assert.True(On("MainElements") && s.PopUps.settings.activeSelf && s.PopUps.shop.activeSelf);
+		Assert.True(Shown("MainElements") && s.PopUps.settings.activeSelf && s.PopUps.shop.activeSelf);
 	}
 
 	[Fact]

@@ -1,11 +1,10 @@
 using System;
-using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZenFulcrum.Track;
 using static SceneKit;
+using static TestRun;
 
 /// <summary>
 /// The vehicle jobs in the host's level scene; the other vehicles are added to it as a scene file
@@ -13,37 +12,19 @@ using static SceneKit;
 /// </summary>
 public class VehicleTests
 {
-	static readonly List<string> reports = new List<string>();
-
-	static VehicleTests()
-	{
-		Engine.Reported += reports.Add;
-	}
-
 	/// <summary>The level with pAdd's objects; the vehicle pAdd returns is the one the briefing hands over.</summary>
 	static LevelScene Play(Func<LevelScene, VehicleBase> pAdd = null, bool pAlternative = false)
 	{
-		SceneKit.Install();
-		Engine.Reset();
-		SceneKit.OnMenu = null;
-		SceneKit.OnLevel = l =>
+		Load(pExtra: l =>
 		{
 			VehicleBase v = pAdd?.Invoke(l);
 			if (v != null)
 			{
 				l.Mission.selectVehicle = v;
 			}
-		};
-		GameManager gm = GameManager.Instance();
-		gm.currentWorld = 1;
-		gm.currentLevel = 1;
-		gm.currentCrewNumber = 0;
-		gm.alternativeSteering = pAlternative;
-		reports.Clear();
-		SceneManager.LoadScene(gm.GetCurrentLevelName());
-		Engine.Step(1);
+		}, pSetup: gm => gm.alternativeSteering = pAlternative);
 		Program.Do("tap PopUpMission");
-		Assert.DoesNotContain(reports, r => r.StartsWith("error"));
+		NoErrors();
 		return SceneKit.Level;
 	}
 
@@ -52,11 +33,6 @@ public class VehicleTests
 		Program.Do("down " + pControl);
 		Engine.Step(pFrames - 1);
 		Program.Do("up " + pControl);
-	}
-
-	static bool Shown(string pName)
-	{
-		return Program.Find(pName).activeInHierarchy;
 	}
 
 	static void Set(object pObject, string pField, object pValue)

@@ -1,36 +1,18 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static TestRun;
 using static WorldProps;
 
 /// <summary>The level's machinery, destruction, crew and scenery, in the host's level scene.</summary>
 public class WorldTests
 {
-	static readonly List<string> reports = new List<string>();
-
-	static WorldTests()
-	{
-		Engine.Reported += reports.Add;
-	}
-
 	/// <summary>A fresh run into Level_1_<level> with the test's props, the first briefing dismissed.</summary>
 	static LevelScene Play(int pLevel, Action<LevelScene> pProps = null, int pCrew = 0, bool pDebug = false)
 	{
-		SceneKit.Install();
-		Engine.Reset();
-		SceneKit.OnMenu = null;
-		SceneKit.OnLevel = pProps;
-		GameManager gm = GameManager.Instance();
-		gm.currentWorld = 1;
-		gm.currentLevel = pLevel;
-		gm.currentCrewNumber = pCrew;
-		gm.DEBUGMODE = pDebug;
-		SceneManager.LoadScene(gm.GetCurrentLevelName());
-		Engine.Step(1);
+		Load(1, pLevel, pProps, pCrew, gm => gm.DEBUGMODE = pDebug);
 		Program.Do("tap PopUpMission");
 		reports.Clear();
 		return SceneKit.Level;

@@ -11,7 +11,7 @@ namespace Billing
 
 		static Store()
 		{
-			Engine.Resetting += Reset;
+			Engine.Resetting += paid.Clear;
 		}
 
 		/// <summary>Answers at once: true only for products MarkPaid was called with.</summary>
@@ -29,12 +29,6 @@ namespace Billing
 		public static void MarkPaid(string pProductId)
 		{
 			paid.Add(pProductId);
-		}
-
-		/// <summary>Forgets every product marked paid (also runs on Engine.Reset).</summary>
-		public static void Reset()
-		{
-			paid.Clear();
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		static CrossPlatformInputManager()
 		{
-			UnityEngine.Engine.Resetting += ReleaseAll;
+			UnityEngine.Engine.Resetting += pressed.Clear;
 		}
 
 		public static bool GetButton(string name)
@@ -25,12 +25,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 		public static void SetButtonUp(string name)
 		{
 			pressed.Remove(name);
-		}
-
-		/// <summary>Releases every button (runs on Engine.Reset).</summary>
-		public static void ReleaseAll()
-		{
-			pressed.Clear();
 		}
 	}
 }

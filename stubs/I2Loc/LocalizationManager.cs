@@ -15,12 +15,6 @@ namespace I2.Loc
 		static List<string> languages;
 		static Dictionary<string, string[]> terms;
 
-		/// <summary>Languages in the table's column order (the first is the default).</summary>
-		public static List<string> Languages
-		{
-			get { Load(); return languages; }
-		}
-
 		/// <summary>A language the table lacks is ignored, as in I2. Setting it re-translates every active Localize.</summary>
 		public static string CurrentLanguage
 		{
@@ -46,7 +40,7 @@ namespace I2.Loc
 		}
 
 		/// <summary>The term's text in the current language; null when the table lacks the term or its text.</summary>
-		public static string GetTermTranslation(string Term, bool FixForRTL = true, int maxLineLengthForRTL = 0, bool ignoreRTLnumbers = true, bool applyParameters = false, GameObject localParametersRoot = null, string overrideLanguage = null)
+		public static string GetTermTranslation(string Term)
 		{
 			Load();
 			string[] row;
@@ -54,7 +48,7 @@ namespace I2.Loc
 			{
 				return null;
 			}
-			int column = languages.IndexOf(overrideLanguage ?? CurrentLanguage);
+			int column = languages.IndexOf(CurrentLanguage);
 			return column < row.Length && row[column].Length > 0 ? row[column] : null;
 		}
 
@@ -135,9 +129,9 @@ namespace I2.Loc
 
 	public static class ScriptLocalization
 	{
-		public static string Get(string Term, bool FixForRTL = false, int maxLineLengthForRTL = 0, bool ignoreRTLnumbers = true, bool applyParameters = false, GameObject localParametersRoot = null, string overrideLanguage = null)
+		public static string Get(string Term)
 		{
-			return LocalizationManager.GetTermTranslation(Term, FixForRTL, maxLineLengthForRTL, ignoreRTLnumbers, applyParameters, localParametersRoot, overrideLanguage);
+			return LocalizationManager.GetTermTranslation(Term);
 		}
 	}
 }

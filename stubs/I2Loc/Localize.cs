@@ -10,24 +10,17 @@ namespace I2.Loc
 		public static string MainTranslation;
 
 		public string mTerm = "";
-		public string mTermSecondary = "";
 
 		public string Term
 		{
 			get { return mTerm; }
-			set { SetTerm(value, mTermSecondary); }
+			set { SetTerm(value, null); }
 		}
 
-		public string SecondaryTerm
-		{
-			get { return mTermSecondary; }
-			set { mTermSecondary = value; }
-		}
-
+		/// <summary>The secondary term (a font name in the game) has nothing to change here.</summary>
 		public void SetTerm(string primary, string secondary)
 		{
 			mTerm = primary;
-			mTermSecondary = secondary;
 			if (isActiveAndEnabled)
 			{
 				OnLocalize();

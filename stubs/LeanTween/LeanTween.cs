@@ -10,7 +10,6 @@ public enum LeanTweenType
 	easeOutSine,
 	easeInOutSine,
 	easeOutBounce,
-	once,
 	pingPong
 }
 
@@ -22,12 +21,6 @@ public class LeanTween : MonoBehaviour
 	static LeanTween()
 	{
 		Engine.Resetting += tweens.Clear;
-	}
-
-	/// <summary>Tweens still running (delayed ones included).</summary>
-	public static int tweensRunning
-	{
-		get { return tweens.Count; }
 	}
 
 	static LTDescr Add(GameObject pTarget, float pTime, Action pStart, Action<float> pApply)

@@ -20,12 +20,9 @@ namespace DarkTonic.MasterAudio
 
 		/// <summary>Buses muted by MuteBus and not yet unmuted.</summary>
 		public static readonly HashSet<string> MutedBuses = new HashSet<string>();
-		/// <summary>Buses StopBus was called on, in call order.</summary>
-		public static readonly List<string> StoppedBuses = new List<string>();
 		public static bool PlaylistMuted;
 		/// <summary>The volume the playlist was last faded to (the fade itself is not timed).</summary>
 		public static float PlaylistVolume = 1f;
-		public static readonly List<string> PlayedSounds = new List<string>();
 
 		/// <summary>The scene's MasterAudio object, or null when the scene has none.</summary>
 		public static MasterAudio Instance
@@ -41,52 +38,41 @@ namespace DarkTonic.MasterAudio
 			set { instance = value; }
 		}
 
-		/// <summary>Forgets buses, playlist and played sounds (runs on Engine.Reset).</summary>
-		public static void ResetState()
+		/// <summary>Forgets buses, playlist and sound groups (runs on Engine.Reset).</summary>
+		static void ResetState()
 		{
 			MutedBuses.Clear();
-			StoppedBuses.Clear();
-			PlayedSounds.Clear();
 			PlaylistMuted = false;
 			PlaylistVolume = 1f;
 			groups.Clear();
 		}
 
-		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1, float? pitch = null)
 		{
 			SoundGroupVariation variation = FreeVariation(sType);
 			variation.Play(volumePercentage, pitch ?? 1f);
-			variation.VarAudio.mute = MutedBuses.Count > 0;
-			PlayedSounds.Add(sType);
 			Engine.Report("sound: " + sType + (MutedBuses.Count > 0 ? " (muted)" : ""));
-			return new PlaySoundResult { ActingVariation = variation, SoundPlayed = true };
+			return new PlaySoundResult { ActingVariation = variation };
 		}
 
-		public static bool PlaySoundAndForget(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null)
+		public static bool PlaySoundAndForget(string sType, float volumePercentage = 1)
 		{
-			return PlaySound(sType, volumePercentage, pitch, delaySoundTime, variationName).SoundPlayed;
+			PlaySound(sType, volumePercentage);
+			return true;
 		}
 
-		// The stand-in puts every sound group on every bus: a muted bus mutes them all.
+		// The stand-in puts every sound group on every bus: while any bus is muted, every sound is reported muted.
 		public static void MuteBus(string busName)
 		{
 			MutedBuses.Add(busName);
-			ForEachVariation(v => v.VarAudio.mute = true);
 		}
 
 		public static void UnmuteBus(string busName)
 		{
 			MutedBuses.Remove(busName);
-			ForEachVariation(v => v.VarAudio.mute = MutedBuses.Count > 0);
 		}
 
 		public static void StopBus(string busName)
-		{
-			StoppedBuses.Add(busName);
-			ForEachVariation(v => v.Stop());
-		}
-
-		static void ForEachVariation(System.Action<SoundGroupVariation> pAction)
 		{
 			foreach (List<SoundGroupVariation> list in groups.Values)
 			{
@@ -94,7 +80,7 @@ namespace DarkTonic.MasterAudio
 				{
 					if (v != null)
 					{
-						pAction(v);
+						v.Stop();
 					}
 				}
 			}

@@ -20,7 +20,7 @@ namespace DarkTonic.MasterAudio
 			VarAudio.Play();
 		}
 
-		public void Stop(bool stopEndDetection = false, bool skipLinked = false)
+		public void Stop(bool stopEndDetection = false)
 		{
 			if (VarAudio != null)
 			{
@@ -31,7 +31,6 @@ namespace DarkTonic.MasterAudio
 
 	public class PlaySoundResult
 	{
-		public bool SoundPlayed { get; set; }
 		public SoundGroupVariation ActingVariation { get; set; }
 	}
 }

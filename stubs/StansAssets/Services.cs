@@ -18,10 +18,7 @@ public class AndroidGoogleAnalytics : SA.Common.Pattern.Singleton<AndroidGoogleA
 
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 {
-	/// <summary>Never true: the stand-in refuses every sign-in.</summary>
-	public bool IsSignedIn;
 	public readonly List<string> UnlockedAchievements = new List<string>();
-	public readonly Dictionary<string, long> SubmittedScores = new Dictionary<string, long>();
 
 	/// <summary>Tries to sign in; the answer is always false (refused).</summary>
 	public void LogIn(Action<bool> pOnResult)
@@ -45,7 +42,6 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 
 	public void SubmitScoreById(string leaderboardId, long score)
 	{
-		SubmittedScores[leaderboardId] = score;
 		Engine.Report("google play: score " + score + " to " + leaderboardId);
 	}
 

@@ -4,9 +4,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f);
 
 		// The first enabled camera on an active object tagged "MainCamera".
@@ -20,8 +17,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
 		// x, y in 0..1 across the view, z = distance in front of the camera along its forward.
@@ -35,19 +30,7 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			float h = (float)System.Math.Tan(fieldOfView * (float)System.Math.PI / 360f);
-			Vector3 v = new Vector3((position.x - 0.5f) * 2f * h * aspect * position.z, (position.y - 0.5f) * 2f * h * position.z, position.z);
-			return transform.position + transform.rotation * v;
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
+			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 		static readonly Assembly engineAssembly = typeof(Object).Assembly;
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+		internal static Object Clone(Object original)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>();
@@ -29,22 +29,15 @@ namespace UnityEngine
 			foreach (var kv in map)
 				if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, map, 0, typeof(Component));
 			root.name = src.name + "(Clone)";
-			Transform rt = root.tr;
-			if (parent != null)
-			{
-				rt.parentTr = parent;
-				parent.children.Add(rt);
-				if (parent.go.asset) Engine.MarkAsset(root);
-			}
-			if (pos.HasValue) { rt.position = pos.Value; rt.rotation = rot.Value; }
-			else if (parent == null || worldStays) { rt.position = src.tr.position; rt.rotation = src.tr.rotation; }
+			root.tr.position = src.tr.position;
+			root.tr.rotation = src.tr.rotation;
 			Engine.Wake(root);
 			return original is GameObject ? root : map[original];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(src.name, src.tr is RectTransform) { tag = src.tag, layer = src.layer, isStatic = src.isStatic };
+			var g = new GameObject(src.name, src.tr is RectTransform) { tag = src.tag, layer = src.layer };
 			g.activeField = src.activeField;
 			map[src] = g;
 			map[src.tr] = g.tr;

@@ -57,7 +57,7 @@ namespace UnityEngine
 			return new Collision {
 				collider = other,
 				relativeVelocity = relativeVelocity,
-				contacts = new[] { new ContactPoint(point, normal, self, other) }
+				contacts = new[] { new ContactPoint(point, normal) }
 			};
 		}
 

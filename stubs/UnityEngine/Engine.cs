@@ -33,19 +33,18 @@ namespace UnityEngine
 			building = 0;
 			loads.Clear();
 			foreach (MonoBehaviour b in held) b.held = false;
-			held.Clear();
 			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
 			{
 				foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.tr.parentTr == null) DestroyTree(g);
 				foreach (GameObject g in objects.ToArray()) g.destroyed = true;
 				objects.RemoveAll(g => g.destroyed);
 			}
-			objects.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); destroyQueue.Clear(); held.Clear(); loads.Clear();
+			objects.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); destroyQueue.Clear(); held.Clear();
 			dirty = false; fixedAccum = 0;
-			Time.now = Time.unscaledNow = Time.sinceLevel = 0;
+			Time.now = Time.sinceLevel = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
-			Time.fixedDeltaTime = Time.deltaTime = Time.unscaledDeltaTime = Time.smoothDeltaTime = 1f / 60f;
+			Time.fixedDeltaTime = Time.deltaTime = Time.smoothDeltaTime = 1f / 60f;
 			Input.Reset();
 			Resources.registered.Clear();
 			Random.InitState(1);
@@ -85,11 +84,10 @@ namespace UnityEngine
 			inStep = true;
 			try
 			{
-				float unscaled = 1f / 60f, dt = unscaled * Time.timeScale;
+				float dt = 1f / 60f * Time.timeScale;
 				Time.frameCount++;
-				Time.unscaledDeltaTime = unscaled;
 				Time.deltaTime = dt;
-				Time.now += dt; Time.unscaledNow += unscaled; Time.sinceLevel += dt;
+				Time.now += dt; Time.sinceLevel += dt;
 				Time.smoothDeltaTime += (dt - Time.smoothDeltaTime) * 0.2f;
 				Input.BeginFrame();
 				for (int i = 0; i < pendingStart.Count; i++)
@@ -98,7 +96,7 @@ namespace UnityEngine
 					b.startQueued = false;
 					if (b.started || !b.live || b.destroyed) continue;
 					b.started = true;
-					if (Invoke(b, b.cb.Start, null) is IEnumerator e) StartRoutine(b, e, "Start");
+					if (Invoke(b, b.cb.Start, null) is IEnumerator e) StartRoutine(b, e);
 				}
 				pendingStart.Clear();
 				if (dt > 0)
@@ -356,7 +354,7 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e, string name)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
 		{
 			if (e == null) return null;
 			if (owner.destroyed || !owner.go.activeInHierarchy)
@@ -364,7 +362,7 @@ namespace UnityEngine
 				Report("error: Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, root = e, methodName = name };
+			var c = new Coroutine { owner = owner, root = e };
 			c.stack.Push(e);
 			(owner.routines ??= new List<Coroutine>()).Add(c);
 			routines.Add(c);
@@ -397,7 +395,6 @@ namespace UnityEngine
 				c.frame = Time.frameCount;
 				c.serial = serial;
 				if (y is IEnumerator inner) { c.stack.Push(inner); continue; }
-				if (y is Coroutine other) { if (other.done) continue; c.wait = 3; c.waitFor = other; return; }
 				if (y is WaitForSeconds w) { c.wait = 1; c.until = Time.now + w.seconds; return; }
 				c.wait = y is WaitForEndOfFrame ? 2 : 0;
 				return;
@@ -415,8 +412,7 @@ namespace UnityEngine
 				if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { EndRoutine(c); continue; }
 				bool ready = endOfFrame ? c.wait == 2 && c.serial < serial
 					: c.wait == 0 ? c.frame < Time.frameCount
-					: c.wait == 1 ? c.frame < Time.frameCount && Time.now >= c.until - 1e-5
-					: c.wait == 3 && c.waitFor.done;
+					: c.wait == 1 && c.frame < Time.frameCount && Time.now >= c.until - 1e-5;
 				if (ready) Advance(c);
 			}
 		}

@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool activeField = true, asset, ddol, dying;
 		string tagField = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
 		{
@@ -30,9 +29,7 @@ namespace UnityEngine
 		public Transform transform => tr;
 		public GameObject gameObject => this;
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public string tag { get { return tagField; } set { tagField = value ?? "Untagged"; } }
-		public bool CompareTag(string t) => tagField == t;
 		public bool activeSelf => activeField;
 		public bool activeInHierarchy
 		{
@@ -77,11 +74,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in comps) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in comps) if (c.GetType().Name == type && !c.destroyed) return c;
 			return null;
 		}
 		public T[] GetComponents<T>()
@@ -130,9 +122,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;
@@ -162,14 +151,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject g in Engine.objects) if (g.name == name && Findable(g) && g.activeInHierarchy) return g;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (GameObject g in Engine.objects) if (g.tagField == tag && Findable(g) && g.activeInHierarchy) l.Add(g);
-			return l.ToArray();
 		}
 		static bool Findable(GameObject g) => !g.destroyed && !g.asset;
 	}

@@ -1,34 +1,28 @@
 // Stand-in for Unity's physics joints: they keep what the scripts set; no constraint is solved.
 namespace UnityEngine
 {
-	public enum ConfigurableJointMotion { Locked = 0, Limited = 1, Free = 2 }
+	public enum ConfigurableJointMotion { Limited = 1, Free = 2 }
 
 	public struct JointMotor
 	{
 		public float targetVelocity { get; set; }
-		public float force { get; set; }
-		public bool freeSpin { get; set; }
 	}
 
 	public struct JointLimits
 	{
 		public float min { get; set; }
 		public float max { get; set; }
-		public float bounciness { get; set; }
 	}
 
 	public struct JointDrive
 	{
 		public float positionSpring { get; set; }
 		public float positionDamper { get; set; }
-		public float maximumForce { get; set; }
 	}
 
 	public struct SoftJointLimit
 	{
 		public float limit { get; set; }
-		public float bounciness { get; set; }
-		public float contactDistance { get; set; }
 	}
 
 	public class Joint : Component
@@ -36,11 +30,8 @@ namespace UnityEngine
 		public Rigidbody connectedBody;
 		public Vector3 anchor;
 		public Vector3 connectedAnchor;
-		public Vector3 axis = Vector3.right;
 		public bool autoConfigureConnectedAnchor = true;
 		public bool enableCollision;
-		public float breakForce = float.PositiveInfinity;
-		public float breakTorque = float.PositiveInfinity;
 	}
 
 	public class FixedJoint : Joint { }
@@ -51,7 +42,6 @@ namespace UnityEngine
 		public JointLimits limits;
 		public bool useMotor;
 		public bool useLimits;
-		public float angle { get { return 0f; } }
 	}
 
 	public class ConfigurableJoint : Joint

@@ -30,23 +30,14 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
 		public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.ddol = true;
 		}
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, false, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, false, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, position, rotation);
+		public static Object Instantiate(Object original) => Cloner.Clone(original);
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original);
 
 		// Components (or GameObjects) on active objects of the playing scene(s); assets are never found.
 		public static Object[] FindObjectsOfType(Type type)
@@ -64,7 +55,6 @@ namespace UnityEngine
 		}
 		public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
@@ -76,18 +66,11 @@ namespace UnityEngine
 		public Transform transform => go?.transform;
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName) => go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
 	}
 
 	public class Behaviour : Component
@@ -108,30 +91,20 @@ namespace UnityEngine
 		internal Action upd, fix, late;
 		internal List<Coroutine> routines;
 
-		public static void print(object message) => Debug.Log(message);
-
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = null;
 			for (Type t = GetType(); t != null && m == null; t = t.BaseType)
 				foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (c.Name == methodName && c.GetParameters().Length == (value == null ? 0 : 1)) { m = c; break; }
+					if (c.Name == methodName && c.GetParameters().Length == 0) { m = c; break; }
 			if (m == null) { Engine.Report("error: Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = (IEnumerator)Engine.Invoke(this, m, value == null ? null : new[] { value });
-			return e == null ? null : Engine.StartRoutine(this, e, methodName);
+			return Engine.StartRoutine(this, (IEnumerator)Engine.Invoke(this, m, null));
 		}
 		public void StopCoroutine(IEnumerator routine)
 		{
 			if (routines == null || routine == null) return;
 			foreach (Coroutine c in routines.ToArray()) if (c.root == routine) Engine.EndRoutine(c);
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) Engine.EndRoutine(routine); }
-		public void StopCoroutine(string methodName)
-		{
-			if (routines == null) return;
-			foreach (Coroutine c in routines.ToArray()) if (c.methodName == methodName) Engine.EndRoutine(c);
 		}
 		public void StopAllCoroutines()
 		{
@@ -153,12 +126,10 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal int wait; // 0 next frame, 1 seconds, 2 end of frame, 3 other coroutine
+		internal int wait; // 0 next frame, 1 seconds, 2 end of frame
 		internal double until;
 		internal int frame, serial;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 
@@ -166,7 +137,5 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 		public static Object Load(string path) { registered.TryGetValue(path, out Object o); return o == null ? null : o; }
-		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 }

@@ -8,8 +8,7 @@ namespace UnityEngine
 	[System.Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		None = 0, FreezeAll = 126
 	}
 
 	public class Rigidbody : Component
@@ -19,7 +18,6 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 		public float maxAngularVelocity = 7f;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public int solverIterationCount = 6;
 		public RigidbodyConstraints constraints;
 		public Vector3 centerOfMass;
@@ -34,7 +32,6 @@ namespace UnityEngine
 		public void MovePosition(Vector3 pPosition) { transform.position = pPosition; }
 		public void MoveRotation(Quaternion pRotation) { transform.rotation = pRotation; }
 		public bool IsSleeping() { return sleeping; }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 
 		// Velocity change a force gives in one physics step, per Unity's ForceMode.
@@ -64,7 +61,7 @@ namespace UnityEngine
 			angularVelocity = Freeze(Vector3.ClampMagnitude(angularVelocity + Change(torque, mode), maxAngularVelocity), 16);
 		}
 
-		// Zeroes the axes that constraints freeze (pFirst: the FreezePositionX or FreezeRotationX bit).
+		// Zeroes the axes that constraints freeze (pFirst: the bit of position x, 2, or of rotation x, 16).
 		private Vector3 Freeze(Vector3 v, int pFirst)
 		{
 			int c = (int)constraints;
@@ -148,12 +145,7 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		public float suspensionDistance = 0.1f;
-		public float motorTorque;
-		public float brakeTorque;
 		public float steerAngle;
-		public float mass = 20f;
-		public float rpm { get { return 0f; } }
-		public bool isGrounded { get { return false; } }
 
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)
 		{
@@ -172,23 +164,16 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public Vector3 normal;
-		public float force;
-		public float forwardSlip;
-		public float sidewaysSlip;
 	}
 
 	public struct ContactPoint
 	{
-		internal ContactPoint(Vector3 pPoint, Vector3 pNormal, Collider pThis, Collider pOther)
+		internal ContactPoint(Vector3 pPoint, Vector3 pNormal)
 		{
-			point = pPoint; normal = pNormal; thisCollider = pThis; otherCollider = pOther;
+			point = pPoint; normal = pNormal;
 		}
 		public Vector3 point { get; }
 		public Vector3 normal { get; }
-		public Collider thisCollider { get; }
-		public Collider otherCollider { get; }
-		public float separation { get { return 0f; } }
 	}
 
 	// What OnCollision* receives: the other side of the contact.
@@ -198,8 +183,6 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct RaycastHit
@@ -209,12 +192,10 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 

@@ -4,13 +4,12 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
+	public enum TextureFormat { RGBA32 = 4 }
+	public enum TextureWrapMode { Clamp = 1 }
+	public enum LightShadows { None = 0, Hard = 1 }
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public bool receiveShadows = true;
 		public ShadowCastingMode shadowCastingMode = ShadowCastingMode.On;
 		private Material shared;
@@ -43,7 +42,6 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public bool useWorldSpace = true;
 		private readonly List<Vector3> points = new List<Vector3>();
 
 		public int positionCount {
@@ -71,11 +69,10 @@ namespace UnityEngine
 		private Vector3[] verts = new Vector3[0];
 		public int[] triangles = new int[0];
 		public Vector2[] uv = new Vector2[0];
-		public Vector3[] normals = new Vector3[0];
 		public Bounds bounds;
 
 		public Vector3[] vertices { get { return verts; } set { verts = value ?? new Vector3[0]; RecalculateBounds(); } }
-		public void RecalculateNormals() { normals = new Vector3[verts.Length]; }
+		public void RecalculateNormals() { }
 		public void RecalculateBounds()
 		{
 			if (verts.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
@@ -98,7 +95,6 @@ namespace UnityEngine
 		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		private readonly HashSet<string> keywords = new HashSet<string>();
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
 		public Material(Material source)
@@ -109,24 +105,20 @@ namespace UnityEngine
 			floats = new Dictionary<string, float>(source.floats);
 			colors = new Dictionary<string, Color>(source.colors);
 			textures = new Dictionary<string, Texture>(source.textures);
-			keywords = new HashSet<string>(source.keywords);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public string[] shaderKeywords { get { return new List<string>(keywords).ToArray(); } }
 
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
 		public void SetInt(string name, int value) { floats[name] = value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
-		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
+		public void EnableKeyword(string keyword) { }
+		public void DisableKeyword(string keyword) { }
 	}
 
 	public class Texture : Object
@@ -138,15 +130,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format;
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			this.width = width;
 			this.height = height;
-			format = textureFormat;
 		}
-		public void Apply() { }
 	}
 
 	public class Sprite : Object
@@ -164,16 +152,13 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f;
 		public LightShadows shadows = LightShadows.None;
 	}
 
 	// Legacy (Unity 5) particle properties; Emit adds to particleCount, nothing else runs.
 	public class ParticleSystem : Component
 	{
-		private bool playing, paused;
-		public bool loop = true;
-		public bool playOnAwake = true;
+		private bool playing;
 		public int maxParticles = 1000;
 		public Color startColor = Color.white;
 		public float startLifetime = 5f;
@@ -182,13 +167,10 @@ namespace UnityEngine
 		public int particleCount { get; private set; }
 
 		public bool isPlaying { get { return playing; } }
-		public bool isPaused { get { return paused; } }
-		public bool isStopped { get { return !playing && !paused; } }
+		public bool isStopped { get { return !playing; } }
 
-		public void Play(bool withChildren = true) { ForAll(withChildren, p => { p.playing = true; p.paused = false; }); }
-		public void Stop(bool withChildren = true) { ForAll(withChildren, p => { p.playing = false; p.paused = false; }); }
-		public void Pause(bool withChildren = true) { ForAll(withChildren, p => { if (p.playing) { p.playing = false; p.paused = true; } }); }
-		public void Clear(bool withChildren = true) { ForAll(withChildren, p => p.particleCount = 0); }
+		public void Play(bool withChildren = true) { ForAll(withChildren, p => p.playing = true); }
+		public void Stop(bool withChildren = true) { ForAll(withChildren, p => p.playing = false); }
 		public void Emit(int count) { particleCount = System.Math.Min(maxParticles, particleCount + count); }
 
 		private void ForAll(bool withChildren, System.Action<ParticleSystem> pAction)
@@ -198,10 +180,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Gradient
-	{
-		public Color Evaluate(float time) { return Color.white; }
-	}
+	public class Gradient { }
 
 	public class RenderSettings : Object
 	{
@@ -222,10 +201,7 @@ namespace UnityEngine
 		public static void DrawIcon(Vector3 center, string name, bool allowScaling = true) { }
 	}
 
-	public class Canvas : Behaviour
-	{
-		public float scaleFactor = 1f;
-	}
+	public class Canvas : Behaviour { }
 
 	public interface ICanvasRaycastFilter
 	{
@@ -235,7 +211,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-	public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
-	public enum BlendMode { Zero = 0, One = 1, DstColor = 2, SrcColor = 3, OneMinusDstColor = 4, SrcAlpha = 5, OneMinusSrcColor = 6, DstAlpha = 7, OneMinusDstAlpha = 8, SrcAlphaSaturate = 9, OneMinusSrcAlpha = 10 }
-	public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+	public enum AmbientMode { Skybox = 0, Flat = 3 }
+	public enum BlendMode { Zero = 0, One = 1, OneMinusSrcAlpha = 10 }
+	public enum ShadowCastingMode { Off = 0, On = 1 }
 }

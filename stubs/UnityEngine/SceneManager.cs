@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool isLoaded => name != null;
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -19,7 +17,6 @@ namespace UnityEngine.SceneManagement
 		internal static Scene active;
 
 		public static Scene GetActiveScene() => active;
-		public static int sceneCountInBuildSettings => Engine.SceneNames?.Length ?? 0;
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 		public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
 		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform hierarchy, RectTransform, Space and RectTransformUtility.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
+	public enum Space { Self = 1 }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -39,16 +38,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-		public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-		public void SetSiblingIndex(int i)
-		{
-			if (parentTr == null) return;
-			var l = parentTr.children;
-			l.Remove(this);
-			l.Insert(Mathf.Clamp(i, 0, l.Count), this);
-		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
 
 		public Transform Find(string path)
@@ -90,61 +79,22 @@ namespace UnityEngine
 			p = lr * Vector3.Scale(ls, p) + lp;
 			return parentTr == null ? p : parentTr.TransformPoint(p);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentTr != null) p = parentTr.InverseTransformPoint(p);
 			p = Quaternion.Inverse(lr) * (p - lp);
 			return new Vector3(Div(p.x, ls.x), Div(p.y, ls.y), Div(p.z, ls.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-		public Vector3 TransformVector(Vector3 v)
-		{
-			v = lr * Vector3.Scale(ls, v);
-			return parentTr == null ? v : parentTr.TransformVector(v);
-		}
-		public Vector3 InverseTransformVector(Vector3 v)
-		{
-			if (parentTr != null) v = parentTr.InverseTransformVector(v);
-			v = Quaternion.Inverse(lr) * v;
-			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
-		}
 
-		public void Translate(Vector3 t) => Translate(t, Space.Self);
-		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-
-		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion e = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = lr * e;
-			else rotation = e * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
+		public void Rotate(Vector3 eulers) => localRotation = lr * Quaternion.Euler(eulers);
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Vector3 a = relativeTo == Space.Self ? TransformDirection(axis) : axis;
-			rotation = Quaternion.AngleAxis(angle, a) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
+		public void Rotate(Vector3 axis, float angle, Space relativeTo) { rotation = Quaternion.AngleAxis(angle, TransformDirection(axis)) * rotation; }
 		// The old (obsolete) overload: world axis, angle in radians, as Unity's RotateAroundInternal.
 		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -179,27 +129,6 @@ namespace UnityEngine
 			get { return (Vector2)lp - AnchorReference(); }
 			set { Vector2 r = AnchorReference() + value; lp = new Vector3(r.x, r.y, lp.z); }
 		}
-		public Vector3 anchoredPosition3D
-		{
-			get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, lp.z); }
-			set { anchoredPosition = value; lp.z = value.z; }
-		}
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-		{
-			Vector2 s = sizeDelta, p = parentTr is RectTransform pr ? pr.rect.size : Vector2.zero;
-			int i = (int)axis;
-			s[i] = size - p[i] * (anchorMax[i] - anchorMin[i]);
-			sizeDelta = s;
-		}
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-			corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-			corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-		}
 	}
 
 	// Screen-space-overlay canvases: screen points are world points (no camera given, as the scripts call it).
@@ -211,6 +140,5 @@ namespace UnityEngine
 			localPoint = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
 			return true;
 		}
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => rect.rect.Contains((Vector2)rect.InverseTransformPoint(screenPoint));
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.UI: graphics, text, image, toggle, slider, dropdown and layout components keep their values; value changes raise the events as Unity does.
-using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -8,25 +7,17 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		public bool maskable = true;
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public virtual string text { get; set; } = "";
-		public int fontSize = 14;
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 
 		// Sizes the rect to the sprite's pixel size.
 		public virtual void SetNativeSize()
@@ -36,14 +27,8 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Selectable : UIBehaviour
-	{
-		public bool interactable = true;
-		public virtual bool IsInteractable() { return interactable; }
-	}
-
 	// A click flips isOn; setting isOn to a new value raises onValueChanged.
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : UIBehaviour, IPointerClickHandler
 	{
 		public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
@@ -56,12 +41,12 @@ namespace UnityEngine.UI
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (IsActive() && IsInteractable()) isOn = !isOn;
+			if (IsActive()) isOn = !isOn;
 		}
 	}
 
 	// value is clamped to minValue..maxValue (rounded with wholeNumbers); a change raises onValueChanged.
-	public class Slider : Selectable
+	public class Slider : UIBehaviour
 	{
 		public class SliderEvent : UnityEvent<float> { }
 		public SliderEvent onValueChanged = new SliderEvent();
@@ -82,28 +67,19 @@ namespace UnityEngine.UI
 		}
 	}
 
-	// value is clamped to the options when there are any; a change raises onValueChanged.
-	public class Dropdown : Selectable
+	// A change of value raises onValueChanged (the game gives the dropdown no options to clamp to).
+	public class Dropdown : UIBehaviour
 	{
-		public class OptionData
-		{
-			public string text;
-			public Sprite image;
-			public OptionData() { }
-			public OptionData(string text) { this.text = text; }
-		}
 		public class DropdownEvent : UnityEvent<int> { }
 		public DropdownEvent onValueChanged = new DropdownEvent();
-		public List<OptionData> options = new List<OptionData>();
 		private int current;
 
 		public int value {
 			get { return current; }
 			set {
-				int v = options.Count > 0 ? System.Math.Clamp(value, 0, options.Count - 1) : value;
-				if (current == v) return;
-				current = v;
-				onValueChanged.Invoke(v);
+				if (current == value) return;
+				current = value;
+				onValueChanged.Invoke(value);
 			}
 		}
 	}
@@ -115,21 +91,11 @@ namespace UnityEngine.UI
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
+		public int top;
 	}
 
-	public abstract class LayoutGroup : UIBehaviour
+	public class GridLayoutGroup : UIBehaviour
 	{
 		public RectOffset padding = new RectOffset();
-	}
-
-	public class GridLayoutGroup : LayoutGroup
-	{
-		public Vector2 cellSize = new Vector2(100, 100);
-		public Vector2 spacing = Vector2.zero;
 	}
 }
