@@ -10,7 +10,8 @@ public class BackgroundFade : MonoBehaviour {
 	public float targetAlpha = 0.7f;
 
 	/// <summary>
-	/// Cancels running tweens first, then fades in from alpha 0.
+	/// Cancels running tweens first, so re-enabling during a fade-out restarts from alpha 0
+	/// cleanly.
 	/// </summary>
 	private void OnEnable(){
 		LeanTween.cancel(gameObject);
@@ -23,22 +24,12 @@ public class BackgroundFade : MonoBehaviour {
 		bg.color = col;
 	}
 
-	/// <summary>
-	/// Shows the background; during a fade-out (still active, so OnEnable does not run) it stops the
-	/// fade-out and its deactivation and fades back in from the current alpha.
-	/// </summary>
-	public void Enable(){
-		LeanTween.cancel(gameObject);
-		LeanTween.value(gameObject, SetAlpha, bg.color.a, targetAlpha, duration);
-		gameObject.SetActive(true);
-	}
-
 	public void Disable(){
 		LeanTween.cancel(gameObject);
 		// Fades from the current alpha, so a fade-out started mid fade-in does not jump.
 		LeanTween.value(gameObject, SetAlpha, bg.color.a
 		                , 0, duration);
-		// The delayed deactivation is tied to this object, so Enable and OnEnable cancel it.
+		// The delayed deactivation is tied to this object, so the cancel in OnEnable stops it.
 		LeanTween.delayedCall(gameObject, duration, DisableFnk);
 	}
 

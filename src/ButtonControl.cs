@@ -3,19 +3,13 @@ using UnityEngine.EventSystems;
 using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
-/// An on-screen control. A press holds the CrossPlatformInput virtual button buttonName (empty:
-/// the GameObject's name) and sends the name to the vehicles through GameGUIController; a release
+/// An on-screen control. A press holds the CrossPlatformInput virtual button of the GameObject's
+/// name and sends the name to the vehicles through GameGUIController; a release
 /// lets it go. On the analog stick it reports the stick held and passes the pointer to Joystick.
 /// </summary>
 public class ButtonControl : MonoBehaviour
 {
-	public string buttonName;
 	public bool isPressed;
-
-	public string ButtonName
-	{
-		get { return string.IsNullOrEmpty(buttonName) ? gameObject.name : buttonName; }
-	}
 
 	Joystick Stick
 	{
@@ -36,8 +30,8 @@ public class ButtonControl : MonoBehaviour
 			Singleton<GameGUIController>.Instance.LeftJoyStickActiveSet(true);
 			return;
 		}
-		CrossPlatformInputManager.SetButtonDown(ButtonName);
-		Singleton<GameGUIController>.Instance.ButtonPressedSet(ButtonName);
+		CrossPlatformInputManager.SetButtonDown(gameObject.name);
+		Singleton<GameGUIController>.Instance.ButtonPressedSet(gameObject.name);
 	}
 
 	public void OnDrag(PointerEventData pData)
@@ -66,7 +60,7 @@ public class ButtonControl : MonoBehaviour
 			}
 			return;
 		}
-		CrossPlatformInputManager.SetButtonUp(ButtonName);
+		CrossPlatformInputManager.SetButtonUp(gameObject.name);
 	}
 
 	/// <summary>

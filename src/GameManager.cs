@@ -53,8 +53,7 @@ public class GameManager : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			// Awake registers it; a scene being built holds Awake back, so it is called here too (a second call does nothing).
-			new GameObject("GameManager").AddComponent<GameManager>().Awake();
+			new GameObject("GameManager").AddComponent<GameManager>();
 		}
 		return instance;
 	}
@@ -306,7 +305,7 @@ public class GameManager : MonoBehaviour
 
 	public void SetBanner(bool pShow)
 	{
-		if (pShow && useAds)
+		if (pShow)
 		{
 			Advertisement.Banner.Show(bannerPlacement);
 		}
@@ -375,7 +374,7 @@ public class GameManager : MonoBehaviour
 	{
 		ShowAd(rewardPlacement, () =>
 		{
-			SetCurrentStars(0);
+			Singleton<PopUpManager>.Instance.SetNilStars();
 			Singleton<PopUpManager>.Instance.NextLevel();
 		});
 	}

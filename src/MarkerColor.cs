@@ -7,11 +7,9 @@ public class MarkerColor : MonoBehaviour
 {
 	public Color activeColor = Color.green;
 	public Color inactiveColor = Color.white;
-	public bool isActive;
 
 	public void SetColor(bool pActive)
 	{
-		isActive = pActive;
 		Renderer markerRenderer = GetComponent<Renderer>();
 		if (markerRenderer != null && markerRenderer.material != null)
 		{

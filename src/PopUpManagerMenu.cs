@@ -72,7 +72,8 @@ public class PopUpManagerMenu : Singleton<PopUpManagerMenu>
             {
                 shop.gameObject.SetActive(false);
             }
-            background.gameObject.GetComponent<BackgroundFade>().Enable();
+            background.gameObject.SetActive(false);
+            background.gameObject.SetActive(true);
             close.gameObject.SetActive(true);
             settings.gameObject.SetActive(false);
         }

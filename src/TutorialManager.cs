@@ -3,11 +3,8 @@
 /// </summary>
 public class TutorialManager : Singleton<TutorialManager>
 {
-	public int step;
-
 	public void TutorialClick()
 	{
-		step++;
 		MissionManager missionManager = Singleton<MissionManager>.Instance;
 		if (missionManager == null || missionManager.currentMission == null)
 		{

@@ -261,17 +261,6 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 		currentLoad = null;
 	}
 
-	/// <summary>
-	/// Lets go of the load the level releases (a target box taking it), as the other cranes do.
-	/// </summary>
-	public override void ReleaseLoad(LoadBase pLoad)
-	{
-		if (currentLoad == pLoad && currentLoad != null)
-		{
-			DestroyJoint();
-		}
-	}
-
 	public override void Update()
 	{
 		base.Update();

@@ -336,7 +336,7 @@ public class MenuTests
 		Open(gm => { gm.playerLoggedIn = true; Win(1, 17); });
 		Engine.Step(60);
 		Assert.Contains("google play: score 51 to YOUR_LEADERBOARD_ID", reports);
-		Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_1" }, GooglePlayManager.Instance.UnlockedAchievements);
+		Assert.Equal(new[] { "google play: achievement YOUR_ACHIEVEMENT_ID_1" }, reports.Where(r => r.Contains("achievement ")));
 		Do("tap Leaderboard", "tap Achievements");
 		Assert.Contains("google play: show leaderboard YOUR_LEADERBOARD_ID", reports);
 		Assert.Contains("google play: show achievements", reports);

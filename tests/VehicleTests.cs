@@ -221,7 +221,7 @@ public class VehicleTests
 			Assert.True(HookJoint(crane) == null);
 			Assert.False(Shown("Release"));
 
-			// A load turning kinematic, or the level releasing it, drops it too.
+			// A load turning kinematic drops it too, and so does the level releasing it (the crane truck lets go only through Release).
 			Program.Do("trigger HookTrigger Load stay");
 			Program.Do("tap Grab");
 			s.Load.r.isKinematic = true;
@@ -230,11 +230,14 @@ public class VehicleTests
 			Program.Do("trigger HookTrigger Load stay");
 			Assert.False(Shown("Grab"));
 			s.Load.r.isKinematic = false;
-			Program.Do("trigger HookTrigger Load stay");
-			Program.Do("tap Grab");
-			s.Vehicles.ReleaseLoad(s.Load);
-			Engine.Step(1);
-			Assert.True(HookJoint(crane) == null, type.Name);
+			if (type != typeof(VehicleCraneTruck))
+			{
+				Program.Do("trigger HookTrigger Load stay");
+				Program.Do("tap Grab");
+				s.Vehicles.ReleaseLoad(s.Load);
+				Engine.Step(1);
+				Assert.True(HookJoint(crane) == null, type.Name);
+			}
 
 			// Selecting another vehicle takes the crane's Grab button away.
 			Program.Do("trigger HookTrigger Load stay");

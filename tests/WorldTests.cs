@@ -280,8 +280,8 @@ public class WorldTests
 		Do("trigger Truck EasterEgg enter");
 		Assert.False(Program.Find("EasterEgg").activeSelf);
 		Assert.Contains("sound: CelestaUp", reports);
-		Assert.Equal(1, PlayerPrefs.GetInt("Crew_2"));
-		Assert.Equal(2, PlayerPrefs.GetInt("CrewNumber"));
+		Assert.True(GameManager.Instance().IsCrewUnlocked(2));
+		Assert.Equal(2, GameManager.Instance().currentCrewNumber);
 		Assert.Equal(new[] { false, true }, Program.Find("GateKeeper").GetComponentsInChildren<Transform>(true).Skip(1).Select(t => t.gameObject.activeSelf));
 		Assert.Equal("CrewGuy2(Clone)", Program.Find("Visitor").GetComponentsInChildren<Transform>().Skip(1).Single().name);
 		Assert.True(s.Clients.crews[1].activeSelf);

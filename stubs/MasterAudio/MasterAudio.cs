@@ -21,8 +21,6 @@ namespace DarkTonic.MasterAudio
 		/// <summary>Buses muted by MuteBus and not yet unmuted.</summary>
 		public static readonly HashSet<string> MutedBuses = new HashSet<string>();
 		public static bool PlaylistMuted;
-		/// <summary>The volume the playlist was last faded to (the fade itself is not timed).</summary>
-		public static float PlaylistVolume = 1f;
 
 		/// <summary>The scene's MasterAudio object, or null when the scene has none.</summary>
 		public static MasterAudio Instance
@@ -43,7 +41,6 @@ namespace DarkTonic.MasterAudio
 		{
 			MutedBuses.Clear();
 			PlaylistMuted = false;
-			PlaylistVolume = 1f;
 			groups.Clear();
 		}
 
@@ -96,9 +93,9 @@ namespace DarkTonic.MasterAudio
 			PlaylistMuted = false;
 		}
 
+		// The stand-in plays no music: a fade changes nothing.
 		public static void FadePlaylistToVolume(string playlistControllerName, float targetVolume, float fadeTime)
 		{
-			PlaylistVolume = targetVolume;
 		}
 
 		static SoundGroupVariation FreeVariation(string pGroup)

@@ -1,6 +1,5 @@
 // Stand-in for Stan's Assets' analytics, Google Play and sharing services: they report what they were given; sign-in is refused.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class AndroidGoogleAnalytics : SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>
@@ -18,8 +17,6 @@ public class AndroidGoogleAnalytics : SA.Common.Pattern.Singleton<AndroidGoogleA
 
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 {
-	public readonly List<string> UnlockedAchievements = new List<string>();
-
 	/// <summary>Tries to sign in; the answer is always false (refused).</summary>
 	public void LogIn(Action<bool> pOnResult)
 	{
@@ -47,10 +44,6 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 
 	public void UnlockAchievementById(string achievementId)
 	{
-		if (!UnlockedAchievements.Contains(achievementId))
-		{
-			UnlockedAchievements.Add(achievementId);
-		}
 		Engine.Report("google play: achievement " + achievementId);
 	}
 }

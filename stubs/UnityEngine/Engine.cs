@@ -55,8 +55,8 @@ namespace UnityEngine
 
 		public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Frame(); }
 
-		public static void BeginScene() => building++;
-		public static void EndScene()
+		internal static void BeginScene() => building++;
+		internal static void EndScene()
 		{
 			if (building > 0) building--;
 			if (building > 0) return;
