@@ -13,7 +13,7 @@ public class ButtonControl : MonoBehaviour
 
 	Joystick Stick
 	{
-		get { return GetComponentInChildren<Joystick>(); }
+		get { return GetComponentInChildren<Joystick>(true); }
 	}
 
 	public void OnPointerDown(PointerEventData pData)

@@ -83,6 +83,7 @@ public class GameManager : MonoBehaviour
 		useShadows = GetBool("Shadows", useShadows);
 		useEveryPlay = GetBool("Everyplay", useEveryPlay);
 		alternativeSteering = GetBool("AlternativeSteering", alternativeSteering);
+		noSocialWanted = GetBool("NoSocial", noSocialWanted);
 		quality = (QUALITY)PlayerPrefs.GetInt("Quality", (int)quality);
 		currentCrewNumber = PlayerPrefs.GetInt("CrewNumber", currentCrewNumber);
 		if (IsBought(PRODUCT_NOADS) || IsBought(PRODUCT_ALL))
@@ -401,6 +402,12 @@ public class GameManager : MonoBehaviour
 
 	public void LogIn()
 	{
-		GooglePlayManager.Instance.LogIn(ok => playerLoggedIn = ok);
+		// A refused sign-in counts as declined: the menu tries no automatic log-in until one succeeds.
+		GooglePlayManager.Instance.LogIn(ok =>
+		{
+			playerLoggedIn = ok;
+			noSocialWanted = !ok;
+			Keep("NoSocial", ok ? 0 : 1);
+		});
 	}
 }

@@ -82,11 +82,17 @@ public class LevelTests
 		Assert.Equal("04:58", s.Gui.clockTime.text);
 		Assert.Equal(250, s.PopUps.popUpMission.GetComponent<RectTransform>().anchoredPosition.y, 1);
 
-		// The mission button shows the briefing again and takes control away.
+		// The mission button shows the briefing again and takes control away, the held stick too.
+		Program.Do("down Joystick");
+		Program.Do("drag Joystick 0 60");
 		Program.Do("tap Mission");
 		Assert.True(s.Missions.isShowingMessage);
 		Assert.False(s.Truck.isActivated);
 		Assert.False(s.Gui.leftAnalogJoystick.activeSelf);
+		Program.Do("tap PopUpMission");
+		Engine.Step(10);
+		Assert.False(s.Truck.LJSActive);
+		Assert.Equal(0, s.Truck.motor);
 		NoErrors();
 	}
 

@@ -72,11 +72,24 @@ public class MenuTests
 		Assert.False(s.Locker.w2Locked.activeSelf || s.Locker.w3Locked.activeSelf || s.Locker.w4Locked.activeSelf);
 		Assert.True(s.Locker.playButton.activeSelf);
 
-		// A won level counts; the menu on a locked world shows that world's lock instead of play.
+		// A swipe to the left brings the next world, its lock instead of play; to the right the one before.
+		Do("drag TouchControlMenuSwipe -400 0");
+		Assert.Equal(2, Gm.currentWorld);
+		Assert.True(s.Locker.w2Locked.activeSelf);
+		Assert.False(s.Locker.playButton.activeSelf);
+		Engine.Step(300);
+		Assert.True(Vector3.Distance(s.Islands[1].position + new Vector3(-1, 1, -1), s.Camera.transform.position) < 0.01f);
+		Do("drag TouchControlMenuSwipe -400 0", "drag TouchControlMenuSwipe 400 0");
+		Assert.True(s.Locker.w2Locked.activeSelf && !s.Locker.w3Locked.activeSelf);
+		Do("drag TouchControlMenuSwipe 400 0", "drag TouchControlMenuSwipe 400 0");
+		Assert.Equal(1, Gm.currentWorld);
+
+		// A won level counts; the menu opens on the current world.
 		Gm.currentWorld = 2;
 		Win(1, 1, 2);
 		s = Reopen();
 		Assert.Equal("2/360", s.Gui.stars.text);
+		Assert.Equal(s.Islands[1].position + new Vector3(-1, 1, -1), s.Camera.transform.position);
 		Assert.True(s.Locker.w2Locked.activeSelf);
 		Assert.False(s.Locker.playButton.activeSelf);
 		Assert.False(s.Locker.w3Locked.activeSelf);
@@ -327,10 +340,12 @@ public class MenuTests
 		Assert.DoesNotContain(reports, r => r.StartsWith("google play: show"));
 		Assert.False(Gm.playerLoggedIn);
 
-		// Declined social features: no automatic log-in.
-		Open(gm => gm.noSocialWanted = true);
+		// A refused sign-in counts as declined, kept with the settings: no automatic log-in.
+		Reopen();
 		Engine.Step(60);
 		Assert.DoesNotContain("google play: sign-in refused", reports);
+		Do("tap Leaderboard");
+		Assert.Single(reports, "google play: sign-in refused");
 
 		// Signed in: the score is sent, achievements unlocked by stars, the boards shown.
 		Open(gm => { gm.playerLoggedIn = true; Win(1, 17); });
