@@ -231,6 +231,7 @@ public class LevelScene
 		Button("Resume", pause.transform, p, "RemovePause", null, 250, -300);
 		Button("Menu", pause.transform, p, "ReturnToMenu", null, -250, -300);
 		p.skipLevelButtonPause = Button("SkipLevel", pause.transform, p, "SkipLevel", null, 0, -300);
+		p.skipLevelButtonPause.SetActive(false);
 		pause.SetActive(false);
 	}
 

@@ -18,6 +18,7 @@ public class MenuScene
 	public Locker Locker;
 	public LevelPopUp[] Worlds = new LevelPopUp[4];
 	public CrewPopUp Crew;
+	public LocalizeCrewName CrewName;
 	public SettingsPopUp Settings;
 	public ShopPopUp Shop;
 	public QuitPopUp Quit;
@@ -106,6 +107,7 @@ public class MenuScene
 			s.Worlds[i] = WorldPopUp(c, i + 1);
 		}
 		s.Crew = CrewPopUp(c, s.Gui);
+		s.CrewName = s.Crew.GetComponentInChildren<LocalizeCrewName>(true);
 		s.Settings = SettingsPopUp(c);
 		s.Shop = PopUp<ShopPopUp>(c, "PopUpShop", POPUPTYPEMENU.SHOP);
 		Button("BuyAllShop", s.Shop.transform, s.Gui, "BuyAll", null, 0, 100);
@@ -153,6 +155,7 @@ public class MenuScene
 		OnClick click = Add<OnClick>(go);
 		click.target = button;
 		click.method = "LoadLevel";
+		Add<RenameCrew>(go);
 		button.number = Label("Number", go.transform).gameObject;
 		string[] states = System.Enum.GetNames(typeof(LEVELBUTTONSTATE));
 		button.buttonStates = new GameObject[states.Length];
@@ -211,5 +214,18 @@ public class MenuScene
 		set.alternativeSteer.onValueChanged.AddListener(set.SetAlternativeSteer);
 		set.quality.onValueChanged.AddListener(set.SetQuality);
 		return set;
+	}
+}
+
+/// <summary>
+/// The level button's second On Click entry: LocalizeCrewName.SetName on the crew pop-up's CrewName,
+/// so the pop-up the button opens names the current crew. A prefab can't hold the scene's object,
+/// so the entry calls the menu built last.
+/// </summary>
+public class RenameCrew : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
+{
+	public void OnPointerClick(UnityEngine.EventSystems.PointerEventData pData)
+	{
+		SceneKit.Menu.CrewName.SetName();
 	}
 }

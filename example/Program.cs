@@ -39,6 +39,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 	static readonly HashSet<GameObject> roots = new HashSet<GameObject>();
 	static Dictionary<GameObject, View> before = new Dictionary<GameObject, View>();
 	static bool sceneChanged;
+	static readonly List<string> additive = new List<string>();
 
 	public static void Main(string[] pArgs)
 	{
@@ -54,7 +55,15 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 			Console.WriteLine("  " + line);
 			quit |= line == "quit";
 		};
-		SceneManager.sceneLoaded += (scene, mode) => sceneChanged |= mode == LoadSceneMode.Single;
+		SceneManager.sceneLoaded += (scene, mode) =>
+		{
+			// An additive scene (a level's extra part) is only noted: the host builds nothing for it.
+			if (mode == LoadSceneMode.Additive)
+			{
+				additive.Add(scene.name);
+			}
+			sceneChanged |= mode == LoadSceneMode.Single;
+		};
 		SceneManager.LoadScene(1);
 		Engine.Step(1);
 		Show();
@@ -442,6 +451,11 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 			sceneChanged = false;
 			before = new Dictionary<GameObject, View>();
 		}
+		foreach (string name in additive)
+		{
+			Console.WriteLine("  scene: " + name + " (additive)");
+		}
+		additive.Clear();
 		foreach (GameObject go in order)
 		{
 			View v = now[go];
