@@ -321,11 +321,16 @@ public class LevelScene
 		GameObject go = Go(pName, null, pPosition);
 		Add<Rigidbody>(go).mass = 200;
 		Add<BoxCollider>(go);
-		LoadNormal load = Add<LoadNormal>(go);
-		GameObject point = Go("TargetPoint", go.transform);
+		return AddTargetPoint(Add<LoadNormal>(go));
+	}
+
+	/// <summary>The TargetPoint child that target boxes detect a load by.</summary>
+	public static T AddTargetPoint<T>(T pLoad) where T : LoadBase
+	{
+		GameObject point = Go("TargetPoint", pLoad.transform);
 		Add<BoxCollider>(point).isTrigger = true;
-		Add<TargetPoint>(point).load = load;
-		return load;
+		Add<TargetPoint>(point).load = pLoad;
+		return pLoad;
 	}
 
 	/// <summary>A target zone for the loads: one TargetBox trigger, eight coloured corners and a symbol.</summary>

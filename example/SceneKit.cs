@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Builds scene objects in code the way a scene file holds them, and hooks the scene builders to
 /// SceneManager: build index 1 ("Menu") is the menu, any other scene name is a level (the second
-/// level of world 1 is the fun park, see WorldProps).
+/// level of world 1 is the fun park, see WorldProps; the four after it are the yards, see Yards).
 /// </summary>
 public static class SceneKit
 {
@@ -50,9 +50,23 @@ public static class SceneKit
 		else
 		{
 			Level = LevelScene.Build();
-			if (pScene.name == "Level_1_2")
+			switch (pScene.name)
 			{
-				WorldProps.FunPark(Level);
+				case "Level_1_2":
+					WorldProps.FunPark(Level);
+					break;
+				case "Level_1_3":
+					Yards.CraneYard(Level);
+					break;
+				case "Level_1_4":
+					Yards.BuildingSite(Level);
+					break;
+				case "Level_1_5":
+					Yards.Harbour(Level);
+					break;
+				case "Level_1_6":
+					Yards.RailwayAndRoad(Level);
+					break;
 			}
 			OnLevel?.Invoke(Level);
 		}

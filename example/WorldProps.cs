@@ -157,12 +157,18 @@ public static class WorldProps
 		return Add<CrewPosition>(Go(pName, null, pPosition));
 	}
 
-	/// <summary>Water, a windmill, a waving flag, a power line between two poles, and debris that clears itself.</summary>
-	public static void AddScenery(Vector3 pPosition)
+	/// <summary>Moving water; boats float on it (the water surface is y = 0).</summary>
+	public static void AddWater(Vector3 pPosition)
 	{
 		GameObject water = Go("Water", null, pPosition);
 		Add<MeshRenderer>(water).sharedMaterial = new Material(Shader.Find("Standard")) { name = "Water" };
 		Add<WaterMove>(water);
+	}
+
+	/// <summary>Water, a windmill, a waving flag, a power line between two poles, and debris that clears itself.</summary>
+	public static void AddScenery(Vector3 pPosition)
+	{
+		AddWater(pPosition);
 		Add<SpinAnimation>(Go("Windmill", null, pPosition + new Vector3(10, 5, 0)));
 		AnimationTilt flag = Add<AnimationTilt>(Go("Flag", null, pPosition + new Vector3(-10, 3, 0)));
 		flag.to = new Vector3(0, 0, 20);
