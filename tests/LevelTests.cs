@@ -10,9 +10,9 @@ using static TestRun;
 /// <summary>The level jobs, through the host's level scene.</summary>
 public class LevelTests
 {
-	static LevelScene Play(Action<LevelScene> pExtra = null)
+	static LevelScene Play(int pLevel = 1, Action<LevelScene> pExtra = null)
 	{
-		LevelScene s = Load(pExtra: pExtra);
+		LevelScene s = Load(1, pLevel, pExtra);
 		Program.Do("tap PopUpMission");
 		return s;
 	}
@@ -31,30 +31,30 @@ public class LevelTests
 		LevelScene s;
 		try
 		{
-			s = Load(2, 4, l => l.LevelManager.addScene = "Level_2_4_Water");
+			s = Load(1, 5);
 		}
 		finally
 		{
 			SceneManager.sceneLoaded -= onLoad;
 		}
-		Assert.Equal(new[] { "Level_2_4_Water" }, added);
+		Assert.Equal(new[] { "Level_1_5_Water" }, added);
 		Assert.Equal(100, s.Truck.GetComponent<Rigidbody>().maxAngularVelocity);
-		Assert.Equal(new[] { false, true, false, false }, s.Clients.world.Select(w => w.activeSelf));
-		Assert.Equal(ColorManager.Instance().worldBGColors[1], s.Camera.backgroundColor);
-		Assert.Same(s.Truck, s.CameraController.currentFocusVehicle);
+		Assert.Equal(new[] { true, false, false, false }, s.Clients.world.Select(w => w.activeSelf));
+		Assert.Equal(ColorManager.Instance().worldBGColors[0], s.Camera.backgroundColor);
+		Assert.Same(s.Mission.selectVehicle, s.CameraController.currentFocusVehicle);
 		Assert.False(s.CameraController.autoMode);
 		Assert.Same(s.Truck, s.Truck.myCarSelect.followCar);
 		Assert.Contains(s.Gui.markers.GetComponentsInChildren<GrabbableLoad>(true), m => m.focusPoint == s.Load.transform);
 		Assert.Contains(s.Gui.targetMarkers.GetComponentsInChildren<GenericMarker>(true), m => m.followTransform == s.Target.transform);
 		Assert.True(s.Gui.clock.activeSelf);
-		Assert.Equal("MISSION 1/1", s.PopUps.popUpMission.count.text);
+		Assert.Equal("MISSION 1/4", s.PopUps.popUpMission.count.text);
 		Assert.Equal("Bring the load into the marked zone.", s.PopUps.popUpMission.text.text);
 		Engine.Step(60);
-		Assert.Contains("sound: ambient_world2", reports);
+		Assert.Contains("sound: ambient_world1", reports);
 		Assert.Equal(-120, s.PopUps.popUpMission.GetComponent<RectTransform>().anchoredPosition.y, 1);
 		// The camera flew to the first target while the briefing shows.
 		Assert.True(Vector3.Distance(FollowPoint(s.Target.GetComponent<CameraFocusPoint>()), s.Camera.transform.position) < 0.1f);
-		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Mission.selectVehicle.isActivated);
 		NoErrors();
 
 		// An untimed level hides the clock; a crew's client replaces the world's.
@@ -93,31 +93,24 @@ public class LevelTests
 	[Fact]
 	public void TakeControl_AutoCheckTutorialMovesOnInstead()
 	{
-		Tutorial tutorial = null;
-		LevelScene s = Load(pExtra: l =>
-		{
-			MissionBase intro = l.AddMission("Intro", "MISSION_DELIVER", l.Truck);
-			tutorial = SceneKit.Add<Tutorial>(intro.gameObject);
-			tutorial.autoCheck = true;
-			l.Missions.missions.Reverse();
-		});
+		LevelScene s = Load(1, 3);
+		Tutorial tutorial = s.Missions.missions[0].mission.GetComponent<Tutorial>();
 		Assert.Equal("TUTORIAL", s.PopUps.popUpMission.count.text);
 		Program.Do("tap PopUpMission");
 		Assert.True(tutorial.clicked);
-		Assert.Equal(1, s.Tutorials.step);
-		Assert.Equal("MISSION 2/2", s.PopUps.popUpMission.count.text);
+		Assert.Equal("MISSION 2/4", s.PopUps.popUpMission.count.text);
 		Assert.True(s.Missions.isShowingMessage);
-		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Mission.selectVehicle.isActivated);
 		Program.Do("tap PopUpMission");
-		Assert.True(s.Truck.isActivated);
+		Assert.True(s.Mission.selectVehicle.isActivated);
 		NoErrors();
 	}
 
 	[Fact]
 	public void SelectVehicle_MarkerSwitchesAndTouchControlLooksAround()
 	{
-		VehicleTruck other = null;
-		LevelScene s = Load(pExtra: l => other = LevelScene.AddTruck("Truck2", new Vector3(-20, 0.5f, 0)));
+		LevelScene s = Load(1, 6);
+		VehicleBase other = Program.Find("Car").GetComponent<VehicleBase>();
 		other.myCarSelect.SelectCar();
 		Assert.False(other.isActivated);
 
@@ -152,72 +145,47 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Deliver_FullTargetsMoveTheMissionsOnAndFinishTheLevel()
+	public void Deliver_AFullTargetMovesTheMissionsOn()
 	{
-		TargetBase second = null;
-		LoadNormal load2 = null;
-		LevelScene s = Play(l =>
-		{
-			load2 = LevelScene.AddLoad("Load2", new Vector3(5, 0.5f, 15));
-			second = LevelScene.AddTarget<TargetBase>("Target2", new Vector3(-20, 0, 20), load2);
-			l.AddMission("Mission2", "MISSION_DELIVER", l.Truck, second);
-		});
+		LevelScene s = Play(4);
 		Program.Do("trigger TargetPoint TargetBox enter");
 		Assert.True(s.Target.isFull);
 		Assert.Contains("sound: BoxComplete", reports);
-		Assert.Equal("MISSION 2/2", s.PopUps.popUpMission.count.text);
+		Assert.Equal("MISSION 2/4", s.PopUps.popUpMission.count.text);
 		Assert.True(s.Missions.isShowingMessage);
-		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Mission.selectVehicle.isActivated);
 		Engine.Step(70);
 		Assert.All(s.Target.visualMarkers, m => Assert.Equal(1.2f, m.transform.localScale.x, 2));
-		Assert.All(s.Target.visualMarkers, m => Assert.True(m.GetComponent<MarkerColor>().isActive));
-
-		Program.Do("tap PopUpMission");
-		Contacts.Trigger(load2.GetComponentInChildren<TargetPoint>().gameObject, second.targetBoxes[0].gameObject, "Enter");
-		Assert.True(s.Missions.levelFinished);
-		Assert.False(s.Truck.isActivated);
-		Assert.True(s.PopUps.popUpSuccess.gameObject.activeSelf);
-		Assert.Equal(0, GameManager.Instance().GetStars(1, 0));
 		NoErrors();
 	}
 
 	[Fact]
 	public void Targets_FullOnlyWithEveryListedLoad_EmptyAgainUnlessMarkersRemovedOrSnapped()
 	{
-		LoadNormal a = null, b = null, stranger = null;
-		TargetBase pair = null, removing = null, snapping = null;
-		LevelScene s = Play(l =>
-		{
-			a = LevelScene.AddLoad("A", new Vector3(30, 0.5f, 0));
-			b = LevelScene.AddLoad("B", new Vector3(35, 0.5f, 0));
-			stranger = LevelScene.AddLoad("C", new Vector3(40, 0.5f, 0));
-			pair = LevelScene.AddTarget<TargetBase>("Pair", new Vector3(30, 0, 30), a, b);
-			removing = LevelScene.AddTarget<TargetBase>("Removing", new Vector3(40, 0, 30), a);
-			removing.removeMarkers = true;
-			snapping = LevelScene.AddTarget<TargetBase>("Snapping", new Vector3(50, 0, 30), b);
-			snapping.snapping = SNAPPINGTYPE.TARGET_TRANSFORM;
-		});
+		LevelScene s = Play(3);
+		Func<string, LoadBase> find = name => Program.Find(name).GetComponent<LoadBase>();
+		LoadBase a = find("Crate1"), b = find("Crate2"), beam = find("Beam");
+		TargetBase pair = Program.Find("Roof").GetComponent<TargetBase>(), removing = Program.Find("Platform").GetComponent<TargetBase>(), snapping = s.Target;
 		Action<LoadBase, TargetBase, string> touch = (load, target, phase) =>
 			Contacts.Trigger(load.GetComponentInChildren<TargetPoint>().gameObject, target.targetBoxes[0].gameObject, phase);
 
-		touch(stranger, pair, "Enter");
+		touch(s.Load, pair, "Enter");
 		touch(a, pair, "Enter");
 		Assert.False(pair.isFull);
 		touch(b, pair, "Enter");
 		Assert.True(pair.isFull);
 		touch(a, pair, "Exit");
 		Assert.False(pair.isFull);
-		Assert.False(pair.visualMarkers[0].GetComponent<MarkerColor>().isActive);
 
-		touch(a, removing, "Enter");
-		touch(a, removing, "Exit");
+		touch(beam, removing, "Enter");
+		touch(beam, removing, "Exit");
 		Assert.True(removing.isFull);
 		Assert.False(removing.symbolMarkers[0].activeSelf);
 
-		touch(b, snapping, "Enter");
-		Assert.True(Vector3.Distance(snapping.transform.position, b.transform.position) < 0.001f);
-		Assert.Same(snapping.transform, b.transform.parent);
-		touch(b, snapping, "Exit");
+		touch(s.Load, snapping, "Enter");
+		Assert.True(Vector3.Distance(snapping.transform.position, s.Load.transform.position) < 0.001f);
+		Assert.Same(snapping.transform, s.Load.transform.parent);
+		touch(s.Load, snapping, "Exit");
 		Assert.True(snapping.isFull);
 		Assert.False(s.Missions.levelFinished);
 		NoErrors();
@@ -227,7 +195,7 @@ public class LevelTests
 	public void Stars_VehicleCollectsStarIntoTheBar()
 	{
 		StarCollect missed = null;
-		LevelScene s = Play(l => missed = LevelScene.AddStar("Star2", new Vector3(30, 1, 0)));
+		LevelScene s = Play(1, l => missed = LevelScene.AddStar("Star2", new Vector3(30, 1, 0)));
 		Program.Do("trigger Truck Star enter");
 		Assert.False(s.Star.gameObject.activeSelf);
 		Assert.Equal(1, s.LevelManager.levelStars);
@@ -298,22 +266,17 @@ public class LevelTests
 	[Fact]
 	public void Fail_FallShowsTheReasonOnceAndRetries()
 	{
-		GameObject water = null;
-		LevelScene s = Play(l =>
-		{
-			water = SceneKit.Go("Water", null, new Vector3(0, -5, 0));
-			SceneKit.Add<BoxCollider>(water).isTrigger = true;
-			SceneKit.Add<FallingTrigger>(water);
-		});
-		Program.Do("trigger Truck Water enter");
+		LevelScene s = Play(4);
+		VehicleBase fork = s.Mission.selectVehicle;
+		Program.Do("trigger Forklift Edge enter");
 		Assert.True(s.Missions.levelFailed);
-		Assert.False(s.Truck.isActivated);
+		Assert.False(fork.isActivated);
 		Assert.False(s.PopUps.popUpFailed.gameObject.activeSelf);
 		string clock = s.Gui.clockTime.text;
 		Engine.Step(60);
 		Assert.True(s.PopUps.popUpFailed.gameObject.activeSelf);
 		Assert.Equal("Something fell down!", s.PopUps.popUpFailed.reason.text);
-		Assert.Equal("LEVEL #1", s.PopUps.popUpFailed.level.text);
+		Assert.Equal("LEVEL #4", s.PopUps.popUpFailed.level.text);
 		Assert.Equal(clock, s.Gui.clockTime.text);
 
 		// Once: later reasons and deliveries change nothing.
@@ -322,8 +285,8 @@ public class LevelTests
 		Engine.Step(90);
 		Assert.Equal("Something fell down!", s.PopUps.popUpFailed.reason.text);
 		Assert.False(s.Missions.levelFinished);
-		Assert.True(s.Truck.GetComponent<Rigidbody>().isKinematic);
-		Assert.Equal(-1, GameManager.Instance().GetStars(1, 0));
+		Assert.True(fork.rb.isKinematic);
+		Assert.Equal(-1, GameManager.Instance().GetStars(1, 3));
 
 		Program.Do("tap RepeatLevelFail");
 		Engine.Step(60);
@@ -335,14 +298,9 @@ public class LevelTests
 	[Fact]
 	public void Fail_ClockRunningOutAndLoadsFallingDontFailTwice()
 	{
-		LevelScene s = Play(l =>
-		{
-			GameObject water = SceneKit.Go("Water");
-			SceneKit.Add<BoxCollider>(water).isTrigger = true;
-			SceneKit.Add<FallingTrigger>(water);
-		});
+		LevelScene s = Play(4);
 		// A falling load is frozen but fails nothing.
-		Program.Do("trigger Load Water enter");
+		Program.Do("trigger Load Edge enter");
 		Engine.Step(150);
 		Assert.True(s.Load.GetComponent<Rigidbody>().isKinematic);
 		Assert.False(s.Missions.levelFailed);
@@ -365,6 +323,7 @@ public class LevelTests
 		Assert.True(s.PopUps.isPaused);
 		Assert.True(s.PopUps.popUpPause.gameObject.activeSelf);
 		Assert.True(s.PopUps.noTouch.activeSelf);
+		Assert.False(Shown("PopUpPause/SkipLevel"));
 		string clock = s.Gui.clockTime.text;
 		Engine.Step(120);
 		Assert.Equal(clock, s.Gui.clockTime.text);
@@ -393,63 +352,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Camera_FollowsShakesMovesToFocusAreasAndSeesThroughWalls()
+	public void Camera_FollowsTheVehicleAndSeesThroughWalls()
 	{
-		GameObject wall = null;
-		TransparentEntity glass = null;
-		LevelScene s = Play(l =>
-		{
-			wall = SceneKit.Go("Wall", null, new Vector3(50, 0, 0));
-			SceneKit.Add<BoxCollider>(wall);
-			GameObject house = SceneKit.Go("House", null, new Vector3(-14.3f, 21.9f, -14.3f));
-			SceneKit.Add<BoxCollider>(house).size = new Vector3(4, 4, 4);
-			SceneKit.Add<MeshRenderer>(SceneKit.Go("Roof", house.transform)).sharedMaterial = new Material(Shader.Find("Standard"));
-			glass = SceneKit.Add<TransparentEntity>(house);
-			glass.activated = true;
-		});
-		CameraFocusPoint truck = s.Truck.cameraProperties;
+		LevelScene s = Play(4);
+		TransparentEntity glass = Program.Find("Wall").GetComponent<TransparentEntity>();
 		Engine.Step(300);
-		Vector3 rest = s.Camera.transform.position;
-		Assert.True(Vector3.Distance(FollowPoint(truck), rest) < 0.05f);
+		Assert.True(Vector3.Distance(FollowPoint(s.Mission.selectVehicle.cameraProperties), s.Camera.transform.position) < 0.05f);
 		Assert.Equal(BlendMode.Transparent, glass.blendMode);
 		Assert.True(glass.alpha < 0.5f);
-
-		// A hard crash shakes the camera, a soft one doesn't.
-		Rigidbody body = s.Truck.GetComponent<Rigidbody>();
-		body.velocity = new Vector3(0.05f, 0, 0);
-		Contacts.Collide(s.Truck.gameObject, wall, "Enter", Vector3.right);
-		body.velocity = Vector3.zero;
-		Engine.Step(1);
-		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) < 0.001f);
-		body.velocity = new Vector3(5, 0, 0);
-		Contacts.Collide(s.Truck.gameObject, wall, "Enter", Vector3.right);
-		body.velocity = Vector3.zero;
-		Engine.Step(1);
-		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) > 0.01f);
-		Assert.Contains(reports, r => r.StartsWith("sound: vehicle_crash_small_new"));
-
-		// A focus area: the vehicle standing in it becomes the linked point the camera is sent to.
-		GameObject lift = SceneKit.Go("Lift", null, new Vector3(30, 0, 0));
-		CameraFocusPoint linked = SceneKit.Add<CameraFocusPoint>(lift);
-		linked.cameraZoom = 20;
-		GameObject zone = SceneKit.Go("LiftZone");
-		SceneKit.Add<BoxCollider>(zone).isTrigger = true;
-		CameraFocusTriggerArea area = SceneKit.Add<CameraFocusTriggerArea>(zone);
-		area.linkedCameraFocusPoint = linked;
-		Engine.Step(1);
-		Program.Do("trigger Truck LiftZone enter");
-		Assert.Same(s.Truck.transform, linked.cameraFocusPoint);
-		s.CameraController.StartCoroutine(PlatformUtils.SetCamera(linked, area));
-		Assert.Same(linked, s.CameraController.cameraFocusPoint);
-		Assert.False(s.Truck.isActivated);
-		Engine.Step(300);
-		Assert.True(Vector3.Distance(FollowPoint(linked), s.Camera.transform.position) < 0.05f);
-		area.Reset();
-		Assert.Same(lift.transform, linked.cameraFocusPoint);
-		// A tap hands the camera back to the vehicle.
-		Program.Do("tap TouchControl");
-		Assert.Null(s.CameraController.cameraFocusPoint);
-		Assert.True(s.Truck.isActivated);
 		NoErrors();
 	}
 

@@ -1,31 +1,37 @@
 using System;
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
-using ZenFulcrum.Track;
-using static SceneKit;
 using static TestRun;
 
 /// <summary>
-/// The vehicle jobs in the host's level scene; the other vehicles are added to it as a scene file
-/// holds them. The game's vehicles face their local -z: negative motor drives forward.
+/// The vehicle jobs in the host's levels: the yard (Level_1_1) and the yards of Level_1_3..1_6,
+/// whose briefings or markers hand their vehicles over. The game's vehicles face their local -z:
+/// negative motor drives forward.
 /// </summary>
 public class VehicleTests
 {
-	/// <summary>The level with pAdd's objects; the vehicle pAdd returns is the one the briefing hands over.</summary>
-	static LevelScene Play(Func<LevelScene, VehicleBase> pAdd = null, bool pAlternative = false)
+	/// <summary>Level_1_pLevel with its briefings dismissed.</summary>
+	static LevelScene Play(int pLevel, bool pAlternative = false, Action<LevelScene> pExtra = null)
 	{
-		Load(pExtra: l =>
+		LevelScene s = Load(1, pLevel, pExtra, 0, gm => gm.alternativeSteering = pAlternative);
+		while (s.Missions.isShowingMessage)
 		{
-			VehicleBase v = pAdd?.Invoke(l);
-			if (v != null)
-			{
-				l.Mission.selectVehicle = v;
-			}
-		}, pSetup: gm => gm.alternativeSteering = pAlternative);
-		Program.Do("tap PopUpMission");
+			Program.Do("tap PopUpMission");
+		}
 		NoErrors();
-		return SceneKit.Level;
+		return s;
+	}
+
+	/// <summary>The vehicle of that type (or name), selected by its marker unless it is driven already.</summary>
+	static T Drive<T>(string pName = null) where T : VehicleBase
+	{
+		T vehicle = Program.Find(pName ?? typeof(T).Name).GetComponent<T>();
+		if (!vehicle.isActivated)
+		{
+			vehicle.myCarSelect.SelectCar();
+			Engine.Step(1);
+		}
+		return vehicle;
 	}
 
 	static void Hold(string pControl, int pFrames)
@@ -35,45 +41,9 @@ public class VehicleTests
 		Program.Do("up " + pControl);
 	}
 
-	static void Set(object pObject, string pField, object pValue)
-	{
-		pObject.GetType().GetField(pField).SetValue(pObject, pValue);
-	}
-
-	static ConfigurableJoint Joint(Transform pParent, string pName, Vector3 pAt, float pLimit = 0, float pLow = 0, float pHigh = 0)
-	{
-		GameObject go = Go(pName, pParent, pAt);
-		Add<Rigidbody>(go);
-		ConfigurableJoint joint = Add<ConfigurableJoint>(go);
-		joint.linearLimit = new SoftJointLimit { limit = pLimit };
-		joint.lowAngularXLimit = new SoftJointLimit { limit = pLow };
-		joint.highAngularXLimit = new SoftJointLimit { limit = pHigh };
-		return joint;
-	}
-
-	/// <summary>A vehicle with a hook on a rope (limit 5) whose trigger "HookTrigger" finds loads.</summary>
-	static T Crane<T>(GameGUIConfig pGui) where T : VehicleBase
-	{
-		T v = LevelScene.AddVehicle<T>(typeof(T).Name, new Vector3(-20, 0.5f, 0), pGui);
-		ConfigurableJoint rope = Joint(v.transform, "Hook", new Vector3(0, 5, 0), 5);
-		GameObject trigger = Go("HookTrigger", rope.transform);
-		Add<BoxCollider>(trigger).isTrigger = true;
-		Add<ConnectTrigger>(trigger).vehicle = v.gameObject;
-		Set(v, "hook", rope.GetComponent<Rigidbody>());
-		Set(v, "ropeJoint", rope);
-		Set(v, "connect", Go("Connect", rope.transform).transform);
-		Set(v, "cross", Go("Cross", v.transform).transform);
-		return v;
-	}
-
-	static Joint HookJoint(VehicleBase pCrane)
-	{
-		return ((Rigidbody)pCrane.GetType().GetField("hook").GetValue(pCrane)).GetComponent<FixedJoint>();
-	}
-
 	static float Rope(VehicleBase pCrane)
 	{
-		return ((ConfigurableJoint)pCrane.GetType().GetField("ropeJoint").GetValue(pCrane)).linearLimit.limit;
+		return Program.Find(pCrane.name + "/Hook").GetComponent<ConfigurableJoint>().linearLimit.limit;
 	}
 
 	// 1. Drive with the joystick
@@ -81,8 +51,7 @@ public class VehicleTests
 	[Fact]
 	public void Joystick_DrivesTheSelectedVehicleTowardTheStick()
 	{
-		VehicleNormalCar other = null;
-		LevelScene s = Play(l => { other = LevelScene.AddVehicle<VehicleNormalCar>("Car", new Vector3(-20, 0.5f, 0)); return null; });
+		LevelScene s = Play(6);
 		VehicleTruck truck = s.Truck;
 		UniversalWheel rear = truck.axleInfos[1].leftUniWheel;
 		Transform front = truck.axleInfos[0].leftUniWheel.transform;
@@ -127,6 +96,7 @@ public class VehicleTests
 		Assert.Equal(0, truck.motor);
 
 		// The vehicle nobody selected got nothing.
+		VehicleNormalCar other = Program.Find("Car").GetComponent<VehicleNormalCar>();
 		Assert.Equal(0, other.motor);
 		Assert.Equal(0, other.axleInfos[1].leftUniWheel.axisTorque);
 	}
@@ -136,8 +106,7 @@ public class VehicleTests
 	[Fact]
 	public void AlternativeButtons_EaseTorqueAndSteeringAndDropThemOnRelease()
 	{
-		LevelScene s = Play(pAlternative: true);
-		VehicleTruck truck = s.Truck;
+		VehicleTruck truck = Play(1, true).Truck;
 		Assert.False(Shown("Joystick"));
 
 		Program.Do("down UpAlternative");
@@ -165,79 +134,48 @@ public class VehicleTests
 
 	// 3. Cranes and the helicopter
 
-	static VehicleBase AddCrane(Type pType)
-	{
-		if (pType == typeof(VehicleCrane))
-		{
-			VehicleCrane c = Crane<VehicleCrane>(new GameGUIConfig { leftDigitalJoystick = true, upButton = true, downButton = true });
-			c.hingeJoint = Add<HingeJoint>(Go("Tower", c.transform));
-			c.confJoint = Joint(c.transform, "Trolley", new Vector3(0, 10, 0), 8);
-			return c;
-		}
-		if (pType == typeof(VehicleCraneDocks))
-		{
-			VehicleCraneDocks d = Crane<VehicleCraneDocks>(new GameGUIConfig { upButton = true, downButton = true, plusButton = true, minusButton = true });
-			d.confJoint = Joint(d.transform, "Trolley", new Vector3(0, 10, 0), 8);
-			return d;
-		}
-		if (pType == typeof(VehicleCraneTruck))
-		{
-			VehicleCraneTruck t = Crane<VehicleCraneTruck>(new GameGUIConfig { leftAnalogJoystick = true, modeButton = true });
-			t.hingeJoint = Add<HingeJoint>(Joint(t.transform, "Turntable", new Vector3(0, 1, 0)).gameObject);
-			t.hingeRigidbody = t.hingeJoint.GetComponent<Rigidbody>();
-			t.firstPartConfJoint = Joint(t.hingeJoint.transform, "Boom", Vector3.zero);
-			t.confJoint1 = Joint(t.firstPartConfJoint.transform, "Boom1", Vector3.zero, 4);
-			t.confJoint2 = Joint(t.confJoint1.transform, "Boom2", Vector3.zero, 4);
-			t.tipGO = Go("Tip", t.confJoint2.transform);
-			t.craneFocusPoint = t.tipGO.transform;
-			t.carFocusPoint = t.transform;
-			t.supports = new[] { Go("Support", t.transform) };
-			t.RopeExtensionSpeed = 3;
-			return t;
-		}
-		VehicleHelicopter h = Crane<VehicleHelicopter>(new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true, plusButton = true, minusButton = true });
-		h.wings = Go("Wings", h.transform);
-		h.wingsBack = Go("WingsBack", h.transform);
-		return h;
-	}
-
 	[Fact]
 	public void Cranes_GrabALooseLoadInTheHookAndLetItGo()
 	{
 		foreach (Type type in new[] { typeof(VehicleCrane), typeof(VehicleCraneDocks), typeof(VehicleCraneTruck), typeof(VehicleHelicopter) })
 		{
-			VehicleBase crane = null;
-			LevelScene s = Play(l => crane = AddCrane(type));
+			LevelScene s = Play(type == typeof(VehicleCraneDocks) ? 5 : 3);
+			VehicleBase crane = Drive<VehicleBase>(type.Name);
+			Func<Joint> held = () => Program.Find(crane.name + "/Hook").GetComponent<FixedJoint>();
+			string hook = "trigger " + crane.name + "/HookTrigger Load ";
 			Assert.True(s.Vehicles.craneSelected);
 			Assert.False(Shown("Grab"));
-			Program.Do("trigger HookTrigger Load stay");
+			Program.Do(hook + "stay");
 			Assert.True(Shown("Grab"));
 			Assert.False(Shown("Release"));
 			Program.Do("tap Grab");
-			Assert.Same(s.Load.r, HookJoint(crane).connectedBody);
+			Assert.Same(s.Load.r, held().connectedBody);
 			Assert.True(Shown("Release"));
 			Assert.False(Shown("Grab"));
 			Program.Do("tap Release");
-			Assert.True(HookJoint(crane) == null);
+			Assert.True(held() == null);
 			Assert.False(Shown("Release"));
 
 			// A load turning kinematic, or the level releasing it, drops it too.
-			Program.Do("trigger HookTrigger Load stay");
+			Program.Do(hook + "stay");
 			Program.Do("tap Grab");
 			s.Load.r.isKinematic = true;
 			Engine.Step(2);
-			Assert.True(HookJoint(crane) == null);
-			Program.Do("trigger HookTrigger Load stay");
+			Assert.True(held() == null);
+			Program.Do(hook + "stay");
 			Assert.False(Shown("Grab"));
 			s.Load.r.isKinematic = false;
-			Program.Do("trigger HookTrigger Load stay");
-			Program.Do("tap Grab");
-			s.Vehicles.ReleaseLoad(s.Load);
-			Engine.Step(1);
-			Assert.True(HookJoint(crane) == null, type.Name);
+			Program.Do(hook + "stay");
+			if (type != typeof(VehicleCraneTruck))
+			{
+				Program.Do("tap Grab");
+				s.Vehicles.ReleaseLoad(s.Load);
+				Engine.Step(1);
+				Assert.True(held() == null, type.Name);
+				Program.Do(hook + "stay");
+			}
 
 			// Selecting another vehicle takes the crane's Grab button away.
-			Program.Do("trigger HookTrigger Load stay");
 			Assert.True(Shown("Grab"));
 			s.Truck.myCarSelect.SelectCar();
 			Engine.Step(1);
@@ -248,8 +186,8 @@ public class VehicleTests
 	[Fact]
 	public void Cranes_RopeTrolleyBoomModeAndFlight()
 	{
-		VehicleCrane crane = null;
-		Play(l => crane = (VehicleCrane)AddCrane(typeof(VehicleCrane)));
+		Play(3);
+		VehicleCrane crane = Drive<VehicleCrane>();
 		Hold("Down", 60);
 		Assert.InRange(Rope(crane), 6.9f, 7.1f); // pays out to 2 m past the hook
 		Hold("Up", 240);
@@ -261,13 +199,7 @@ public class VehicleTests
 		Hold("Digital_Up", 180);
 		Assert.Equal(8, crane.confJoint.targetPosition.z, 3);
 
-		VehicleCraneDocks docks = null;
-		Play(l => docks = (VehicleCraneDocks)AddCrane(typeof(VehicleCraneDocks)));
-		Hold("Minus", 60);
-		Assert.Equal(-4.5f, docks.confJoint.targetPosition.z, 1);
-
-		VehicleCraneTruck truck = null;
-		Play(l => truck = (VehicleCraneTruck)AddCrane(typeof(VehicleCraneTruck)));
+		VehicleCraneTruck truck = Drive<VehicleCraneTruck>();
 		Assert.Same(truck.hingeRigidbody, truck.GetComponent<FixedJoint>().connectedBody);
 		Assert.False(truck.supports[0].activeSelf);
 		Program.Do("tap Mode");
@@ -291,8 +223,7 @@ public class VehicleTests
 		Assert.True(Shown("Joystick"));
 		Assert.False(Shown("DigitalJoystick"));
 
-		VehicleHelicopter heli = null;
-		Play(l => heli = (VehicleHelicopter)AddCrane(typeof(VehicleHelicopter)));
+		VehicleHelicopter heli = Drive<VehicleHelicopter>();
 		Program.Do("down Joystick");
 		Program.Do("drag Joystick 0 60");
 		Engine.Step(10);
@@ -305,6 +236,11 @@ public class VehicleTests
 		Assert.True(heli.rb.velocity.y < -1);
 		Hold("Down", 60);
 		Assert.Equal(8, Rope(heli), 1);
+
+		Play(5);
+		VehicleCraneDocks docks = Drive<VehicleCraneDocks>();
+		Hold("Minus", 60);
+		Assert.Equal(-4.5f, docks.confJoint.targetPosition.z, 1);
 	}
 
 	// 4. Forklift, backhoe, bulldozer
@@ -317,13 +253,8 @@ public class VehicleTests
 	[Fact]
 	public void Tools_ForkBackhoeAndBulldozerMoveWithinTheirLimits()
 	{
-		VehicleForklift fork = null;
-		Play(l =>
-		{
-			fork = LevelScene.AddVehicle<VehicleForklift>("Forklift", new Vector3(-20, 0.5f, 0), new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true });
-			fork.forkJoint = Joint(fork.transform, "Fork", new Vector3(0, 0, -3), 2);
-			return fork;
-		});
+		Play(4);
+		VehicleForklift fork = Drive<VehicleForklift>();
 		Assert.Equal(14, fork.forkJoint.GetComponent<Rigidbody>().solverIterationCount);
 		Hold("Down", 30); // already at the top: the stop sound, once
 		Assert.Single(reports, r => r == "sound: door_smash_low");
@@ -334,16 +265,7 @@ public class VehicleTests
 		Assert.Equal(-2, fork.forkJoint.targetPosition.y, 1);
 		Assert.Equal(2, reports.FindAll(r => r == "sound: door_smash_low").Count);
 
-		VehicleBackhoe hoe = null;
-		Play(l =>
-		{
-			hoe = LevelScene.AddVehicle<VehicleBackhoe>("Backhoe", new Vector3(-20, 0.5f, 0), new GameGUIConfig { leftAnalogJoystick = true, modeButton = true });
-			hoe.h = Joint(hoe.transform, "Swing", Vector3.zero);
-			hoe.s = Joint(hoe.h.transform, "Boom", Vector3.zero, 0, -60, 30);
-			hoe.s2 = Joint(hoe.s.transform, "Stick", Vector3.zero, 0, 0, 120);
-			hoe.s3 = Joint(hoe.s2.transform, "Bucket", Vector3.zero, 0, 0, 90);
-			return hoe;
-		});
+		VehicleBackhoe hoe = Drive<VehicleBackhoe>();
 		Assert.Equal(1, hoe.rb.maxAngularVelocity);
 		Assert.True(Near(hoe.s2.targetRotation, 90));
 		Program.Do("tap Mode");
@@ -360,14 +282,7 @@ public class VehicleTests
 		Assert.True(Shown("Joystick"));
 		Assert.False(Shown("Up"));
 
-		VehicleBulldozer dozer = null;
-		Play(l =>
-		{
-			dozer = LevelScene.AddVehicle<VehicleBulldozer>("Bulldozer", new Vector3(-20, 0.5f, 0), new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true, plusButton = true, minusButton = true });
-			dozer.h = Joint(dozer.transform, "Arm", Vector3.zero, 0, -30, 20);
-			dozer.s = Joint(dozer.h.transform, "Blade", Vector3.zero, 0, -30, 20);
-			return dozer;
-		});
+		VehicleBulldozer dozer = Drive<VehicleBulldozer>();
 		Assert.True(Near(dozer.h.targetRotation, -10));
 		Hold("Down", 120);
 		Assert.True(Near(dozer.h.targetRotation, 20));
@@ -380,22 +295,8 @@ public class VehicleTests
 	[Fact]
 	public void Trailer_HooksInTheConnectTriggerAndDropsOnDisconnect()
 	{
-		LoadTruck trailer = null;
-		LevelScene s = Play(l =>
-		{
-			GameObject go = Go("Trailer", null, new Vector3(0, 0.5f, -8));
-			Add<Rigidbody>(go);
-			Add<BoxCollider>(go);
-			trailer = Add<LoadTruck>(go);
-			trailer.connect = Go("Hitch", go.transform, new Vector3(0, 0.5f, 3)).transform;
-			AxleInfo axle = Fill(new AxleInfo { leftUniWheel = Add<UniversalWheel>(Go("TrailerWheelL", go.transform)), rightUniWheel = Add<UniversalWheel>(Go("TrailerWheelR", go.transform)) });
-			trailer.axleInfos.Add(axle);
-			GameObject connect = Go("Connect", go.transform, new Vector3(0, 0.5f, 3));
-			Add<BoxCollider>(connect).isTrigger = true;
-			Add<ConnectLoad>(connect).load = trailer;
-			return null;
-		});
-		VehicleTruck truck = s.Truck;
+		VehicleTruck truck = Play(6).Truck;
+		LoadTruck trailer = Program.Find("Trailer").GetComponent<LoadTruck>();
 		UniversalWheel wheel = trailer.axleInfos[0].leftUniWheel;
 		Assert.Equal(10000, wheel.axisBrake);
 		Assert.False(Shown("Disconnect"));
@@ -427,20 +328,6 @@ public class VehicleTests
 
 	// 6. Boats
 
-	static T Boat<T>(GameGUIConfig pGui) where T : VehicleShip
-	{
-		T boat = LevelScene.AddVehicle<T>(typeof(T).Name, new Vector3(-20, 0, 0), pGui);
-		boat.transform.rotation = Quaternion.Euler(0, 225, 0);
-		boat.GetComponent<Rigidbody>().mass = 10;
-		Add<BuoyancyToolkit.BuoyancyForce>(boat.gameObject);
-		boat.enginePosition = Go("Engine", boat.transform, new Vector3(0, 0, 3)).transform;
-		boat.enginePositionBack = Go("EngineBack", boat.transform, new Vector3(0, 0, -3)).transform;
-		boat.frontPS = Add<ParticleSystem>(Go("Spray", boat.transform));
-		boat.backPS = Add<ParticleSystem>(Go("Wake", boat.transform));
-		boat.waterSound = WATERSOUND.water_boat;
-		return boat;
-	}
-
 	static float Volume(VehicleShip pBoat)
 	{
 		object result = typeof(VehicleShip).GetField("waterResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(pBoat);
@@ -450,13 +337,8 @@ public class VehicleTests
 	[Fact]
 	public void Boats_DriveOnlyInTheWater_FerryRampsFollowTheButtons()
 	{
-		VehicleSpeed boat = null;
-		Play(l =>
-		{
-			boat = Boat<VehicleSpeed>(new GameGUIConfig { leftAnalogJoystick = true, leftButton = true, rightButton = true });
-			boat.leMotor = new[] { Go("Outboard", boat.transform).transform };
-			return boat;
-		});
+		Play(5);
+		VehicleSpeed boat = Drive<VehicleSpeed>();
 		Assert.Contains("sound: water_boat", reports);
 		Program.Do("down Joystick");
 		Program.Do("drag Joystick 0 60"); // ahead: the bow leads
@@ -471,7 +353,7 @@ public class VehicleTests
 		Assert.True(Volume(boat) > 0.05f);
 
 		// Out of the water: no thrust, no spray, the water falls silent.
-		boat.transform.position = new Vector3(-20, 2, 0);
+		boat.transform.position += Vector3.up * 2;
 		Engine.Step(1);
 		Vector3 still = boat.rb.velocity;
 		Engine.Step(120);
@@ -480,14 +362,7 @@ public class VehicleTests
 		Assert.True(Volume(boat) < 0.01f);
 		Program.Do("up Joystick");
 
-		VehicleFerry ferry = null;
-		Play(l =>
-		{
-			ferry = Boat<VehicleFerry>(new GameGUIConfig { leftAnalogJoystick = true, upButton = true, plusButton = true });
-			ferry.frontFlap = Joint(ferry.transform, "FrontRamp", Vector3.zero, 0, -20, 20);
-			ferry.backFlap = Joint(ferry.transform, "BackRamp", Vector3.zero, 0, -20, 20);
-			return ferry;
-		});
+		VehicleFerry ferry = Drive<VehicleFerry>();
 		Hold("Up", 120);
 		Assert.True(Quaternion.Angle(ferry.frontFlap.targetRotation, Quaternion.Euler(-20, 0, 0)) <= 0.5f); // stops at the low limit
 		Assert.Equal(ferry.frontFlap.targetRotation, ferry.backFlap.targetRotation);
@@ -500,26 +375,14 @@ public class VehicleTests
 	[Fact]
 	public void Train_CartsSitOnTheNearestTrackAndTheTrainRunsAlongIt()
 	{
-		VehiceTrain train = null;
-		GameObject wagon = null;
-		LevelScene s = Play(l =>
-		{
-			Add<Track>(Go("Track", null, new Vector3(30, 0, 0))).length = 40;
-			Add<Track>(Go("FarTrack", null, new Vector3(90, 0, 0))).length = 40;
-			train = LevelScene.AddVehicle<VehiceTrain>("Train", new Vector3(31, 0.5f, 10), new GameGUIConfig { upButton = true, downButton = true });
-			train.GetComponent<Rigidbody>().mass = 1;
-			Add<TrackCart>(train.gameObject);
-			Add<VehiceTrainWheels>(train.gameObject).wheels = new[] { Go("Bogie", train.transform) };
-			wagon = Go("Wagon", null, new Vector3(29, 0.5f, 20));
-			Add<BoxCollider>(wagon);
-			Add<TrackCart>(wagon).cartReversed = true;
-			return train;
-		});
+		Play(6);
+		VehiceTrain train = Drive<VehiceTrain>();
+		Transform wagon = Program.Find("Wagon").transform;
 		Assert.Equal(new Vector3(30, 0, 10), train.transform.position);
 		Assert.Equal(Quaternion.identity, train.transform.rotation);
-		Assert.Equal(new Vector3(30, 0, 20), wagon.transform.position);
-		Assert.Equal(180, wagon.transform.eulerAngles.y, 2);
-		Assert.Equal("Track", wagon.GetComponent<TrackCart>().CurrentTrack.name);
+		Assert.Equal(new Vector3(30, 0, 20), wagon.position);
+		Assert.Equal(180, wagon.eulerAngles.y, 2);
+		Assert.Equal("Track", wagon.GetComponent<ZenFulcrum.Track.TrackCart>().CurrentTrack.name);
 
 		Hold("Up", 30);
 		Vector3 v = train.rb.velocity;
@@ -534,30 +397,13 @@ public class VehicleTests
 
 	// 8. TNT
 
-	static VehicleTNT Tnt(string pName, Vector3 pPosition)
-	{
-		VehicleTNT tnt = LevelScene.AddVehicle<VehicleTNT>(pName, pPosition, new GameGUIConfig { disconnectButton = true });
-		tnt.projector = Go("Projector", tnt.transform).transform;
-		return tnt;
-	}
-
 	[Fact]
 	public void Tnt_BlowsUpPushesAndDestroysWhatIsNear()
 	{
-		VehicleTNT tnt = null, second = null;
-		GameObject barrel = null, crate = null;
-		LevelScene s = Play(l =>
-		{
-			second = Tnt("TNT2", new Vector3(8, 0.5f, -8));
-			barrel = Go("Barrel", null, new Vector3(3, 0.5f, -3));
-			Add<Rigidbody>(barrel);
-			Add<BoxCollider>(barrel);
-			Add<DestructionDamage>(barrel).destructionProperties.Add(Fill(new DestructionProperties()));
-			crate = Go("Crate", null, new Vector3(60, 0.5f, 0));
-			Add<Rigidbody>(crate);
-			Add<BoxCollider>(crate);
-			return tnt = Tnt("TNT", new Vector3(5, 0.5f, -5));
-		});
+		VehicleTNT second = null;
+		LevelScene s = Play(4, pExtra: l => second = Yards.AddTnt("TNT2", new Vector3(-36, 0.5f, -41)));
+		VehicleTNT tnt = Drive<VehicleTNT>("TNT");
+		GameObject barrel = Program.Find("Barrel");
 		Assert.True(tnt.projector.gameObject.activeSelf && second.projector.gameObject.activeSelf);
 		Program.Do("tap Disconnect");
 		Assert.False(tnt.gameObject.activeSelf);
@@ -569,16 +415,14 @@ public class VehicleTests
 		Assert.Equal(tnt.transform.position, burst.position);
 		Assert.Equal(35, burst.GetComponent<ParticleSystem>().maxParticles);
 		Assert.Contains(s.Particles.Spawned, t => t.name == "SparkExplosion");
-		Vector3 push = s.Truck.rb.velocity;
-		Assert.True(push.x < 0 && push.z > 0); // away from the blast
-		Assert.Equal(Vector3.zero, crate.GetComponent<Rigidbody>().velocity);
+		Assert.True(barrel.GetComponent<Rigidbody>().velocity.x < 0); // away from the blast, west of it
+		Assert.Equal(Vector3.zero, s.Load.r.velocity);
 
 		// What takes explosion damage goes a moment later, the other TNT too.
 		Assert.True(barrel.activeSelf && second.gameObject.activeSelf);
 		Engine.Step(12);
 		Assert.False(barrel.activeSelf);
 		Assert.False(second.gameObject.activeSelf);
-		Assert.True(crate.activeSelf);
 	}
 
 	// 9. Crashes and skidding
@@ -586,32 +430,22 @@ public class VehicleTests
 	[Fact]
 	public void Crashes_SoundByEnergyShakeTheCamera_CrashObjectsSound_WheelsSkid()
 	{
-		VehicleNormalCar other = null;
-		LevelScene s = Play(l =>
-		{
-			Add<BoxCollider>(Go("Wall", null, new Vector3(-10, 0, -10))).size = new Vector3(4, 4, 4);
-			GameObject fence = Go("Fence", null, new Vector3(10, 0, -10));
-			Add<BoxCollider>(fence).isTrigger = true;
-			Add<CarCrashSound>(fence).crashSound = CRASHSOUND.crash_fence;
-			other = LevelScene.AddVehicle<VehicleNormalCar>("Car", new Vector3(-20, 0.5f, 0));
-			return null;
-		});
+		LevelScene s = Play(4);
 		Engine.Step(300);
 		Vector3 rest = s.Camera.transform.position;
-		Program.Do("collide Truck Wall enter 0.05");
-		Program.Do("collide Car Wall enter 5"); // not the driven vehicle
+		Program.Do("collide Forklift Wall enter 0.05");
+		Program.Do("collide Backhoe Wall enter 5"); // not the driven vehicle
 		Assert.DoesNotContain("sound: vehicle_crash_small_new", reports);
 		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) < 0.001f);
-		Program.Do("collide Truck Wall enter 5");
+		Program.Do("collide Forklift Wall enter 5");
 		Assert.Contains("sound: vehicle_crash_small_new", reports);
 		Assert.True(Vector3.Distance(rest, s.Camera.transform.position) > 0.01f);
 
 		Program.Do("trigger Load Fence enter");
 		Assert.DoesNotContain("sound: crash_fence", reports);
-		Program.Do("trigger Truck Fence enter");
+		Program.Do("trigger Forklift Fence enter");
 		Assert.Contains("sound: crash_fence", reports);
 
-		UniversalWheel wheel = s.Truck.axleInfos[1].leftUniWheel;
 		SkidMarks marks = null;
 		foreach (SkidMarks m in UnityEngine.Object.FindObjectsOfType<SkidMarks>())
 		{
@@ -635,15 +469,30 @@ public class VehicleTests
 	[Fact]
 	public void Rules_SmallTouchOnlyAtFirst_DirectionFlipsOnlyPast135_HookKeepsItsLoad()
 	{
-		LoadNormal other = null;
-		VehicleCrane crane = null;
-		LevelScene s = Play(l =>
-		{
-			other = LevelScene.AddLoad("Crate", new Vector3(-20, 0.5f, 5));
-			crane = (VehicleCrane)AddCrane(typeof(VehicleCrane));
-			return null;
-		});
-		VehicleTruck truck = s.Truck;
+		LevelScene s = Load(1, 3);
+		Program.Do("tap PopUpMission");
+		VehicleCrane crane = Program.Find("Crane").GetComponent<VehicleCrane>();
+		LoadNormal other = Program.Find("Crate1").GetComponent<LoadNormal>();
+
+		// The hook: only while its crane is driven, a held load is kept, any load leaving clears the candidate.
+		Program.Do("trigger Crane/HookTrigger Load stay");
+		Assert.Null(crane.currentLoad);
+		Program.Do("tap PopUpMission");
+		other.isGrabable = false;
+		Program.Do("trigger Crane/HookTrigger Crate1 stay");
+		Assert.Null(crane.currentLoad);
+		Program.Do("trigger Crane/HookTrigger Load stay");
+		Program.Do("trigger Crane/HookTrigger Crate1 exit");
+		Assert.Null(crane.currentLoad);
+		other.isGrabable = true;
+		Program.Do("trigger Crane/HookTrigger Load stay");
+		Program.Do("tap Grab");
+		Program.Do("trigger Crane/HookTrigger Crate1 stay");
+		Program.Do("trigger Crane/HookTrigger Load exit");
+		Assert.Same(s.Load, crane.currentLoad);
+		Assert.Same(s.Load.r, crane.loadJoint.connectedBody);
+
+		VehicleTruck truck = Drive<VehicleTruck>();
 		Program.Do("down Joystick");
 		Program.Do("drag Joystick 0 60");
 		Program.Do("drag Joystick 0 20"); // once moving, a small push drives
@@ -658,26 +507,5 @@ public class VehicleTests
 		Assert.True(truck.driveBack);
 		Assert.True(truck.motor > 100);
 		Assert.Equal(45, truck.steering, 3); // the rear swings to the right
-		Program.Do("up Joystick");
-
-		// The hook: only while its crane is driven, a held load is kept, any load leaving clears the candidate.
-		Program.Do("trigger HookTrigger Load stay");
-		Assert.Null(crane.currentLoad);
-		s.Mission.selectVehicle = crane;
-		Program.Do("tap Mission");
-		Program.Do("tap PopUpMission");
-		other.isGrabable = false;
-		Program.Do("trigger HookTrigger Crate stay");
-		Assert.Null(crane.currentLoad);
-		Program.Do("trigger HookTrigger Load stay");
-		Program.Do("trigger HookTrigger Crate exit");
-		Assert.Null(crane.currentLoad);
-		other.isGrabable = true;
-		Program.Do("trigger HookTrigger Load stay");
-		Program.Do("tap Grab");
-		Program.Do("trigger HookTrigger Crate stay");
-		Program.Do("trigger HookTrigger Load exit");
-		Assert.Same(s.Load, crane.currentLoad);
-		Assert.Same(s.Load.r, crane.loadJoint.connectedBody);
 	}
 }

@@ -127,25 +127,16 @@ public class WorldTests
 	public void LoopingPlatform_WaitsAtEachEnd_TurnTableWraps_AreaHandsCarOver()
 	{
 		PlatformBase loop = null;
-		TurnTableBase table = null;
-		CameraFocusTriggerArea area = null;
-		VehicleTruck car = null;
-		LevelScene s = Play(1, l =>
+		LevelScene s = Play(4, l =>
 		{
-			car = LevelScene.AddTruck("Car", new Vector3(60, 0.5f, 0));
 			loop = AddPlatform("Loop", new Vector3(40, 0, 0), new Vector3(40, 0, 10), PlatformType.LOOP);
 			loop.waitingTime = 2;
 			loop.zoomtype = ZOOMTYPE.NONE;
-			table = AddTurnTable<TurnTableBase>("Table", new Vector3(60, 0, 0), 0, 90, 180);
-			GameObject zone = SceneKit.Go("TableZone", null, new Vector3(60, 0, 0));
-			SceneKit.Add<BoxCollider>(zone).isTrigger = true;
-			area = SceneKit.Add<CameraFocusTriggerArea>(zone);
-			area.linkedCameraFocusPoint = table.GetComponent<CameraFocusPoint>();
-			area.activateCar = true;
-			table.cameraFocusTriggerArea = area;
 			AddFloorButton("LoopButton", new Vector3(30, 0, 0), true, loop.gameObject);
-			AddFloorButton("TableButton", new Vector3(50, 0, 0), false, table.gameObject);
 		});
+		TurnTableBase table = Get<TurnTableBase>("Turntable");
+		CameraFocusTriggerArea area = table.cameraFocusTriggerArea;
+		VehicleBase car = Get<VehicleBase>("Bulldozer");
 		Transform deck = loop.platform.transform;
 		Do("trigger Truck LoopButton enter", "wait 6s");
 		Assert.Equal(10f, deck.position.z, 2);
@@ -157,31 +148,23 @@ public class WorldTests
 		Do("wait 5s");
 		Assert.Equal(0f, deck.position.z, 2);
 
-		Do("trigger Car TableZone enter", "trigger Truck TableButton enter");
+		Do("trigger Bulldozer TurntableZone enter", "trigger Truck TurntableButton enter");
 		Assert.Same(car, s.CameraController.currentFocusVehicle);
 		Assert.True(car.isActivated);
-		Assert.False(s.Truck.isActivated);
+		Assert.False(s.Mission.selectVehicle.isActivated);
 		Assert.Same(car.transform, area.linkedCameraFocusPoint.cameraFocusPoint);
-		Do("trigger Truck TableButton exit");
+		Do("trigger Truck TurntableButton exit");
 		Assert.Same(table.transform, area.linkedCameraFocusPoint.cameraFocusPoint);
-		Do("trigger Truck TableButton enter");
+		Do("trigger Truck TurntableButton enter");
 		Assert.Equal(Quaternion.identity, table.confJoint.targetRotation);
 	}
 
 	[Fact]
 	public void Destruction_ByKind_BurstsHidesShakesPushesAndFailsWithoutStar()
 	{
-		DestructionDamage barrel = null, car = null, touch = null;
-		LevelScene s = Play(1, l =>
-		{
-			barrel = AddBarrel("Barrel", new Vector3(0, 0.5f, 10), true);
-			car = MakeDestructible(LevelScene.AddVehicle<VehicleNormalCar>("Car", new Vector3(-20, 0.5f, 0)).gameObject, DestructionType.SELFDRIVINGVEHICLE);
-			car.makeInvisible = false;
-			car.layerMask = 1 | 1 << LevelScene.VehicleLayer;
-			touch = AddBarrel("Vase", new Vector3(20, 0.5f, 0));
-			touch.destructionType = DestructionType.TOUCH;
-			SceneKit.Go("Wall", null, new Vector3(-20, 0.5f, 5)).AddComponent<BoxCollider>();
-		});
+		LevelScene s = Play(4);
+		DestructionDamage barrel = Get<DestructionDamage>("Barrel"), car = Get<DestructionDamage>("Bulldozer"), touch = Get<DestructionDamage>("Crate1");
+		barrel.endsGame = true;
 		Assert.Equal(3, s.Gui.markers.GetComponentsInChildren<GrabbableLoad>(true).Count(m => m.focusPoint == barrel.transform || m.focusPoint == car.transform || m.focusPoint == touch.transform));
 		Do("collide Truck Barrel enter 0.3");
 		Assert.True(barrel.gameObject.activeSelf);
@@ -191,25 +174,25 @@ public class WorldTests
 		Assert.Equal(barrel.transform.position, burst.position);
 		Assert.Equal(35, burst.GetComponent<ParticleSystem>().particleCount);
 		Assert.Contains("sound: destruction_wood", reports);
-		Assert.True(s.Load.GetComponent<Rigidbody>().velocity.z > 0);
+		Assert.True(Get<Rigidbody>("TNT").velocity.x > 0); // the TNT stands east of the barrel
 		Assert.Equal(Vector3.zero, s.Truck.GetComponent<Rigidbody>().velocity);
 		Do("collide Truck Barrel enter 3", "wait 2s");
 		Assert.Single(reports, "sound: destruction_wood");
 		Assert.True(s.PopUps.popUpFailed.gameObject.activeInHierarchy);
 		Assert.Equal("Something exploded!", s.PopUps.popUpFailed.reason.text);
 
-		s = Play(1, SceneKit.OnLevel);
-		car = Get<DestructionDamage>("Car");
-		touch = Get<DestructionDamage>("Vase");
-		Do("collide Car Wall enter 0.3");
+		s = Play(4);
+		car = Get<DestructionDamage>("Bulldozer");
+		touch = Get<DestructionDamage>("Crate1");
+		Do("collide Bulldozer Wall enter 0.3");
 		Assert.True(car.GetComponent<VehicleBase>().myCarSelect.gameObject.activeSelf);
-		Do("collide Car Wall enter 1");
+		Do("collide Bulldozer Wall enter 1");
 		Assert.False(car.GetComponent<VehicleBase>().isActivated);
 		Assert.False(car.GetComponent<VehicleBase>().myCarSelect.gameObject.activeSelf);
 		Assert.True(car.gameObject.activeSelf);
-		Do("collide Wall Vase enter 5", "collide Car Vase enter 0");
+		Do("collide Wall Crate1 enter 5", "collide Bulldozer Crate1 enter 0");
 		Assert.True(touch.gameObject.activeSelf);
-		Do("collide Truck Vase enter 0.01", "wait 2s");
+		Do("collide Truck Crate1 enter 0.01", "wait 2s");
 		Assert.False(touch.gameObject.activeSelf);
 		Assert.False(s.PopUps.popUpFailed.gameObject.activeInHierarchy);
 	}
@@ -280,8 +263,8 @@ public class WorldTests
 		Do("trigger Truck EasterEgg enter");
 		Assert.False(Program.Find("EasterEgg").activeSelf);
 		Assert.Contains("sound: CelestaUp", reports);
-		Assert.Equal(1, PlayerPrefs.GetInt("Crew_2"));
-		Assert.Equal(2, PlayerPrefs.GetInt("CrewNumber"));
+		Assert.True(GameManager.Instance().IsCrewUnlocked(2));
+		Assert.Equal(2, GameManager.Instance().currentCrewNumber);
 		Assert.Equal(new[] { false, true }, Program.Find("GateKeeper").GetComponentsInChildren<Transform>(true).Skip(1).Select(t => t.gameObject.activeSelf));
 		Assert.Equal("CrewGuy2(Clone)", Program.Find("Visitor").GetComponentsInChildren<Transform>().Skip(1).Single().name);
 		Assert.True(s.Clients.crews[1].activeSelf);
