@@ -12,7 +12,7 @@ using static SceneKit;
 public static class Yards
 {
 	/// <summary>A body on a configurable joint under pParent (a rope, a trolley, an arm) with its limits.</summary>
-	public static ConfigurableJoint Joint(Transform pParent, string pName, Vector3 pAt, float pLimit = 0, float pLow = 0, float pHigh = 0)
+	static ConfigurableJoint Joint(Transform pParent, string pName, Vector3 pAt, float pLimit = 0, float pLow = 0, float pHigh = 0)
 	{
 		GameObject go = Go(pName, pParent, pAt);
 		Add<Rigidbody>(go);
@@ -178,11 +178,9 @@ public static class Yards
 	}
 
 	/// <summary>A straight track of pLength from pPosition along +z; carts are put on the nearest track.</summary>
-	public static Track AddTrack(string pName, Vector3 pPosition, float pLength)
+	public static void AddTrack(string pName, Vector3 pPosition, float pLength)
 	{
-		Track track = Add<Track>(Go(pName, null, pPosition));
-		track.length = pLength;
-		return track;
+		Add<Track>(Go(pName, null, pPosition)).length = pLength;
 	}
 
 	/// <summary>A light locomotive on a track cart, its bogie turning as it runs; up and down push it along the track.</summary>
@@ -195,24 +193,21 @@ public static class Yards
 		return train;
 	}
 
-	/// <summary>Makes a vehicle a self-driving vehicle's wreck to be: a hard crash or a blast puts it out of play where it stands.</summary>
-	public static DestructionDamage MakeWreckable(VehicleBase pVehicle)
+	/// <summary>Gives a vehicle a self-driving vehicle's damage: a hard crash or a blast wrecks it where it stands, out of play.</summary>
+	public static void MakeWreckable(VehicleBase pVehicle)
 	{
 		DestructionDamage damage = WorldProps.MakeDestructible(pVehicle.gameObject, DestructionType.SELFDRIVINGVEHICLE);
 		damage.makeInvisible = false;
 		damage.layerMask = 1 | 1 << LevelScene.VehicleLayer;
-		return damage;
 	}
 
 	/// <summary>A wall the camera sees through while it stands between the camera and the vehicle followed.</summary>
-	public static TransparentEntity AddGlassWall(string pName, Vector3 pPosition, Vector3 pSize)
+	public static void AddGlassWall(string pName, Vector3 pPosition, Vector3 pSize)
 	{
 		GameObject go = Go(pName, null, pPosition);
 		Add<BoxCollider>(go).size = pSize;
 		Add<MeshRenderer>(Go("Bricks", go.transform)).sharedMaterial = new Material(Shader.Find("Standard"));
-		TransparentEntity glass = Add<TransparentEntity>(go);
-		glass.activated = true;
-		return glass;
+		Add<TransparentEntity>(go).activated = true;
 	}
 
 	/// <summary>An area that, while a vehicle stands in it, makes that vehicle the focus point pLinked's zoom hands over.</summary>
@@ -227,13 +222,22 @@ public static class Yards
 	}
 
 	/// <summary>A trigger that fails the level when a vehicle falls into it and freezes any other body.</summary>
-	public static FallingTrigger AddFall(string pName, Vector3 pPosition, Vector3 pSize)
+	public static void AddFall(string pName, Vector3 pPosition, Vector3 pSize)
 	{
 		GameObject go = Go(pName, null, pPosition);
 		BoxCollider box = Add<BoxCollider>(go);
 		box.isTrigger = true;
 		box.size = pSize;
-		return Add<FallingTrigger>(go);
+		Add<FallingTrigger>(go);
+	}
+
+	/// <summary>Turns vehicles to face away from the camera, as the yard's truck does (up on the stick drives them ahead).</summary>
+	static void FaceAway(params VehicleBase[] pVehicles)
+	{
+		foreach (VehicleBase vehicle in pVehicles)
+		{
+			vehicle.transform.rotation = Quaternion.Euler(0, 225, 0);
+		}
 	}
 
 	/// <summary>A load and the target it goes into, as mission pMission of pVehicle.</summary>
@@ -255,7 +259,9 @@ public static class Yards
 		VehicleCrane crane = AddCrane("Crane", new Vector3(-20, 0.5f, 0));
 		VehicleCraneTruck craneTruck = AddCraneTruck("CraneTruck", new Vector3(-20, 0.5f, 25));
 		VehicleHelicopter heli = AddHelicopter("Helicopter", new Vector3(-25, 0.5f, -25));
+		FaceAway(craneTruck);
 
+		// The tutorial comes first; dismissing its briefing completes it.
 		MissionBase intro = s.AddMission("Tutorial", "MISSION_DELIVER", crane);
 		Add<Tutorial>(intro.gameObject).autoCheck = true;
 		List<MissionEntry> missions = s.Missions.missions;
@@ -283,6 +289,7 @@ public static class Yards
 		VehicleBackhoe hoe = AddBackhoe("Backhoe", new Vector3(-20, 0.5f, 25));
 		VehicleBulldozer dozer = AddBulldozer("Bulldozer", new Vector3(-20, 0.5f, -25));
 		MakeWreckable(dozer);
+		FaceAway(fork, hoe, dozer);
 		VehicleTNT tnt = AddTnt("TNT", new Vector3(-40, 0.5f, -45));
 		s.Mission.selectVehicle = fork;
 
@@ -290,10 +297,10 @@ public static class Yards
 		Deliver(s, "Mission3", dozer, "Rubble", new Vector3(-20, 0.5f, -35), "Heap", new Vector3(-5, 0, -40));
 		TargetDestroy blast = LevelScene.AddTarget<TargetDestroy>("Blast", tnt.transform.position);
 		blast.destroyGroup = new[] { WorldProps.AddBarrel("Barrel", new Vector3(-43, 0.5f, -45)).gameObject,
-			Crate("Crate1", new Vector3(-40, 0.5f, -48)), Crate("Crate2", new Vector3(-37, 0.5f, -45)) };
+			Crate("Crate1", new Vector3(-40, 0.5f, -50)), Crate("Crate2", new Vector3(-37, 0.5f, -45)) };
 		s.AddMission("Mission4", "MISSION_DESTROY", tnt, blast);
 
-		AddGlassWall("Wall", new Vector3(-23, 3, -3), new Vector3(4, 6, 4));
+		AddGlassWall("Wall", new Vector3(-25, 5, -5), new Vector3(4, 10, 4));
 		GameObject fence = Go("Fence", null, new Vector3(10, 0, -10));
 		Add<BoxCollider>(fence).isTrigger = true;
 		Add<CarCrashSound>(fence).crashSound = CRASHSOUND.crash_fence;
@@ -327,12 +334,12 @@ public static class Yards
 
 		s.Mission.selectVehicle = crane;
 		s.Target.transform.SetParent(ship.transform, false);
-		s.Target.transform.localPosition = Vector3.zero;
+		s.Target.transform.localPosition = new Vector3(0, 1.5f, 0);
 		s.Target.snapping = SNAPPINGTYPE.TARGET_TRANSFORM;
 		TargetBase pier = LevelScene.AddTarget<TargetBase>("Pier", new Vector3(-60, 0, 10), s.Load);
 		s.AddMission("Mission2", "MISSION_DELIVER", ship, pier);
 		Deliver(s, "Mission3", speedboat, "Buoy", new Vector3(-35, 0, 40), "Mooring", new Vector3(-60, 0, 40));
-		Deliver(s, "Mission4", ferry, "Cargo", new Vector3(-25, 0.5f, -20), "Landing", new Vector3(-60, 0, -20));
+		Deliver(s, "Mission4", ferry, "Cargo", new Vector3(-25, 1.5f, -20), "Landing", new Vector3(-60, 0, -20));
 	}
 
 	/// <summary>
@@ -357,6 +364,7 @@ public static class Yards
 			LevelScene.AddVehicle<VehiclePickup>("Pickup", new Vector3(-20, 0.5f, 20)),
 			LevelScene.AddVehicle<VehiclePolice>("Police", new Vector3(-20, 0.5f, -10)),
 			LevelScene.AddVehicle<VehicleRV>("RV", new Vector3(-20, 0.5f, -20)) };
+		FaceAway(cars);
 		LoadBase[] parked = new LoadBase[cars.Length];
 		Set(parked, i => LevelScene.AddTargetPoint(Add<LoadNormal>(cars[i].gameObject)));
 		s.AddMission("Mission3", "MISSION_DELIVER", cars[0], LevelScene.AddTarget<TargetBase>("CarPark", new Vector3(-40, 0, 0), parked));
