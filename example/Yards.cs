@@ -23,13 +23,19 @@ public static class Yards
 		return joint;
 	}
 
-	/// <summary>A hook on a rope (limit 5) under the vehicle; its trigger "HookTrigger" finds the loads.</summary>
-	static ConfigurableJoint Rope(VehicleBase pVehicle)
+	/// <summary>
+	/// A hook on a rope (limit 5) under the vehicle, the point loads hang from and the cross marking
+	/// the spot below; the hook's trigger "HookTrigger" finds the loads.
+	/// </summary>
+	static ConfigurableJoint Rope(VehicleBase pVehicle, out Rigidbody pHook, out Transform pConnect, out Transform pCross)
 	{
 		ConfigurableJoint rope = Joint(pVehicle.transform, "Hook", new Vector3(0, 5, 0), 5);
 		GameObject trigger = Go("HookTrigger", rope.transform);
 		Add<BoxCollider>(trigger).isTrigger = true;
 		Add<ConnectTrigger>(trigger).vehicle = pVehicle.gameObject;
+		pHook = rope.GetComponent<Rigidbody>();
+		pConnect = Go("Connect", rope.transform).transform;
+		pCross = Go("Cross", pVehicle.transform).transform;
 		return rope;
 	}
 
@@ -37,10 +43,7 @@ public static class Yards
 	public static VehicleCrane AddCrane(string pName, Vector3 pPosition)
 	{
 		VehicleCrane crane = LevelScene.AddVehicle<VehicleCrane>(pName, pPosition, new GameGUIConfig { leftDigitalJoystick = true, upButton = true, downButton = true });
-		crane.ropeJoint = Rope(crane);
-		crane.hook = crane.ropeJoint.GetComponent<Rigidbody>();
-		crane.connect = Go("Connect", crane.hook.transform).transform;
-		crane.cross = Go("Cross", crane.transform).transform;
+		crane.ropeJoint = Rope(crane, out crane.hook, out crane.connect, out crane.cross);
 		crane.hingeJoint = Add<HingeJoint>(Go("Tower", crane.transform));
 		crane.confJoint = Joint(crane.transform, "Trolley", new Vector3(0, 10, 0), 8);
 		return crane;
@@ -50,10 +53,7 @@ public static class Yards
 	public static VehicleCraneDocks AddDockCrane(string pName, Vector3 pPosition)
 	{
 		VehicleCraneDocks crane = LevelScene.AddVehicle<VehicleCraneDocks>(pName, pPosition, new GameGUIConfig { upButton = true, downButton = true, plusButton = true, minusButton = true });
-		crane.ropeJoint = Rope(crane);
-		crane.hook = crane.ropeJoint.GetComponent<Rigidbody>();
-		crane.connect = Go("Connect", crane.hook.transform).transform;
-		crane.cross = Go("Cross", crane.transform).transform;
+		crane.ropeJoint = Rope(crane, out crane.hook, out crane.connect, out crane.cross);
 		crane.confJoint = Joint(crane.transform, "Trolley", new Vector3(0, 10, 0), 8);
 		return crane;
 	}
@@ -65,10 +65,7 @@ public static class Yards
 	public static VehicleCraneTruck AddCraneTruck(string pName, Vector3 pPosition)
 	{
 		VehicleCraneTruck truck = LevelScene.AddVehicle<VehicleCraneTruck>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, modeButton = true });
-		truck.ropeJoint = Rope(truck);
-		truck.hook = truck.ropeJoint.GetComponent<Rigidbody>();
-		truck.connect = Go("Connect", truck.hook.transform).transform;
-		truck.cross = Go("Cross", truck.transform).transform;
+		truck.ropeJoint = Rope(truck, out truck.hook, out truck.connect, out truck.cross);
 		truck.hingeJoint = Add<HingeJoint>(Joint(truck.transform, "Turntable", new Vector3(0, 1, 0)).gameObject);
 		truck.hingeRigidbody = truck.hingeJoint.GetComponent<Rigidbody>();
 		truck.firstPartConfJoint = Joint(truck.hingeJoint.transform, "Boom", Vector3.zero);
@@ -86,10 +83,7 @@ public static class Yards
 	public static VehicleHelicopter AddHelicopter(string pName, Vector3 pPosition)
 	{
 		VehicleHelicopter heli = LevelScene.AddVehicle<VehicleHelicopter>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true, plusButton = true, minusButton = true });
-		heli.ropeJoint = Rope(heli);
-		heli.hook = heli.ropeJoint.GetComponent<Rigidbody>();
-		heli.connect = Go("Connect", heli.hook.transform).transform;
-		heli.cross = Go("Cross", heli.transform).transform;
+		heli.ropeJoint = Rope(heli, out heli.hook, out heli.connect, out heli.cross);
 		heli.wings = Go("Wings", heli.transform);
 		heli.wingsBack = Go("WingsBack", heli.transform);
 		return heli;
