@@ -140,6 +140,7 @@ public static class Yards
 		return boat;
 	}
 
+	/// <summary>A speedboat whose outboard motor turns with the steering.</summary>
 	public static VehicleSpeed AddSpeedboat(string pName, Vector3 pPosition)
 	{
 		VehicleSpeed boat = AddBoat<VehicleSpeed>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, leftButton = true, rightButton = true });
