@@ -123,7 +123,7 @@ public class MenuTests
 	[Fact]
 	public void PickLevelAndCrew_LoadsTheLevelScene()
 	{
-		MenuScene s = Open(gm => Win(1, 1));
+		MenuScene s = Open(gm => { Win(1, 1); gm.SetCrewNumber(1); });
 		Do("tap WorldButton1", "tap LevelButton(Clone)#3");
 		Assert.Equal(POPUPTYPEMENU.WORLD1, s.PopUps.currentPopUp);
 		Do("tap LevelButton(Clone)#2");
@@ -131,6 +131,8 @@ public class MenuTests
 		Assert.Equal(POPUPTYPEMENU.CREW, s.PopUps.currentPopUp);
 		Engine.Step(60);
 		Assert.True(s.Crew.gameObject.activeSelf);
+		Assert.Equal("Engineers", Program.Find("CrewName").GetComponent<Text>().text);
+		Do("tap Previous");
 		Assert.False(s.Crew.previousButton.activeSelf);
 		Assert.True(s.Crew.playButton.activeSelf);
 
