@@ -76,7 +76,7 @@ public class LevelScene
 
 		// The yard: a truck, a load to bring into the target, and a star on the way.
 		s.Truck = AddTruck("Truck", new Vector3(0, 0.5f, 0));
-		s.Truck.transform.rotation = Quaternion.Euler(0, 225, 0); // its front faces away from the camera
+		Yards.FaceAway(s.Truck);
 		s.Load = AddLoad("Load", new Vector3(0, 0.5f, 15));
 		s.Target = AddTarget<TargetBase>("Target", new Vector3(20, 0, 20), s.Load);
 		s.Star = AddStar("Star", new Vector3(10, 1, 5));

@@ -18,7 +18,6 @@ public class MenuScene
 	public Locker Locker;
 	public LevelPopUp[] Worlds = new LevelPopUp[4];
 	public CrewPopUp Crew;
-	public LocalizeCrewName CrewName;
 	public SettingsPopUp Settings;
 	public ShopPopUp Shop;
 	public QuitPopUp Quit;
@@ -107,7 +106,6 @@ public class MenuScene
 			s.Worlds[i] = WorldPopUp(c, i + 1);
 		}
 		s.Crew = CrewPopUp(c, s.Gui);
-		s.CrewName = s.Crew.GetComponentInChildren<LocalizeCrewName>(true);
 		s.Settings = SettingsPopUp(c);
 		s.Shop = PopUp<ShopPopUp>(c, "PopUpShop", POPUPTYPEMENU.SHOP);
 		Button("BuyAllShop", s.Shop.transform, s.Gui, "BuyAll", null, 0, 100);
@@ -226,6 +224,6 @@ public class RenameCrew : MonoBehaviour, UnityEngine.EventSystems.IPointerClickH
 {
 	public void OnPointerClick(UnityEngine.EventSystems.PointerEventData pData)
 	{
-		SceneKit.Menu.CrewName.SetName();
+		SceneKit.Menu.Crew.GetComponentInChildren<LocalizeCrewName>(true).SetName();
 	}
 }

@@ -359,7 +359,7 @@ objects: name, Parent/Name, name#2 (the 2nd of that name), or a component type n
 		{
 			roots.Add(t.root.gameObject);
 		}
-		roots.RemoveWhere(go => go == null);
+		roots.RemoveWhere(go => go == null || go.transform.parent != null);
 		List<GameObject> all = new List<GameObject>();
 		foreach (GameObject root in roots.OrderBy(go => go.GetInstanceID()))
 		{

@@ -16,7 +16,6 @@ public static class SceneKit
 	static bool installed;
 
 	/// <summary>Extra objects a test adds to the next built scene, called inside the scene build.</summary>
-	public static Action<MenuScene> OnMenu;
 	public static Action<LevelScene> OnLevel;
 
 	/// <summary>The scenes built last.</summary>
@@ -45,7 +44,6 @@ public static class SceneKit
 		if (pScene.buildIndex == 1 || pScene.name == "Menu")
 		{
 			Menu = MenuScene.Build();
-			OnMenu?.Invoke(Menu);
 		}
 		else
 		{

@@ -129,7 +129,7 @@ public static class Yards
 	public static T AddBoat<T>(string pName, Vector3 pPosition, GameGUIConfig pGui) where T : VehicleShip
 	{
 		T boat = LevelScene.AddVehicle<T>(pName, pPosition, pGui);
-		boat.transform.rotation = Quaternion.Euler(0, 225, 0);
+		FaceAway(boat);
 		boat.GetComponent<Rigidbody>().mass = 10;
 		Add<BuoyancyToolkit.BuoyancyForce>(boat.gameObject);
 		boat.enginePosition = Go("Engine", boat.transform, new Vector3(0, 0, 3)).transform;
@@ -226,8 +226,8 @@ public static class Yards
 		Add<FallingTrigger>(go);
 	}
 
-	/// <summary>Turns vehicles to face away from the camera, as the yard's truck does (up on the stick drives them ahead).</summary>
-	static void FaceAway(params VehicleBase[] pVehicles)
+	/// <summary>Turns vehicles to face away from the camera (up on the stick drives them ahead).</summary>
+	public static void FaceAway(params VehicleBase[] pVehicles)
 	{
 		foreach (VehicleBase vehicle in pVehicles)
 		{

@@ -18,6 +18,14 @@ public class BackgroundFade : MonoBehaviour {
 		LeanTween.value(gameObject, SetAlpha, 0, targetAlpha, duration);
 	}
 
+	/// <summary>
+	/// Fades a shown background back in from its current alpha, stopping a running fade-out.
+	/// </summary>
+	public void FadeIn(){
+		LeanTween.cancel(gameObject);
+		LeanTween.value(gameObject, SetAlpha, bg.color.a, targetAlpha, duration);
+	}
+
 	private void SetAlpha(float pAlpha){
 		var col = bg.color;
 		col.a = pAlpha;

@@ -72,7 +72,10 @@ public class PopUpManagerMenu : Singleton<PopUpManagerMenu>
             {
                 shop.gameObject.SetActive(false);
             }
-            background.gameObject.SetActive(false);
+            if (background.gameObject.activeSelf)
+            {
+                background.gameObject.GetComponent<BackgroundFade>().FadeIn();
+            }
             background.gameObject.SetActive(true);
             close.gameObject.SetActive(true);
             settings.gameObject.SetActive(false);

@@ -17,43 +17,38 @@ public class LevelTests
 		return s;
 	}
 
-	static Vector3 FollowPoint(CameraFocusPoint pFocus)
-	{
-		return pFocus.cameraFocusPoint.position + pFocus.cameraOffset * pFocus.cameraZoom;
-	}
-
 	[Fact]
 	public void Start_SetsUpWorldCameraMarkersClockAndFirstBriefing()
 	{
 		List<string> added = new List<string>();
 		Action<Scene, LoadSceneMode> onLoad = (scene, mode) => { if (mode == LoadSceneMode.Additive) added.Add(scene.name); };
 		SceneManager.sceneLoaded += onLoad;
-		LevelScene s;
 		try
 		{
-			s = Load(1, 5);
+			Load(1, 5);
 		}
 		finally
 		{
 			SceneManager.sceneLoaded -= onLoad;
 		}
 		Assert.Equal(new[] { "Level_1_5_Water" }, added);
+		LevelScene s = Load(2, 4);
 		Assert.Equal(100, s.Truck.GetComponent<Rigidbody>().maxAngularVelocity);
-		Assert.Equal(new[] { true, false, false, false }, s.Clients.world.Select(w => w.activeSelf));
-		Assert.Equal(ColorManager.Instance().worldBGColors[0], s.Camera.backgroundColor);
+		Assert.Equal(new[] { false, true, false, false }, s.Clients.world.Select(w => w.activeSelf));
+		Assert.Equal(ColorManager.Instance().worldBGColors[1], s.Camera.backgroundColor);
 		Assert.Same(s.Mission.selectVehicle, s.CameraController.currentFocusVehicle);
 		Assert.False(s.CameraController.autoMode);
 		Assert.Same(s.Truck, s.Truck.myCarSelect.followCar);
 		Assert.Contains(s.Gui.markers.GetComponentsInChildren<GrabbableLoad>(true), m => m.focusPoint == s.Load.transform);
 		Assert.Contains(s.Gui.targetMarkers.GetComponentsInChildren<GenericMarker>(true), m => m.followTransform == s.Target.transform);
 		Assert.True(s.Gui.clock.activeSelf);
-		Assert.Equal("MISSION 1/4", s.PopUps.popUpMission.count.text);
+		Assert.Equal("MISSION 1/1", s.PopUps.popUpMission.count.text);
 		Assert.Equal("Bring the load into the marked zone.", s.PopUps.popUpMission.text.text);
 		Engine.Step(60);
-		Assert.Contains("sound: ambient_world1", reports);
+		Assert.Contains("sound: ambient_world2", reports);
 		Assert.Equal(-120, s.PopUps.popUpMission.GetComponent<RectTransform>().anchoredPosition.y, 1);
 		// The camera flew to the first target while the briefing shows.
-		Assert.True(Vector3.Distance(FollowPoint(s.Target.GetComponent<CameraFocusPoint>()), s.Camera.transform.position) < 0.1f);
+		Assert.True(Seen(s.Target.GetComponent<CameraFocusPoint>()) < 0.1f);
 		Assert.False(s.Mission.selectVehicle.isActivated);
 		NoErrors();
 
@@ -365,7 +360,7 @@ public class LevelTests
 		LevelScene s = Play(4);
 		TransparentEntity glass = Program.Find("Wall").GetComponent<TransparentEntity>();
 		Engine.Step(300);
-		Assert.True(Vector3.Distance(FollowPoint(s.Mission.selectVehicle.cameraProperties), s.Camera.transform.position) < 0.05f);
+		Assert.True(Seen(s.Mission.selectVehicle.cameraProperties) < 0.05f);
 		Assert.Equal(BlendMode.Transparent, glass.blendMode);
 		Assert.True(glass.alpha < 0.5f);
 		NoErrors();

@@ -262,7 +262,11 @@ public class MenuTests
 	public void PopUpsOpenedQuicklyAfterAnother_StayWithTheirBackground()
 	{
 		MenuScene s = Open();
-		Do("tap WorldButton1", "tap LevelButton");
+		Do("tap WorldButton1");
+		Engine.Step(60);
+		Do("tap LevelButton");
+		Engine.Step(1);
+		Assert.Equal(0.7f, s.PopUps.background.GetComponent<Image>().color.a, 3);
 		Engine.Step(60);
 		Assert.True(s.Crew.gameObject.activeSelf);
 		Assert.False(s.Worlds[0].gameObject.activeSelf);

@@ -19,7 +19,6 @@ static class TestRun
 	{
 		SceneKit.Install();
 		Engine.Reset();
-		SceneKit.OnMenu = null;
 		SceneKit.OnLevel = pExtra;
 	}
 
@@ -41,6 +40,12 @@ static class TestRun
 	public static void NoErrors()
 	{
 		Assert.DoesNotContain(reports, r => r.StartsWith("error"));
+	}
+
+	/// <summary>How far the camera stands from where it follows pFocus.</summary>
+	public static float Seen(CameraFocusPoint pFocus)
+	{
+		return Vector3.Distance(Camera.main.transform.position, pFocus.cameraFocusPoint.position + pFocus.cameraOffset * pFocus.cameraZoom);
 	}
 
 	public static bool Shown(string pName)

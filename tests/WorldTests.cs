@@ -38,12 +38,6 @@ public class WorldTests
 	}
 
 	/// <summary>How far the camera is from where it looks at that focus point from.</summary>
-	static float Seen(LevelScene s, string pName)
-	{
-		CameraFocusPoint focus = Get<CameraFocusPoint>(pName);
-		return Vector3.Distance(s.Camera.transform.position, focus.cameraFocusPoint.position + focus.cameraOffset * focus.cameraZoom);
-	}
-
 	[Fact]
 	public void FloorButtons_DriveLiftGateAndTables_ZoomAndHandControlBack()
 	{
@@ -56,7 +50,7 @@ public class WorldTests
 		Focused(s, "Lift");
 		Do("wait 2s");
 		Assert.InRange(deck.position.y, 0.5f, 9f);
-		Assert.InRange(Seen(s, "Lift"), 0f, 1f);
+		Assert.InRange(Seen(Get<CameraFocusPoint>("Lift")), 0f, 1f);
 		Do("tap TouchControl");
 		Focused(s, null);
 		Do("wait 8s");

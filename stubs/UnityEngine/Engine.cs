@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		public static string[] SceneNames = { "Init", "Menu" };
 		public static event Action<string> Reported;
-		public static void Report(string line) => Reported?.Invoke(line);
+		internal static void Report(string line) => Reported?.Invoke(line);
 		internal static event Action Resetting; // other stand-ins clear their own state here
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
