@@ -71,7 +71,8 @@ public class MissionManager : Singleton<MissionManager>
 		currentMission = missions[pIndex].mission;
 		StopVehicle();
 		CameraController cameraController = Singleton<CameraController>.Instance;
-		if (currentMission.selectVehicle != null)
+		// A wrecked vehicle (DeactivateVehicle) is not handed back.
+		if (currentMission.selectVehicle != null && currentMission.selectVehicle.canBeActivated)
 		{
 			cameraController.currentFocusVehicle = currentMission.selectVehicle;
 		}

@@ -124,10 +124,18 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 
 	/// <summary>
 	/// A destroyed vehicle is no longer driven: deactivated, deselected and its select marker hidden.
+	/// When it was the focused vehicle it hands over as the TNT's MakeDestruction does.
 	/// </summary>
 	public virtual void DeactivateVehicle()
 	{
+		if (Singleton<CameraController>.Instance.currentFocusVehicle == this)
+		{
+			Singleton<GameGUIController>.Instance.SetGUI(null, true);
+			Singleton<VehicleController>.Instance.SetDummy();
+			Singleton<CameraController>.Instance.currentFocusVehicle = Singleton<VehicleController>.Instance.vehicleDummy;
+		}
 		isActivated = false;
+		canBeActivated = false;
 		OnVehicleDeSelect();
 		if (myCarSelect != null)
 		{

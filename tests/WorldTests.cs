@@ -184,12 +184,19 @@ public class WorldTests
 		s = Play(4);
 		car = Get<DestructionDamage>("Bulldozer");
 		touch = Get<DestructionDamage>("Crate1");
+		Do("trigger Load/TargetPoint Target/TargetBox enter", "tap PopUpMission", "trigger Dirt/TargetPoint Pit/TargetBox enter", "tap PopUpMission");
 		Do("collide Bulldozer Wall enter 0.3");
 		Assert.True(car.GetComponent<VehicleBase>().myCarSelect.gameObject.activeSelf);
 		Do("collide Bulldozer Wall enter 1");
 		Assert.False(car.GetComponent<VehicleBase>().isActivated);
 		Assert.False(car.GetComponent<VehicleBase>().myCarSelect.gameObject.activeSelf);
 		Assert.True(car.gameObject.activeSelf);
+		// The wrecked driven vehicle hands over as the TNT does, and its briefing does not hand it back.
+		Assert.False(Shown("Joystick"));
+		Assert.Same(s.Dummy, s.CameraController.currentFocusVehicle);
+		Assert.True(Shown("SelectButton"));
+		Do("tap Mission", "tap PopUpMission");
+		Assert.False(car.GetComponent<VehicleBase>().isActivated);
 		Do("collide Wall Crate1 enter 5", "collide Bulldozer Crate1 enter 0");
 		Assert.True(touch.gameObject.activeSelf);
 		Do("collide Truck Crate1 enter 0.01", "wait 2s");
