@@ -117,6 +117,15 @@ public static class Yards
 		return dozer;
 	}
 
+	/// <summary>A fuse vehicle: its joint turns with the steering, its fuse with the rear left wheel.</summary>
+	public static VehicleFuse AddFuse(string pName, Vector3 pPosition)
+	{
+		VehicleFuse fuse = LevelScene.AddVehicle<VehicleFuse>(pName, pPosition);
+		fuse.confJoint = Joint(fuse.transform, "Joint", Vector3.zero);
+		fuse.fuse = Go("FusePart", fuse.transform);
+		return fuse;
+	}
+
 	/// <summary>A TNT vehicle: Disconnect blows it up; its projector shows while a TNT is driven.</summary>
 	public static VehicleTNT AddTnt(string pName, Vector3 pPosition)
 	{
@@ -274,9 +283,10 @@ public static class Yards
 	/// <summary>
 	/// Level_1_4: the forklift brings the yard's load into its target, the backhoe digs dirt into
 	/// a pit, the bulldozer pushes rubble onto a heap (a hard crash wrecks it), and the TNT blows
-	/// up the barrel and crates beside it. A see-through wall stands between the camera and the
-	/// forklift; a fence sounds when hit; a pit at the edge fails the level; a vehicle standing on
-	/// the turntable gets control when the turntable's button zooms to it.
+	/// up the barrel and crates beside it; a fuse vehicle stands by the TNT. A see-through wall
+	/// stands between the camera and the forklift; a fence sounds when hit; a pit at the edge fails
+	/// the level; a vehicle standing on the turntable gets control when the turntable's button
+	/// zooms to it.
 	/// </summary>
 	public static void BuildingSite(LevelScene s)
 	{
@@ -284,8 +294,9 @@ public static class Yards
 		VehicleBackhoe hoe = AddBackhoe("Backhoe", new Vector3(-20, 0.5f, 25));
 		VehicleBulldozer dozer = AddBulldozer("Bulldozer", new Vector3(-20, 0.5f, -25));
 		MakeWreckable(dozer);
-		FaceAway(fork, hoe, dozer);
 		VehicleTNT tnt = AddTnt("TNT", new Vector3(-40, 0.5f, -45));
+		VehicleFuse fuse = AddFuse("Fuse", new Vector3(-50, 0.5f, -40));
+		FaceAway(fork, hoe, dozer, fuse);
 		s.Mission.selectVehicle = fork;
 
 		Deliver(s, "Mission2", hoe, "Dirt", new Vector3(-30, 0.5f, 25), "Pit", new Vector3(-35, 0, 40));

@@ -288,6 +288,14 @@ public class VehicleTests
 		Assert.True(Near(dozer.h.targetRotation, 20));
 		Hold("Plus", 120);
 		Assert.True(Near(dozer.s.targetRotation, -30));
+
+		// The fuse vehicle's joint follows the steering.
+		VehicleFuse fuse = Drive<VehicleFuse>();
+		Program.Do("down Joystick");
+		Program.Do("drag Joystick -60 0");
+		Assert.True(Near(fuse.confJoint.targetRotation, 45));
+		Program.Do("drag Joystick 60 0");
+		Assert.True(Near(fuse.confJoint.targetRotation, -45));
 	}
 
 	// 5. Truck and trailer
