@@ -105,6 +105,7 @@ public static class Yards
 		hoe.s = Joint(hoe.h.transform, "Boom", Vector3.zero, 0, -60, 30);
 		hoe.s2 = Joint(hoe.s.transform, "Stick", Vector3.zero, 0, 0, 120);
 		hoe.s3 = Joint(hoe.s2.transform, "Bucket", Vector3.zero, 0, 0, 90);
+		Shovel(hoe.s3);
 		return hoe;
 	}
 
@@ -114,7 +115,17 @@ public static class Yards
 		VehicleBulldozer dozer = LevelScene.AddVehicle<VehicleBulldozer>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true, plusButton = true, minusButton = true });
 		dozer.h = Joint(dozer.transform, "Arm", Vector3.zero, 0, -30, 20);
 		dozer.s = Joint(dozer.h.transform, "Blade", Vector3.zero, 0, -30, 20);
+		Shovel(dozer.s);
 		return dozer;
+	}
+
+	/// <summary>A shovel that drags heavily in the loads' layer (Default, the dirt's) and throws up dust while it moves there.</summary>
+	static void Shovel(ConfigurableJoint pShovel)
+	{
+		Add<BoxCollider>(pShovel.gameObject).isTrigger = true;
+		ShovelMass mass = Add<ShovelMass>(pShovel.gameObject);
+		mass.ps = Add<ParticleSystem>(Go("Dust", pShovel.transform));
+		mass.layerMask = 1;
 	}
 
 	/// <summary>A fuse vehicle: its joint turns with the steering, its fuse with the rear left wheel.</summary>

@@ -289,6 +289,21 @@ public class VehicleTests
 		Hold("Plus", 120);
 		Assert.True(Near(dozer.s.targetRotation, -30));
 
+		// The shovels drag heavily in the dirt and throw up dust only while they also move.
+		Program.Do("trigger Backhoe/Bucket Dirt enter");
+		Assert.Equal(250, hoe.s3.GetComponent<Rigidbody>().drag);
+		Rigidbody blade = dozer.s.GetComponent<Rigidbody>();
+		ParticleSystem dust = dozer.s.GetComponent<ShovelMass>().ps;
+		Program.Do("trigger Bulldozer/Blade Rubble enter");
+		Assert.Equal(250, blade.drag);
+		Assert.False(dust.isPlaying);
+		blade.velocity = Vector3.up;
+		Program.Do("trigger Bulldozer/Blade Rubble stay");
+		Assert.True(dust.isPlaying);
+		Program.Do("trigger Bulldozer/Blade Rubble exit");
+		Assert.Equal(0, blade.drag);
+		Assert.False(dust.isPlaying);
+
 		// The fuse vehicle's joint follows the steering.
 		VehicleFuse fuse = Drive<VehicleFuse>();
 		Program.Do("down Joystick");
