@@ -177,12 +177,13 @@ public static class Yards
 		return ferry;
 	}
 
-	/// <summary>A trailer (a LoadTruck) with braked wheels, a hitch and the "Connect" trigger a truck hooks it by.</summary>
+	/// <summary>A trailer (a LoadTruck) with braked wheels, a hitch, the "Connect" trigger a truck hooks it by and the focus point its arrow follows.</summary>
 	public static LoadTruck AddTrailer(string pName, Vector3 pPosition)
 	{
 		GameObject go = Go(pName, null, pPosition);
 		Add<Rigidbody>(go);
 		Add<BoxCollider>(go);
+		Add<CameraFocusPoint>(go);
 		LoadTruck trailer = Add<LoadTruck>(go);
 		trailer.connect = Go("Hitch", go.transform, new Vector3(0, 0.5f, 3)).transform;
 		trailer.axleInfos.Add(Fill(new AxleInfo { leftUniWheel = Add<UniversalWheel>(Go("TrailerWheelL", go.transform)), rightUniWheel = Add<UniversalWheel>(Go("TrailerWheelR", go.transform)) }));
@@ -360,14 +361,19 @@ public static class Yards
 	}
 
 	/// <summary>
-	/// Level_1_6: the truck hooks the trailer and parks it in the yard's target; the train, a
-	/// reversed wagon ahead of it on the track (a siding lies further off), pushes the wagon into
-	/// the station; and the five cars park in the car park.
+	/// Level_1_6: the truck hooks the trailer and parks it in the yard's target, a trailer's target
+	/// whose arrow follows the trailer; the train, a reversed wagon ahead of it on the track (a
+	/// siding lies further off), pushes the wagon into the station; and the five cars park in the
+	/// car park.
 	/// </summary>
 	public static void RailwayAndRoad(LevelScene s)
 	{
 		LoadTruck trailer = AddTrailer("Trailer", new Vector3(0, 0.5f, -8));
-		s.Target.loads = new LoadBase[] { trailer };
+		TargetTruckLoad target = LevelScene.AddTarget<TargetTruckLoad>("Target", s.Target.transform.position, trailer);
+		target.loadTruck = trailer;
+		Add<GenericMarkerHelper>(target.gameObject);
+		Object.DestroyImmediate(s.Target.gameObject);
+		s.Target = s.Mission.targets[0] = target;
 
 		AddTrack("Track", new Vector3(30, 0, 0), 40);
 		AddTrack("Siding", new Vector3(90, 0, 0), 40);

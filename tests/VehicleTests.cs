@@ -347,6 +347,17 @@ public class VehicleTests
 		Program.Do("trigger ConnectTrigger Connect exit");
 		Program.Do("trigger ConnectTrigger Connect enter");
 		Assert.Same(trailer.r, truck.loadJoint.connectedBody);
+
+		// The trailer's target shows the arrow that follows the trailer (off screen), not its own, until it is parked.
+		GenericMarker[] arrows = SceneKit.Level.Gui.targetMarkers.GetComponentsInChildren<GenericMarker>();
+		Func<string, bool> arrow = name => Array.Find(arrows, m => m.followTransform.name == name).image.gameObject.activeSelf;
+		trailer.transform.position = new Vector3(-60, 0.5f, 60);
+		Engine.Step(1);
+		Assert.True(arrow("Trailer"));
+		Assert.False(arrow("Target"));
+		Program.Do("trigger Trailer/TargetPoint Target/TargetBox enter");
+		Assert.Equal("MISSION 2/3", SceneKit.Level.PopUps.popUpMission.count.text);
+		Assert.False(arrow("Trailer"));
 	}
 
 	// 6. Boats
