@@ -105,6 +105,7 @@ public static class Yards
 		hoe.s = Joint(hoe.h.transform, "Boom", Vector3.zero, 0, -60, 30);
 		hoe.s2 = Joint(hoe.s.transform, "Stick", Vector3.zero, 0, 0, 120);
 		hoe.s3 = Joint(hoe.s2.transform, "Bucket", Vector3.zero, 0, 0, 90);
+		Shovel(hoe.s3);
 		return hoe;
 	}
 
@@ -114,7 +115,26 @@ public static class Yards
 		VehicleBulldozer dozer = LevelScene.AddVehicle<VehicleBulldozer>(pName, pPosition, new GameGUIConfig { leftAnalogJoystick = true, upButton = true, downButton = true, plusButton = true, minusButton = true });
 		dozer.h = Joint(dozer.transform, "Arm", Vector3.zero, 0, -30, 20);
 		dozer.s = Joint(dozer.h.transform, "Blade", Vector3.zero, 0, -30, 20);
+		Shovel(dozer.s);
 		return dozer;
+	}
+
+	/// <summary>A shovel that drags heavily in the loads' layer (Default, the dirt's) and throws up dust while it moves there.</summary>
+	static void Shovel(ConfigurableJoint pShovel)
+	{
+		Add<BoxCollider>(pShovel.gameObject).isTrigger = true;
+		ShovelMass mass = Add<ShovelMass>(pShovel.gameObject);
+		mass.ps = Add<ParticleSystem>(Go("Dust", pShovel.transform));
+		mass.layerMask = 1;
+	}
+
+	/// <summary>A fuse vehicle: its joint turns with the steering, its fuse with the rear left wheel.</summary>
+	public static VehicleFuse AddFuse(string pName, Vector3 pPosition)
+	{
+		VehicleFuse fuse = LevelScene.AddVehicle<VehicleFuse>(pName, pPosition);
+		fuse.confJoint = Joint(fuse.transform, "Joint", Vector3.zero);
+		fuse.fuse = Go("FusePart", fuse.transform);
+		return fuse;
 	}
 
 	/// <summary>A TNT vehicle: Disconnect blows it up; its projector shows while a TNT is driven.</summary>
@@ -157,12 +177,13 @@ public static class Yards
 		return ferry;
 	}
 
-	/// <summary>A trailer (a LoadTruck) with braked wheels, a hitch and the "Connect" trigger a truck hooks it by.</summary>
+	/// <summary>A trailer (a LoadTruck) with braked wheels, a hitch, the "Connect" trigger a truck hooks it by and the focus point its arrow follows.</summary>
 	public static LoadTruck AddTrailer(string pName, Vector3 pPosition)
 	{
 		GameObject go = Go(pName, null, pPosition);
 		Add<Rigidbody>(go);
 		Add<BoxCollider>(go);
+		Add<CameraFocusPoint>(go);
 		LoadTruck trailer = Add<LoadTruck>(go);
 		trailer.connect = Go("Hitch", go.transform, new Vector3(0, 0.5f, 3)).transform;
 		trailer.axleInfos.Add(Fill(new AxleInfo { leftUniWheel = Add<UniversalWheel>(Go("TrailerWheelL", go.transform)), rightUniWheel = Add<UniversalWheel>(Go("TrailerWheelR", go.transform)) }));
@@ -274,9 +295,10 @@ public static class Yards
 	/// <summary>
 	/// Level_1_4: the forklift brings the yard's load into its target, the backhoe digs dirt into
 	/// a pit, the bulldozer pushes rubble onto a heap (a hard crash wrecks it), and the TNT blows
-	/// up the barrel and crates beside it. A see-through wall stands between the camera and the
-	/// forklift; a fence sounds when hit; a pit at the edge fails the level; a vehicle standing on
-	/// the turntable gets control when the turntable's button zooms to it.
+	/// up the barrel and crates beside it; a fuse vehicle stands by the TNT. A see-through wall
+	/// stands between the camera and the forklift; a fence sounds when hit; a pit at the edge fails
+	/// the level; a vehicle standing on the turntable gets control when the turntable's button
+	/// zooms to it.
 	/// </summary>
 	public static void BuildingSite(LevelScene s)
 	{
@@ -284,8 +306,9 @@ public static class Yards
 		VehicleBackhoe hoe = AddBackhoe("Backhoe", new Vector3(-20, 0.5f, 25));
 		VehicleBulldozer dozer = AddBulldozer("Bulldozer", new Vector3(-20, 0.5f, -25));
 		MakeWreckable(dozer);
-		FaceAway(fork, hoe, dozer);
 		VehicleTNT tnt = AddTnt("TNT", new Vector3(-40, 0.5f, -45));
+		VehicleFuse fuse = AddFuse("Fuse", new Vector3(-50, 0.5f, -40));
+		FaceAway(fork, hoe, dozer, fuse);
 		s.Mission.selectVehicle = fork;
 
 		Deliver(s, "Mission2", hoe, "Dirt", new Vector3(-30, 0.5f, 25), "Pit", new Vector3(-35, 0, 40));
@@ -338,14 +361,19 @@ public static class Yards
 	}
 
 	/// <summary>
-	/// Level_1_6: the truck hooks the trailer and parks it in the yard's target; the train, a
-	/// reversed wagon ahead of it on the track (a siding lies further off), pushes the wagon into
-	/// the station; and the five cars park in the car park.
+	/// Level_1_6: the truck hooks the trailer and parks it in the yard's target, a trailer's target
+	/// whose arrow follows the trailer; the train, a reversed wagon ahead of it on the track (a
+	/// siding lies further off), pushes the wagon into the station; and the five cars park in the
+	/// car park.
 	/// </summary>
 	public static void RailwayAndRoad(LevelScene s)
 	{
 		LoadTruck trailer = AddTrailer("Trailer", new Vector3(0, 0.5f, -8));
-		s.Target.loads = new LoadBase[] { trailer };
+		TargetTruckLoad target = LevelScene.AddTarget<TargetTruckLoad>("Target", s.Target.transform.position, trailer);
+		target.loadTruck = trailer;
+		Add<GenericMarkerHelper>(target.gameObject);
+		Object.DestroyImmediate(s.Target.gameObject);
+		s.Target = s.Mission.targets[0] = target;
 
 		AddTrack("Track", new Vector3(30, 0, 0), 40);
 		AddTrack("Siding", new Vector3(90, 0, 0), 40);

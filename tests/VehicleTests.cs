@@ -288,6 +288,29 @@ public class VehicleTests
 		Assert.True(Near(dozer.h.targetRotation, 20));
 		Hold("Plus", 120);
 		Assert.True(Near(dozer.s.targetRotation, -30));
+
+		// The shovels drag heavily in the dirt and throw up dust only while they also move.
+		Program.Do("trigger Backhoe/Bucket Dirt enter");
+		Assert.Equal(250, hoe.s3.GetComponent<Rigidbody>().drag);
+		Rigidbody blade = dozer.s.GetComponent<Rigidbody>();
+		ParticleSystem dust = dozer.s.GetComponent<ShovelMass>().ps;
+		Program.Do("trigger Bulldozer/Blade Rubble enter");
+		Assert.Equal(250, blade.drag);
+		Assert.False(dust.isPlaying);
+		blade.velocity = Vector3.up;
+		Program.Do("trigger Bulldozer/Blade Rubble stay");
+		Assert.True(dust.isPlaying);
+		Program.Do("trigger Bulldozer/Blade Rubble exit");
+		Assert.Equal(0, blade.drag);
+		Assert.False(dust.isPlaying);
+
+		// The fuse vehicle's joint follows the steering.
+		VehicleFuse fuse = Drive<VehicleFuse>();
+		Program.Do("down Joystick");
+		Program.Do("drag Joystick -60 0");
+		Assert.True(Near(fuse.confJoint.targetRotation, 45));
+		Program.Do("drag Joystick 60 0");
+		Assert.True(Near(fuse.confJoint.targetRotation, -45));
 	}
 
 	// 5. Truck and trailer
@@ -324,6 +347,17 @@ public class VehicleTests
 		Program.Do("trigger ConnectTrigger Connect exit");
 		Program.Do("trigger ConnectTrigger Connect enter");
 		Assert.Same(trailer.r, truck.loadJoint.connectedBody);
+
+		// The trailer's target shows the arrow that follows the trailer (off screen), not its own, until it is parked.
+		GenericMarker[] arrows = SceneKit.Level.Gui.targetMarkers.GetComponentsInChildren<GenericMarker>();
+		Func<string, bool> arrow = name => Array.Find(arrows, m => m.followTransform.name == name).image.gameObject.activeSelf;
+		trailer.transform.position = new Vector3(-60, 0.5f, 60);
+		Engine.Step(1);
+		Assert.True(arrow("Trailer"));
+		Assert.False(arrow("Target"));
+		Program.Do("trigger Trailer/TargetPoint Target/TargetBox enter");
+		Assert.Equal("MISSION 2/3", SceneKit.Level.PopUps.popUpMission.count.text);
+		Assert.False(arrow("Trailer"));
 	}
 
 	// 6. Boats
