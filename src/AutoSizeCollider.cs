@@ -17,11 +17,10 @@ public class AutoSizeCollider : MonoBehaviour
 
         if (gameObject.transform.childCount == 0) {
 
-            // With no children, the object's own renderer bounds are used, offset by its local
-            // position.
+            // With no children, the object's own renderer bounds are used, offset by its position.
             bounds = GetComponent<Renderer>().bounds;
             BoxCollider collider = (BoxCollider)gameObject.GetComponent<Collider>();
-            collider.center = bounds.center - gameObject.transform.localPosition;
+            collider.center = bounds.center - gameObject.transform.position;
             collider.size = bounds.size;
 
 

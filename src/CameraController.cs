@@ -28,7 +28,7 @@ public class CameraController : Singleton<CameraController> {
 	
 	public void MakeShake(float pDuration, float pFactor)
 	{
-		StopCoroutine(Shake());
+		StopAllCoroutines();
 		
 		shakeDuration = pDuration;
 		shakeFactor = pFactor;
@@ -76,7 +76,7 @@ public class CameraController : Singleton<CameraController> {
 		}
 	}
 
-	void FixedUpdate () {
+	void Update () {
 		//Pausing
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -89,7 +89,9 @@ public class CameraController : Singleton<CameraController> {
 				Singleton<PopUpManager>.Instance.MakePauseNow();
 			}
 		}
+	}
 
+	void FixedUpdate () {
 		if(!autoMode)return;
 
 

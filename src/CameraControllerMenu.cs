@@ -44,8 +44,7 @@ public class CameraControllerMenu : MonoBehaviour {
 	public void SetCameraPositionDirect(Transform pVehicle){
 		shouldPosition = pVehicle.transform.position + cameraOffset *cameraZoom;
 		transform.position = shouldPosition;
-		// shouldOffset is only set in SetCameraPosition, so on the first call it is still zero.
-		transform.LookAt(transform.position - shouldOffset);
+		transform.LookAt(transform.position - cameraOffset);
 		
 	}
 

@@ -36,10 +36,11 @@ public class CarSelect : MonoBehaviour {
 		RectTransform CanvasRect = canvas.GetComponent<RectTransform> ();
 		
 		Vector3 ViewportPosition = Camera.main.WorldToViewportPoint (followCar.cameraProperties.cameraFocusPoint.transform.position);
-		// A point behind the camera projects mirrored, so flipping the sign puts the marker on the
-		// side the object actually lies.
+		// A point behind the camera projects mirrored about the centre, so mirroring it back puts the
+		// marker on the side the object actually lies.
 		if (ViewportPosition.z < 0) {
-			ViewportPosition*=-1f;
+			ViewportPosition.x = 1f - ViewportPosition.x;
+			ViewportPosition.y = 1f - ViewportPosition.y;
 		}
 		
 		

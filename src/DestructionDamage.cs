@@ -165,11 +165,13 @@ public class DestructionDamage : MonoBehaviour, IExplosionDamage
 		// The blast runs only when both radius and force are non-zero.
 		if (explosionRadius != 0 && explosionForce != 0) {
 			Collider[] colliders = Physics.OverlapSphere(transform.position, explosionRadius);
-			// A rigidbody with several colliders in range gets the force once per collider, and
-			// this object's own body is included.
+			// A rigidbody with several colliders in range gets the force once, and this object's own
+			// body is included.
+			List<Rigidbody> reached = new List<Rigidbody>();
 			for (int i = 0; i < colliders.Length; i++) {
 				Rigidbody rigi = colliders[i].attachedRigidbody;
-				if (rigi != null) {
+				if (rigi != null && !reached.Contains(rigi)) {
+					reached.Add(rigi);
 					rigi.AddExplosionForce(explosionForce, transform.position, explosionRadius);	
 				}
 			}

@@ -68,7 +68,8 @@ public class GenericMarker : MonoBehaviour {
 		// Requires a CameraFocusPoint on the followed object, or this throws.
 		Vector3 ViewportPosition = Camera.main.WorldToViewportPoint (cameraFocusPoint.cameraFocusPoint.position);
 		if (ViewportPosition.z < 0) {
-			ViewportPosition *= -1f;
+			ViewportPosition.x = 1f - ViewportPosition.x;
+			ViewportPosition.y = 1f - ViewportPosition.y;
 		}
 		
 		

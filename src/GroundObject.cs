@@ -25,9 +25,10 @@ public class GroundObject : MonoBehaviour {
         if (!this.useCollider) {
             if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100, this.layerMask)) {
                 Bounds b = GetBounds(gameObject);
-                // Lifts the pivot by its height above the mesh bottom so the mesh rests on the hit
-                // point. For example, bounds with center.y 0 and extents.y 0.5 give 0.5.
-                float distanceToGround = b.extents.y - b.center.y;
+                // Lifts the pivot by its height above the mesh bottom, in world units, so the mesh
+                // rests on the hit point. For example, bounds with center.y 0 and extents.y 0.5 give
+                // 0.5 at scale 1.
+                float distanceToGround = (b.extents.y - b.center.y) * transform.lossyScale.y;
                 gameObject.transform.position = hit.point + Vector3.up * distanceToGround;
             }
         }

@@ -72,10 +72,11 @@ public class LevelManager : Singleton<LevelManager> {
 
     /// <summary>
     /// A single counter serves every crew index and wraps at the length of the crew asked for. For
-    /// example, with 3 prefabs the order is 0, 1, 2, 0.
+    /// example, with 3 prefabs the order is 0, 1, 2, 0; a shorter crew takes the counter modulo its
+    /// length.
     /// </summary>
     public GameObject GetNextCrewGuy(int pNumber) {
-        GameObject go = (GameObject)Instantiate(Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs[this.crewCounter]);
+        GameObject go = (GameObject)Instantiate(Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs[this.crewCounter % Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs.Length]);
         this.crewCounter++;
         if(this.crewCounter >= Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs.Length) {
             this.crewCounter = 0;

@@ -132,10 +132,10 @@ public class PlatformBase : MonoBehaviour, IButton {
 				if(activated)
 				{	
 					rb.MovePosition(path.GetPointOnPath(percent));
-					// The step is path fraction per frame: seconds over path length times speed
+					// The step is path fraction per physics step: seconds over path length times speed
 					// and direction. The factor peaks mid-path and falls to 0.5 at the ends, so
 					// the platform eases in and out; at percent 0.25 the step is scaled by 1.0.
-					float deltaPercent = Time.smoothDeltaTime / length * speedMultiplicator * direction;
+					float deltaPercent = Time.fixedDeltaTime / length * speedMultiplicator * direction;
 						if(percent <= 0.5f)
 						{
 							deltaPercent*=(percent*2.0f+0.5f);
@@ -179,12 +179,14 @@ public class PlatformBase : MonoBehaviour, IButton {
 			{
 				if (percent < 1f)
 				{
+					// Leaving an end plays the engine sound again, which arriving there stopped.
+					if (stopSoundPlayed) engineSound = MasterAudio.PlaySound("engine_fork", 0);
 					stopSoundPlayed = false;
 					rb.MovePosition(path.GetPointOnPath(percent));
 					
 					// One-way ease uses 0.3 at the ends instead of 0.5, so starts and stops are
 					// slower than in the loop.
-					float deltaPercent = Time.smoothDeltaTime / length * speedMultiplicator;
+					float deltaPercent = Time.fixedDeltaTime / length * speedMultiplicator;
 					if (percent <= 0.5f)
 					{
 						deltaPercent *= (percent * 2.0f + 0.3f);
@@ -227,10 +229,11 @@ public class PlatformBase : MonoBehaviour, IButton {
 				// Deactivated one-way platforms travel back to percent 0.
 				if (percent > 0f)
 				{
+					if (stopSoundPlayed) engineSound = MasterAudio.PlaySound("engine_fork", 0);
 					stopSoundPlayed = false;
 					rb.MovePosition(path.GetPointOnPath(percent));
 					
-					float deltaPercent = Time.smoothDeltaTime / length * speedMultiplicator;
+					float deltaPercent = Time.fixedDeltaTime / length * speedMultiplicator;
 					if (percent <= 0.5f)
 					{
 						deltaPercent *= (percent * 2.0f + 0.3f);

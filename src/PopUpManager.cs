@@ -166,11 +166,11 @@ public class PopUpManager : Singleton<PopUpManager>
 
     /// <summary>
     /// Pausing is refused once the level is failed or finished, so the pause panel cannot cover the
-    /// result screens.
+    /// result screens; unpausing is always allowed.
     /// </summary>
     public void MakePause(bool pPause)
     {
-        if (Singleton<MissionManager>.Instance.levelFailed || Singleton<MissionManager>.Instance.levelFinished)
+        if (pPause && (Singleton<MissionManager>.Instance.levelFailed || Singleton<MissionManager>.Instance.levelFinished))
         {
             return;
         }

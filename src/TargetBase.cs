@@ -126,8 +126,8 @@ public class TargetBase : MonoBehaviour {
     }
 
     /// <summary>
-    /// Needs the same count and every element of a found in b. For example, [x,x] against [x,y]
-    /// counts as equal.
+    /// Needs the same count and every element of each list found in the other. For example, [x,x]
+    /// against [x,y] is not equal.
     /// </summary>
     private bool CompareLists(List<GameObject> a, List<GameObject> b) {
         if(a.Count != b.Count) {
@@ -136,7 +136,7 @@ public class TargetBase : MonoBehaviour {
 
         bool isEqual = true;
         for(int i = 0; i < a.Count; i++) {
-            if(!(b.Contains(a[i]))) {
+            if(!(b.Contains(a[i])) || !(a.Contains(b[i]))) {
                 isEqual = false;
             }
         }

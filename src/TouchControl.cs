@@ -84,7 +84,7 @@ public class TouchControl : MonoBehaviour, IDragHandler, IPointerClickHandler, I
 		    //BOUNDS
 		    Vector3 vehicleBounds =  Singleton<VehicleController>.Instance.vehicleDummy.transform.position;
 		    // Height is ignored for the bounds test and restored afterwards.
-		    vehicleBounds.y = 0;
+		    vehicleBounds.y = MenuBounds.Instance.transform.position.y;
 
 		    // Past the radius, the dummy is put back on the circle along the line from its centre.
 		    if(Vector3.Distance(vehicleBounds, MenuBounds.Instance.transform.position) > Singleton<MenuBounds>.Instance.radius)

@@ -23,7 +23,7 @@ public class VehiceTrainWheels : MonoBehaviour {
 		if(angle>90) rotateF = 1;
 		for(int i=0; i<wheels.Length; i++){
 			// 90 degrees of spin per second for each unit of speed.
-			wheels[i].transform.Rotate(transform.right, -velocity* Time.deltaTime * 90 * rotateF);
+			wheels[i].transform.Rotate(transform.right, -velocity* Time.deltaTime * 90 * rotateF, Space.World);
 		}
 	}
 }

@@ -67,9 +67,9 @@ public class VehicleBackhoe : VehicleBase {
    }
    private void ButtonPressed(string pName)
    {
-       if (pName == "Mode")
+       if (pName == "Mode" && isActivated)
        {
-           // Every enabled backhoe toggles, whether or not it is the active vehicle.
+           // Only the active backhoe toggles.
            craneMode =!craneMode;
            SetMode(craneMode);
        }

@@ -72,6 +72,8 @@ public class VehicleCrane : VehicleBase, ITrigger
 	
 	private void ButtonPressed(string pName)
 	{
+		if(isActivated == false)return;
+		
 		if(pName == "Release" && currentLoad != null)
 		{
 			DestroyJoint();

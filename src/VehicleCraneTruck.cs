@@ -136,11 +136,15 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 	}
 
 	/// <summary>
-	/// Unlike the dock crane, there is no isActivated check here. Presses made while another
-	/// vehicle is selected still reach this truck.
+	/// Like the dock crane, only the selected truck reacts; presses made while another vehicle is
+	/// selected are ignored.
 	/// </summary>
 	private void ButtonPressed(string pName)
 	{
+		if (!isActivated)
+		{
+			return;
+		}
 		if (pName == "Release" && currentLoad != null)
 		{
 			DestroyJoint();

@@ -80,12 +80,8 @@ public class VehicleHelicopter : VehicleBase, ITrigger
     {
         base.Awake();
 
-        // With crew number 5 the rotors are hidden instead of spun.
-        if (GameManager.Instance().currentCrewNumber != 5)
-        {
-            StartCoroutine(MoveWings());
-        }
-        else
+        // With crew number 5 the rotors are hidden instead of spun (OnEnable spins them).
+        if (GameManager.Instance().currentCrewNumber == 5)
         {
             wings.SetActive(false);
             wingsBack.SetActive(false);
@@ -98,6 +94,10 @@ public class VehicleHelicopter : VehicleBase, ITrigger
     {
         base.OnEnable();
 
+        // Disabling stops the coroutine, so the rotors start again each time this is enabled.
+        if (GameManager.Instance().currentCrewNumber != 5)
+            StartCoroutine(MoveWings());
+
         GameGUIController.ButtonPressed += ButtonPressed;
     }
     public override void OnDisable()
@@ -109,6 +109,9 @@ public class VehicleHelicopter : VehicleBase, ITrigger
 
     private void ButtonPressed(string pName)
     {
+        if (!isActivated)
+            return;
+
         // Release is checked before Grab, so a press of either name acts on the state left by the
         // other check in the same call.
         if ((pName == "Release") && (currentLoad != null))

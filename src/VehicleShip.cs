@@ -416,8 +416,8 @@ public class VehicleShip : VehicleBase
     }
 
     /// <summary>
-    /// Returns vector2 made perpendicular to vector1 by two cross products; the result is not
-    /// normalized and vector1 is only normalized locally.
+    /// Returns vector2 made perpendicular to vector1 by two cross products, with unit length;
+    /// vector1 is only normalized locally.
     /// </summary>
     public Vector3 OrthoNormalize(Vector3 vector1, Vector3 vector2)
     {
@@ -426,7 +426,7 @@ public class VehicleShip : VehicleBase
         Vector3 vector3 = Vector3.Cross(vector1, vector2);
         vector3.Normalize();
 
-        vector2 = Vector3.Cross(vector3, vector2);
+        vector2 = Vector3.Cross(vector3, vector1);
 
         return vector2;
     }
@@ -442,11 +442,11 @@ public class VehicleShip : VehicleBase
         // The direction faced by torque doesn't matter much; just make up something that’s not parallel to it.
         Vector3 arbitraryDirection = new Vector3(1, 0, 0);
 
-        // If torque points the same way as the new vector, pick another one
-        if ((normalizedTorque - arbitraryDirection).sqrMagnitude < float.Epsilon)
+        // If torque points the same or the opposite way as the new vector, pick another one
+        if ((normalizedTorque - arbitraryDirection).sqrMagnitude < float.Epsilon || (normalizedTorque + arbitraryDirection).sqrMagnitude < float.Epsilon)
         {
-            // Switches to the y axis when the torque already points along x, since a parallel pair
-            // would give a zero cross product.
+            // Switches to the y axis when the torque already points along x either way, since a
+            // parallel pair would give a zero cross product.
             arbitraryDirection = new Vector3(0, 1, 0);
         }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PathologicalGames;
+using System.Collections.Generic;
 
 public class VehicleTNT : VehicleBase, IExplosionDamage {
 
@@ -48,13 +49,16 @@ public float explosionForce = 10;
 		spark.position = transform.position;
 
 		//send an explosion force to them, so they get destroyed or just get pushed away
+		//once each, however many of their colliders are in range
+		var reached = new List<Rigidbody>();
 		for (int i =0; i < colliders.Length; i++){
 			//get the rigidbody
 			var rb = colliders[i].attachedRigidbody;
 			//get the dummy vehicle
 			//it might not be there, if the vehicle got destroyed
 			if (rb != null && rb!= gameObject.GetComponent<Rigidbody>()
-				&& rb.gameObject.name != "#VehicleDummy"){
+				&& rb.gameObject.name != "#VehicleDummy" && !reached.Contains(rb)){
+				reached.Add(rb);
 				//destroy the vehicle
 				var eve = rb.gameObject.GetComponent<IExplosionDamage>();
 				if (eve != null){

@@ -42,11 +42,13 @@ public class VehicleTruck : VehicleBase, ITrigger{
 	public void OnTriggerEnterVehicle(Collider other){
 		if (other.name == "Connect"){
 			// The connect sound plays only when nothing is held or pending, so it does not repeat
-			// while a load is attached.
+			// while a load is attached; a hooked load is kept.
 			if (currentLoad == null && loadJoint == null && GameManager.Instance().useSound){
 				MasterAudio.PlaySound("truckconnect");
 			}
-			currentLoad = other.gameObject.GetComponent<ConnectLoad>().load;
+			if (loadJoint == null){
+				currentLoad = other.gameObject.GetComponent<ConnectLoad>().load;
+			}
 		}
 	}
 

@@ -174,6 +174,11 @@ public class LevelTests
 		touch(s.Load, pair, "Enter");
 		touch(a, pair, "Enter");
 		Assert.False(pair.isFull);
+		// A load counted twice (two of its points in the box) does not stand in for a missing one.
+		GameObject second = UnityEngine.Object.Instantiate(a.GetComponentInChildren<TargetPoint>().gameObject);
+		Contacts.Trigger(second, pair.targetBoxes[0].gameObject, "Enter");
+		Assert.False(pair.isFull);
+		Contacts.Trigger(second, pair.targetBoxes[0].gameObject, "Exit");
 		touch(b, pair, "Enter");
 		Assert.True(pair.isFull);
 		touch(a, pair, "Exit");
@@ -351,6 +356,18 @@ public class LevelTests
 		Assert.True(s.PopUps.isPaused);
 		Program.Do("key Escape");
 		Assert.False(s.PopUps.isPaused);
+
+		// The back key counts once however many physics steps a frame has; a level failing under
+		// the pause panel still lets the player resume.
+		Time.fixedDeltaTime = 1f / 120f;
+		Program.Do("key Escape");
+		Assert.True(s.PopUps.isPaused);
+		s.Missions.MakeLevelFailedDelay(FAILREASON.FALL);
+		Engine.Step(60);
+		Program.Do("tap Resume");
+		Assert.False(s.PopUps.isPaused);
+		Assert.False(s.PopUps.popUpPause.gameObject.activeSelf);
+		Assert.False(s.PopUps.noTouch.activeSelf);
 		NoErrors();
 	}
 

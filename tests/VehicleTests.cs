@@ -180,6 +180,9 @@ public class VehicleTests
 			s.Truck.myCarSelect.SelectCar();
 			Engine.Step(1);
 			Assert.False(Shown("Grab"), type.Name);
+			// The shared Grab then reaches only the driven vehicle.
+			s.Gui.ButtonPressedSet("Grab");
+			Assert.True(held() == null, type.Name);
 		}
 	}
 
@@ -224,6 +227,8 @@ public class VehicleTests
 		Assert.False(Shown("DigitalJoystick"));
 
 		VehicleHelicopter heli = Drive<VehicleHelicopter>();
+		SceneKit.Level.Gui.ButtonPressedSet("Mode"); // the crane truck, not driven, keeps its mode
+		Assert.False(truck.supports[0].activeSelf);
 		Program.Do("down Joystick");
 		Program.Do("drag Joystick 0 60");
 		Engine.Step(10);
@@ -318,7 +323,7 @@ public class VehicleTests
 	[Fact]
 	public void Trailer_HooksInTheConnectTriggerAndDropsOnDisconnect()
 	{
-		VehicleTruck truck = Play(6).Truck;
+		VehicleTruck truck = Play(6, pExtra: l => Yards.AddTrailer("Trailer2", new Vector3(40, 0.5f, -40))).Truck;
 		LoadTruck trailer = Program.Find("Trailer").GetComponent<LoadTruck>();
 		UniversalWheel wheel = trailer.axleInfos[0].leftUniWheel;
 		Assert.Equal(10000, wheel.axisBrake);
@@ -328,6 +333,10 @@ public class VehicleTests
 		Engine.Step(1);
 		Assert.Contains("sound: truckconnect", reports);
 		Assert.Same(trailer.r, truck.loadJoint.connectedBody);
+		// Driving through another trailer's hitch keeps the hooked one.
+		Program.Do("trigger ConnectTrigger Trailer2/Connect enter");
+		Program.Do("trigger ConnectTrigger Trailer2/Connect exit");
+		Assert.Same(trailer, truck.currentLoad);
 		Assert.Equal(truck.connect.localPosition, truck.loadJoint.anchor);
 		Assert.False(trailer.isParked);
 		Assert.Equal(0, wheel.axisBrake);
@@ -355,6 +364,11 @@ public class VehicleTests
 		Engine.Step(1);
 		Assert.True(arrow("Trailer"));
 		Assert.False(arrow("Target"));
+		// Behind the camera, a little to its right (and far above): the arrow stands on the right.
+		Transform cam = Camera.main.transform;
+		trailer.transform.position = cam.position - cam.forward * 10 + cam.right * 3 + cam.up * 30;
+		Engine.Step(1);
+		Assert.True(Array.Find(arrows, m => m.followTransform.name == "Trailer").GetComponent<RectTransform>().localPosition.x > 0);
 		Program.Do("trigger Trailer/TargetPoint Target/TargetBox enter");
 		Assert.Equal("MISSION 2/3", SceneKit.Level.PopUps.popUpMission.count.text);
 		Assert.False(arrow("Trailer"));
@@ -402,6 +416,15 @@ public class VehicleTests
 		Assert.Equal(ferry.frontFlap.targetRotation, ferry.backFlap.targetRotation);
 		Hold("Plus", 30);
 		Assert.True(Quaternion.Angle(ferry.backFlap.targetRotation, Quaternion.Euler(-5, 0, 0)) <= 0.5f);
+
+		// A torque given as a pair of forces turns the boat as the torque itself would.
+		Vector3 torque = new Vector3(1, 2, 0);
+		ferry.rb.angularVelocity = Vector3.zero;
+		ferry.rb.AddTorque(torque);
+		Vector3 direct = ferry.rb.angularVelocity;
+		ferry.rb.angularVelocity = Vector3.zero;
+		ferry.AddTorqueAtPosition(ferry.rb, torque, ferry.rb.worldCenterOfMass);
+		Assert.True(Vector3.Distance(direct, ferry.rb.angularVelocity) < 1e-4f);
 	}
 
 	// 7. Train
@@ -423,6 +446,11 @@ public class VehicleTests
 		Assert.True(v.z < -0.5f && v.x == 0);
 		Transform bogie = train.GetComponent<VehiceTrainWheels>().wheels[0].transform;
 		Assert.True(Quaternion.Angle(Quaternion.identity, bogie.localRotation) > 1);
+		// Turned off the world's axes, the bogie still turns about the train's own right.
+		train.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Engine.Step(1);
+		Assert.True(Vector3.Angle(bogie.right, train.transform.right) < 0.01f);
+		train.transform.rotation = Quaternion.identity;
 		Engine.Step(180);
 		Assert.True(train.rb.velocity.magnitude < 0.1f * v.magnitude); // coasts to a stop
 		Hold("Down", 30);
@@ -435,7 +463,7 @@ public class VehicleTests
 	public void Tnt_BlowsUpPushesAndDestroysWhatIsNear()
 	{
 		VehicleTNT second = null;
-		LevelScene s = Play(4, pExtra: l => second = Yards.AddTnt("TNT2", new Vector3(-36, 0.5f, -41)));
+		LevelScene s = Play(4, pExtra: l => (second = Yards.AddTnt("TNT2", new Vector3(-36, 0.5f, -41))).gameObject.AddComponent<BoxCollider>());
 		VehicleTNT tnt = Drive<VehicleTNT>("TNT");
 		GameObject barrel = Program.Find("Barrel");
 		Assert.True(tnt.projector.gameObject.activeSelf && second.projector.gameObject.activeSelf);
@@ -451,12 +479,18 @@ public class VehicleTests
 		Assert.Contains(s.Particles.Spawned, t => t.name == "SparkExplosion");
 		Assert.True(barrel.GetComponent<Rigidbody>().velocity.x < 0); // away from the blast, west of it
 		Assert.Equal(Vector3.zero, s.Load.r.velocity);
+		// The other TNT, with two colliders in reach, is pushed once.
+		Vector3 pushed = second.rb.velocity;
+		second.rb.velocity = Vector3.zero;
+		second.rb.AddExplosionForce(tnt.explosionForce, tnt.transform.position, tnt.explosionRadius);
+		Assert.Equal(second.rb.velocity, pushed);
 
 		// What takes explosion damage goes a moment later, the other TNT too.
 		Assert.True(barrel.activeSelf && second.gameObject.activeSelf);
 		Engine.Step(12);
 		Assert.False(barrel.activeSelf);
 		Assert.False(second.gameObject.activeSelf);
+		Assert.Equal(2, s.Particles.Spawned.FindAll(t => t.name == "SparkExplosion").Count); // once each
 	}
 
 	// 9. Crashes and skidding
@@ -527,6 +561,8 @@ public class VehicleTests
 		Assert.Same(s.Load.r, crane.loadJoint.connectedBody);
 
 		VehicleTruck truck = Drive<VehicleTruck>();
+		s.Gui.ButtonPressedSet("Release"); // not for the crane, which is not driven now
+		Assert.Same(s.Load, crane.currentLoad);
 		Program.Do("down Joystick");
 		Program.Do("drag Joystick 0 60");
 		Program.Do("drag Joystick 0 20"); // once moving, a small push drives

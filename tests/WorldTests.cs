@@ -162,13 +162,19 @@ public class WorldTests
 		Assert.Equal(3, s.Gui.markers.GetComponentsInChildren<GrabbableLoad>(true).Count(m => m.focusPoint == barrel.transform || m.focusPoint == car.transform || m.focusPoint == touch.transform));
 		Do("collide Truck Barrel enter 0.3");
 		Assert.True(barrel.gameObject.activeSelf);
+		Rigidbody tnt = Get<Rigidbody>("TNT");
+		tnt.gameObject.AddComponent<BoxCollider>();
 		Do("collide Truck Barrel enter 3");
 		Assert.False(barrel.gameObject.activeSelf);
 		Transform burst = s.Particles.Spawned.Single(t => t.name == "Destruction");
 		Assert.Equal(barrel.transform.position, burst.position);
 		Assert.Equal(35, burst.GetComponent<ParticleSystem>().particleCount);
 		Assert.Contains("sound: destruction_wood", reports);
-		Assert.True(Get<Rigidbody>("TNT").velocity.x > 0); // the TNT stands east of the barrel
+		Assert.True(tnt.velocity.x > 0); // the TNT stands east of the barrel
+		Vector3 pushed = tnt.velocity; // once, for all its colliders
+		tnt.velocity = Vector3.zero;
+		tnt.AddExplosionForce(barrel.explosionForce, barrel.transform.position, barrel.explosionRadius);
+		Assert.Equal(pushed, tnt.velocity);
 		Assert.Equal(Vector3.zero, s.Truck.GetComponent<Rigidbody>().velocity);
 		Do("collide Truck Barrel enter 3", "wait 2s");
 		Assert.Single(reports, "sound: destruction_wood");
@@ -246,7 +252,7 @@ public class WorldTests
 			AddCrewSwap("Worker", new Vector3(5, 0, 5));
 			AddCrewPosition("Spot", new Vector3(8, 0, 5));
 		};
-		Play(1, crew, 3);
+		LevelScene s = Play(1, crew, 3);
 		GameObject worker = Program.Find("Worker");
 		Assert.Null(worker.GetComponent<MeshFilter>());
 		GameObject dressed = worker.transform.GetChild(0).gameObject;
@@ -256,8 +262,13 @@ public class WorldTests
 		Assert.Same(data.crew.crewMaterial, dressed.GetComponent<MeshRenderer>().sharedMaterial);
 		Assert.Equal(new[] { "CrewGuy3(Clone)", "CrewGuy3(Clone)" }, Program.Find("Spot").GetComponentsInChildren<Transform>(true).Skip(1).Select(t => t.name));
 		Assert.Equal("CrewGuy3(Clone)", Program.Find("Spot").GetComponentsInChildren<Transform>().Skip(1).Single().name);
+		// One counter hands out the crew members of crews of any size.
+		Crew two = Singleton<CrewManager>.Instance.crews[0];
+		two.crewPrefabs = new[] { two.crewPrefabs[0], two.crewPrefabs[0] };
+		s.LevelManager.GetNextCrewGuy(0);
+		Assert.Equal("CrewGuy1(Clone)", s.LevelManager.GetNextCrewGuy(1).name);
 
-		LevelScene s = Play(2);
+		s = Play(2);
 		Do("trigger Load EasterEgg enter");
 		Assert.True(Program.Find("EasterEgg").activeSelf);
 		Assert.True(Program.Find("Visitor/CrewGuy0(Clone)").activeSelf);
@@ -309,6 +320,13 @@ public class WorldTests
 		Do("tap Pause");
 		Assert.Contains("sound: click", reports);
 		Assert.True(s.PopUps.isPaused);
+
+		// A childless object's box is fitted around its own looks, wherever its parent stands.
+		GameObject sign = SceneKit.Go("Sign", SceneKit.Go("Post", null, new Vector3(10, 0, 0)).transform, Vector3.right);
+		sign.AddComponent<MeshRenderer>();
+		BoxCollider box = sign.AddComponent<BoxCollider>();
+		sign.AddComponent<AutoSizeCollider>().FitToChildren();
+		Assert.Equal(Vector3.zero, box.center);
 
 		s = Play(2);
 		Assert.False(s.Gui.FPS.activeInHierarchy);

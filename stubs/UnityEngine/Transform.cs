@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { Self = 1 }
+	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -90,7 +90,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers) => localRotation = lr * Quaternion.Euler(eulers);
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo) { rotation = Quaternion.AngleAxis(angle, TransformDirection(axis)) * rotation; }
+		public void Rotate(Vector3 axis, float angle, Space relativeTo) { rotation = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? TransformDirection(axis) : axis) * rotation; }
 		// The old (obsolete) overload: world axis, angle in radians, as Unity's RotateAroundInternal.
 		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
 
