@@ -37,7 +37,6 @@ public class WorldTests
 		Assert.Equal(pOn == null, s.Truck.isActivated);
 	}
 
-	/// <summary>How far the camera is from where it looks at that focus point from.</summary>
 	[Fact]
 	public void FloorButtons_DriveLiftGateAndTables_ZoomAndHandControlBack()
 	{
