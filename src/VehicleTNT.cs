@@ -42,8 +42,7 @@ public float explosionForce = 10;
 		myCarSelect.gameObject.SetActive(false);
 		var partic = PoolManager.Pools["Particles"].Spawn(dest.particleName);
 		partic.position = transform.position;
-		var newdest = partic.GetComponent<DestructionParticle>();
-		newdest.MakeDestruction(dest);
+		partic.GetComponent<DestructionParticle>().MakeDestruction(dest);
 
 		var spark = PoolManager.Pools["Particles"].Spawn("SparkExplosion");
 		spark.position = transform.position;
@@ -60,11 +59,11 @@ public float explosionForce = 10;
 				&& rb.gameObject.name != "#VehicleDummy" && !reached.Contains(rb)){
 				reached.Add(rb);
 				//destroy the vehicle
-				var eve = rb.gameObject.GetComponent<IExplosionDamage>();
-				if (eve != null){
+				var explosionDamage = rb.gameObject.GetComponent<IExplosionDamage>();
+				if (explosionDamage != null){
 					// Destruction of neighbours is delayed by 0.1 seconds, so chained explosions
 					// run one after another and not inside this loop.
-					LeanTween.delayedCall(rb.gameObject, 0.1f, eve.MakeDestruction);
+					LeanTween.delayedCall(rb.gameObject, 0.1f, explosionDamage.MakeDestruction);
 				}
 
 				// Bodies tagged DontActivateButtons may still be destroyed but are never pushed.
@@ -96,8 +95,8 @@ public float explosionForce = 10;
 		}
 
 		if (! Singleton<MissionManager>.Instance.isShowingMessage){
-			var tar = PoolManager.Pools["Particles"].Spawn("Spark");
-			tar.position = cameraProperties.cameraFocusPoint.position;
+			var spark = PoolManager.Pools["Particles"].Spawn("Spark");
+			spark.position = cameraProperties.cameraFocusPoint.position;
 		}
 	}
 
