@@ -8,7 +8,7 @@ public class VehicleDummy : VehicleBase
 	public override void OnDrawGizmos()
 	{
 		Gizmos.color = Color.yellow;
-		Gizmos.DrawSphere(base.transform.position, 1f);
+		Gizmos.DrawSphere(transform.position, 1f);
 	}
 
 	public override void Start()
@@ -36,10 +36,10 @@ public class VehicleDummy : VehicleBase
 		if (pCollider.tag == "CameraTrigger")
 		{
 			// Places itself 0.5 above the top of the camera trigger's bounds.
-			float num = pCollider.bounds.center.y + pCollider.bounds.extents.y + 0.5f;
-			Vector3 position = base.transform.position;
-			position.y = num;
-			base.transform.position = position;
+			float topY = pCollider.bounds.center.y + pCollider.bounds.extents.y + 0.5f;
+			Vector3 position = transform.position;
+			position.y = topY;
+			transform.position = position;
 		}
 	}
 }
