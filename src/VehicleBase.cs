@@ -428,7 +428,7 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 					axleInfo.rightUniWheel.axisTorque = 0;
 				}
 				else{
-					float motorAngle = motor;
+					float motorTorque = motor;
 					if(driveBack == false)
 					{
 						axleInfo.leftUniWheel.maximumRPM = vehicleProperties.maxRPM/1;
@@ -439,37 +439,37 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 						axleInfo.leftUniWheel.maximumRPM = vehicleProperties.maxRPMBack/1;
 						axleInfo.rightUniWheel.maximumRPM = vehicleProperties.maxRPMBack/1;
 					}
-					if(motorAngle != 0)
+					if(motorTorque != 0)
 					{
 					// A wheel still spinning against the requested direction is braked harder (1.5
 					// times the brake) with no torque until it stops; then drive torque is
 					// applied.
-					if(Mathf.Sign(axleInfo.leftUniWheel.RPM) != Mathf.Sign(motorAngle) && axleInfo.leftUniWheel.RPM != 0)
+					if(Mathf.Sign(axleInfo.leftUniWheel.RPM) != Mathf.Sign(motorTorque) && axleInfo.leftUniWheel.RPM != 0)
 					{
 						axleInfo.leftUniWheel.axisBrake = vehicleProperties.brakeTorque*50*1.5f;
 						axleInfo.leftUniWheel.axisTorque = 0;
 					}
 					else
 					{
-						axleInfo.leftUniWheel.axisTorque = motorAngle*50;
+						axleInfo.leftUniWheel.axisTorque = motorTorque*50;
 						axleInfo.leftUniWheel.axisBrake = 0;
 					}
 					
-					if(Mathf.Sign(axleInfo.rightUniWheel.RPM) != Mathf.Sign(motorAngle) && axleInfo.rightUniWheel.RPM != 0)
+					if(Mathf.Sign(axleInfo.rightUniWheel.RPM) != Mathf.Sign(motorTorque) && axleInfo.rightUniWheel.RPM != 0)
 					{
 						axleInfo.rightUniWheel.axisBrake = vehicleProperties.brakeTorque*50*1.5f;
 						axleInfo.rightUniWheel.axisTorque = 0;
 					}
 					else
 					{
-						axleInfo.rightUniWheel.axisTorque = motorAngle*50;
+						axleInfo.rightUniWheel.axisTorque = motorTorque*50;
 						axleInfo.rightUniWheel.axisBrake = 0;
 					}
 					}
 					else
 					{
-					axleInfo.leftUniWheel.axisTorque = motorAngle*50;
-					axleInfo.rightUniWheel.axisTorque = motorAngle*50;
+					axleInfo.leftUniWheel.axisTorque = motorTorque*50;
+					axleInfo.rightUniWheel.axisTorque = motorTorque*50;
 					axleInfo.leftUniWheel.axisBrake = 0;
 					axleInfo.rightUniWheel.axisBrake = 0;
 					}
