@@ -284,21 +284,19 @@ public class VehicleHelicopter : VehicleBase, ITrigger
         vel.x = 0f;
         vel.z = 0f;
 
-        Vector3 target = rb.gameObject.transform.position;
-        target.y = 0f;
+        Vector3 bodyPos = rb.gameObject.transform.position;
+        bodyPos.y = 0f;
 
         Vector3 hookPos = ropeJoint.gameObject.transform.position;
         hookPos.y = 0f;
 
-        Vector3 ht = hookPos - target;
-        ht = ht.normalized;
-        float distance = Vector3.Distance(hookPos, target);
+        Vector3 toHook = hookPos - bodyPos;
+        toHook = toHook.normalized;
+        float distance = Vector3.Distance(hookPos, bodyPos);
 
         // Pulls the hook back under the body with a spring force that grows with horizontal
         // offset: at 2 units away the acceleration is 40.
-        Vector3 ht2 = -ht * 20f * distance;
-
-        hook.AddForce(ht2, ForceMode.Acceleration);
+        hook.AddForce(-toHook * 20f * distance, ForceMode.Acceleration);
 
         if (CrossPlatformInputManager.GetButton("Down") && isActivated)
         {
@@ -321,24 +319,24 @@ public class VehicleHelicopter : VehicleBase, ITrigger
         softJointLimit.limit = m_fRopeExtension;
         ropeJoint.linearLimit = softJointLimit;
 
-        bool turn = false;
+        bool changingHeight = false;
         if (CrossPlatformInputManager.GetButton("Minus") && isActivated)
         {
             highVel += Time.deltaTime * 8f;
-            turn = true;
+            changingHeight = true;
             p_Pitch = 0.8f;
         }
 
         if (CrossPlatformInputManager.GetButton("Plus") && isActivated)
         {
             highVel -= Time.deltaTime * 8f;
-            turn = true;
+            changingHeight = true;
             p_Pitch = 1.2f;
         }
 
         highVel = Mathf.Clamp(highVel, -5f, 5f);
 
-        if (turn)
+        if (changingHeight)
         {
             
         }
@@ -445,8 +443,7 @@ public class VehicleHelicopter : VehicleBase, ITrigger
 
                 temprotation = Quaternion.AngleAxis(steering, Vector3.up);
 
-                Vector3 p = Vector3.forward;
-                Vector3 r = temprotation * p;
+                Vector3 r = temprotation * Vector3.forward;
                 // targetTemp is written but not read anywhere in this class.
                 targetTemp = rb.transform.position + r * motor * Time.deltaTime * 1.5f;
 
@@ -497,8 +494,7 @@ public class VehicleHelicopter : VehicleBase, ITrigger
 
                 temprotation = Quaternion.AngleAxis(steering, Vector3.up);
 
-                Vector3 p = Vector3.forward;
-                Vector3 r = temprotation * p;
+                Vector3 r = temprotation * Vector3.forward;
                 targetTemp = rb.transform.position + r * motor * Time.deltaTime * 1.5f;
 
                 rb.AddForce(r * motor * Time.deltaTime * 75f);
@@ -515,10 +511,8 @@ public class VehicleHelicopter : VehicleBase, ITrigger
         // degrees forward pitch.
         Quaternion rotCar = Quaternion.AngleAxis(motor / 100f, Vector3.right);
 
-        Quaternion targetRotation2 = temprotation * rotCar;
-
         // Lerping toward the target yaw and tilt makes turns gradual instead of snapping.
-        targetRotation = Quaternion.Lerp(targetRotation, targetRotation2, Time.deltaTime * 1.5f);
+        targetRotation = Quaternion.Lerp(targetRotation, temprotation * rotCar, Time.deltaTime * 1.5f);
         rb.MoveRotation(targetRotation);
 
         //ANGLELIMIT
