@@ -423,10 +423,10 @@ public class VehicleShip : VehicleBase
     {
         vector1.Normalize();
 
-        Vector3 vector3 = Vector3.Cross(vector1, vector2);
-        vector3.Normalize();
+        Vector3 normal = Vector3.Cross(vector1, vector2);
+        normal.Normalize();
 
-        vector2 = Vector3.Cross(vector3, vector1);
+        vector2 = Vector3.Cross(normal, vector1);
 
         return vector2;
     }
@@ -450,14 +450,14 @@ public class VehicleShip : VehicleBase
             arbitraryDirection = new Vector3(0, 1, 0);
         }
 
-        Vector3 vector3 = OrthoNormalize(normalizedTorque, arbitraryDirection);
+        Vector3 lever = OrthoNormalize(normalizedTorque, arbitraryDirection);
 
         // create torque vector
-        Vector3 torqueVector = Vector3.Cross(0.5f * torque, vector3);
+        Vector3 torqueVector = Vector3.Cross(0.5f * torque, lever);
 
         // Opposite forces at points on either side of the position give a turning effect with
         // little net push.
-        thisRigidbody.AddForceAtPosition(torqueVector, position + vector3);
-        thisRigidbody.AddForceAtPosition(-torqueVector, position - vector3);
+        thisRigidbody.AddForceAtPosition(torqueVector, position + lever);
+        thisRigidbody.AddForceAtPosition(-torqueVector, position - lever);
     }
 }
