@@ -106,7 +106,7 @@ public class VehicleCraneDocks : VehicleBase, ITrigger
 
 	private void CreateJoint(LoadBase pLoad)
 	{
-		if (!(pLoad == null))
+		if (pLoad != null)
 		{
 			currentLoad = pLoad;
 			loadJoint = hook.gameObject.AddComponent<FixedJoint>();
@@ -127,20 +127,20 @@ public class VehicleCraneDocks : VehicleBase, ITrigger
 		{
 			return;
 		}
-		LoadBase component = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
+		LoadBase load = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
 		// Kinematic loads are skipped because a FixedJoint can't move a kinematic body.
-		if (!(component == null) && component.isGrabable && !component.r.isKinematic)
+		if (load != null && load.isGrabable && !load.r.isKinematic)
 		{
-			currentLoad = component;
+			currentLoad = load;
 		}
 	}
 
 	public void OnTriggerExitVehicle(Collider other)
 	{
-		if (isActivated && !(loadJoint != null) && !(other.attachedRigidbody == null))
+		if (isActivated && loadJoint == null && other.attachedRigidbody != null)
 		{
-			LoadBase component = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
-			if (!(component == null))
+			LoadBase load = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
+			if (load != null)
 			{
 				// Any load leaving the trigger clears the candidate, even if it isn't the current
 				// one.
@@ -168,7 +168,7 @@ public class VehicleCraneDocks : VehicleBase, ITrigger
 	public void MyUpdate()
 	{
 		// Keeps the cross marker pointing straight down, turned with the crane's heading.
-		cross.transform.rotation = Quaternion.LookRotation(-Vector3.up, base.transform.forward);
+		cross.transform.rotation = Quaternion.LookRotation(-Vector3.up, transform.forward);
 		if (!isActivated)
 		{
 			return;
@@ -204,50 +204,50 @@ public class VehicleCraneDocks : VehicleBase, ITrigger
 	public override void FixedUpdate()
 	{
 		MyUpdate();
-		bool flag = false;
+		bool playSound = false;
 		if (!isActivated)
 		{
 			return;
 		}
-		Vector3 position = confJoint.gameObject.transform.position;
+		Vector3 ropeTop = confJoint.gameObject.transform.position;
 		// Only the horizontal offset counts. The hook is pulled back under the trolley to damp its
 		// swing.
-		position.y = 0f;
-		Vector3 position2 = ropeJoint.gameObject.transform.position;
-		position2.y = 0f;
-		Vector3 vector = position2 - position;
-		vector = vector.normalized;
-		float magnitude = Vector3.Distance(position2, position);
+		ropeTop.y = 0f;
+		Vector3 ropeBottom = ropeJoint.gameObject.transform.position;
+		ropeBottom.y = 0f;
+		Vector3 hookDir = ropeBottom - ropeTop;
+		hookDir = hookDir.normalized;
+		float distance = Vector3.Distance(ropeBottom, ropeTop);
 		// The force grows at 5 per metre of offset and is capped at 15. For example, a 2 m offset
 		// gives 10 and a 4 m offset is capped at 15.
-		Vector3 force = -vector * 5f * magnitude;
+		Vector3 force = -hookDir * 5f * distance;
 		force = Vector3.ClampMagnitude(force, 15f);
 		hook.AddForce(force, ForceMode.Acceleration);
 		if (CrossPlatformInputManager.GetButton("Down"))
 		{
-			float num = Vector3.Distance(confJoint.gameObject.transform.position, hook.gameObject.transform.position);
+			float hookDistance = Vector3.Distance(confJoint.gameObject.transform.position, hook.gameObject.transform.position);
 			// Paying out rope stops once the limit is 2 m past the real hook distance. This keeps
 			// the limit from running far ahead of a slack or resting hook.
-			if (m_fRopeExtension - num < 2f)
+			if (m_fRopeExtension - hookDistance < 2f)
 			{
 				m_fRopeExtension += Time.deltaTime * RopeExtensionSpeed;
 			}
-			flag = true;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Up"))
 		{
-			flag = true;
+			playSound = true;
 			m_fRopeExtension -= Time.deltaTime * RopeExtensionSpeed;
 		}
 		if (CrossPlatformInputManager.GetButton("Minus"))
 		{
 			// The trolley moves at 4.5 units per second.
 			currentZ -= Time.deltaTime * 45f / 10f;
-			flag = true;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Plus"))
 		{
-			flag = true;
+			playSound = true;
 			currentZ += Time.deltaTime * 45f / 10f;
 		}
 		// The trolley target stays within ±limit, so it can't push against the joint's hard stops.
@@ -264,8 +264,8 @@ public class VehicleCraneDocks : VehicleBase, ITrigger
 		{
 			// The sound eases toward busy (pitch 1.2, volume 1) or idle (0.6, 0.4) at about twice
 			// per second.
-			engineSoundResult.ActingVariation.VarAudio.pitch = Mathf.Lerp(engineSoundResult.ActingVariation.VarAudio.pitch, flag ? 1.2f : 0.6f, Time.deltaTime * 2f);
-			engineSoundResult.ActingVariation.VarAudio.volume = Mathf.Lerp(engineSoundResult.ActingVariation.VarAudio.volume, flag ? 1f : 0.4f, Time.deltaTime * 2f);
+			engineSoundResult.ActingVariation.VarAudio.pitch = Mathf.Lerp(engineSoundResult.ActingVariation.VarAudio.pitch, playSound ? 1.2f : 0.6f, Time.deltaTime * 2f);
+			engineSoundResult.ActingVariation.VarAudio.volume = Mathf.Lerp(engineSoundResult.ActingVariation.VarAudio.volume, playSound ? 1f : 0.4f, Time.deltaTime * 2f);
 		}
 		touchesSomething = false;
 	}
