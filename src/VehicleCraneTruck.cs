@@ -116,19 +116,19 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 		{
 			return;
 		}
-		LoadBase component = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
-		if (!(component == null) && component.isGrabable && !component.r.isKinematic)
+		LoadBase load = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
+		if (load != null && load.isGrabable && !load.r.isKinematic)
 		{
-			currentLoad = component;
+			currentLoad = load;
 		}
 	}
 
 	public void OnTriggerExitVehicle(Collider other)
 	{
-		if (isActivated && !(loadJoint != null) && !(other.attachedRigidbody == null))
+		if (isActivated && loadJoint == null && other.attachedRigidbody != null)
 		{
-			LoadBase component = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
-			if (!(component == null))
+			LoadBase load = other.attachedRigidbody.gameObject.GetComponent<LoadBase>();
+			if (load != null)
 			{
 				currentLoad = null;
 			}
@@ -163,7 +163,7 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 
 	private void CreateJoint(LoadBase pLoad)
 	{
-		if (!(pLoad == null))
+		if (pLoad != null)
 		{
 			currentLoad = pLoad;
 			loadJoint = hook.gameObject.AddComponent<FixedJoint>();
@@ -228,7 +228,7 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 		// The null check stops a second weld joint being added when drive mode is set again.
 		if (driveFixedJoint == null)
 		{
-			driveFixedJoint = base.gameObject.AddComponent<FixedJoint>();
+			driveFixedJoint = gameObject.AddComponent<FixedJoint>();
 			driveFixedJoint.connectedBody = hingeRigidbody;
 		}
 		rb.constraints = RigidbodyConstraints.None;
@@ -268,7 +268,7 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 	public override void Update()
 	{
 		base.Update();
-		cross.transform.rotation = Quaternion.LookRotation(-Vector3.up, base.transform.forward);
+		cross.transform.rotation = Quaternion.LookRotation(-Vector3.up, transform.forward);
 		if (!isActivated)
 		{
 			return;
@@ -299,7 +299,7 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 	/// </summary>
 	private void SetFixedJointBase()
 	{
-		if (!(fixedJointBase != null))
+		if (fixedJointBase == null)
 		{
 			fixedJointBase = hingeJoint.gameObject.AddComponent<FixedJoint>();
 			fixedJointBase.connectedBody = rb;
@@ -313,74 +313,74 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 		{
 			return;
 		}
-		bool flag = false;
+		bool playSound = false;
 		if (useAntiForce)
 		{
-			Vector3 position = tipGO.transform.position;
-			position.y = 0f;
-			Vector3 position2 = ropeJoint.gameObject.transform.position;
-			position2.y = 0f;
-			Vector3 vector = position2 - position;
-			vector = vector.normalized;
-			float magnitude = Vector3.Distance(position2, position);
+			Vector3 ropeTop = tipGO.transform.position;
+			ropeTop.y = 0f;
+			Vector3 ropeBottom = ropeJoint.gameObject.transform.position;
+			ropeBottom.y = 0f;
+			Vector3 hookDir = ropeBottom - ropeTop;
+			hookDir = hookDir.normalized;
+			float distance = Vector3.Distance(ropeBottom, ropeTop);
 			// A gain of 20 per metre with a cap of 7.5, so any offset of 0.375 m or more gets the
 			// full pull.
-			Vector3 force = -vector * 20f * magnitude;
+			Vector3 force = -hookDir * 20f * distance;
 			force = Vector3.ClampMagnitude(force, 7.5f);
 			hook.AddForce(force, ForceMode.Acceleration);
 		}
 		if (CrossPlatformInputManager.GetButton("Down"))
 		{
 			m_fRopeExtension += Time.deltaTime * RopeExtensionSpeed;
-			flag = true;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Up"))
 		{
 			m_fRopeExtension -= Time.deltaTime * RopeExtensionSpeed;
-			flag = true;
+			playSound = true;
 		}
 		// Boom turn speed is ±15 on the hinge motor. If both buttons are held, right wins.
-		float num = 0f;
+		float turnSpeed = 0f;
 		if (CrossPlatformInputManager.GetButton("Digital_Left"))
 		{
-			num = -15f;
-			flag = true;
+			turnSpeed = -15f;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Digital_Right"))
 		{
-			num = 15f;
-			flag = true;
+			turnSpeed = 15f;
+			playSound = true;
 		}
 		// Turning removes the base weld so the hinge motor can rotate the boom.
-		if (num != 0f && fixedJointBase != null)
+		if (turnSpeed != 0f && fixedJointBase != null)
 		{
 			UnityEngine.Object.Destroy(fixedJointBase);
 		}
 		JointMotor motor = hingeJoint.motor;
-		motor.targetVelocity = num;
+		motor.targetVelocity = turnSpeed;
 		hingeJoint.motor = motor;
 		if (CrossPlatformInputManager.GetButton("Digital_Up"))
 		{
 			// Digital_Up lowers motorHinge, which tilts the boom at 10 degrees per second.
 			motorHinge -= Time.deltaTime * 10f;
-			flag = true;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Digital_Down"))
 		{
 			motorHinge += Time.deltaTime * 10f;
-			flag = true;
+			playSound = true;
 		}
 		motorHinge = Mathf.Clamp(motorHinge, -70f, 0f);
 		firstPartConfJoint.targetRotation = Quaternion.Euler(motorHinge, 0f, 0f);
 		if (CrossPlatformInputManager.GetButton("Plus"))
 		{
 			currentZ += Time.deltaTime * 2f;
-			flag = true;
+			playSound = true;
 		}
 		if (CrossPlatformInputManager.GetButton("Minus"))
 		{
 			currentZ -= Time.deltaTime * 2f;
-			flag = true;
+			playSound = true;
 		}
 		// Extension only goes out from zero, unlike the trolley on the dock crane.
 		currentZ = Mathf.Clamp(currentZ, 0f, confJoint1.linearLimit.limit);
@@ -393,9 +393,9 @@ public class VehicleCraneTruck : VehicleBase, ITrigger
 		touchesSomething = false;
 		if (forkSound != null)
 		{
-			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, flag ? 1.2f : 0.6f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, playSound ? 1.2f : 0.6f, Time.deltaTime * 2f);
 			// Idle volume fades to 0, so the sound is only heard while the crane is working.
-			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, flag ? 1f : 0f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, playSound ? 1f : 0f, Time.deltaTime * 2f);
 		}
 	}
 }
