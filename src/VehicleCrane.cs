@@ -203,12 +203,12 @@ public class VehicleCrane : VehicleBase, ITrigger
 		ropeTop.y = 0;
 		Vector3 ropeBottom = ropeJoint.gameObject.transform.position;
 		ropeBottom.y = 0;
-		Vector3 vendForce = ropeBottom - ropeTop;
-		vendForce = vendForce.normalized;
+		Vector3 hookDir = ropeBottom - ropeTop;
+		hookDir = hookDir.normalized;
 		float distance = Vector3.Distance(ropeBottom,ropeTop);
 		// Horizontal pull toward the point under the trolley, growing 20 per metre and capped at
 		// 15. Example: 0.5 m offset gives 10, and 1 m or more gives 15. This damps hook swing.
-		Vector3 springForce = (-vendForce*20)*distance;
+		Vector3 springForce = (-hookDir*20)*distance;
 		springForce = Vector3.ClampMagnitude(springForce,15);
 		hook.AddForce(springForce, ForceMode.Acceleration);
 		
@@ -217,10 +217,10 @@ public class VehicleCrane : VehicleBase, ITrigger
 		if( CrossPlatformInputManager.GetButton("Down") ) 
 		{
 
-			float rjc = Vector3.Distance(confJoint.gameObject.transform.position,hook.gameObject.transform.position);
+			float hookDistance = Vector3.Distance(confJoint.gameObject.transform.position,hook.gameObject.transform.position);
 			// The rope only lengthens while its limit is less than 2 m beyond the real distance to
 			// the hook, so it does not grow far past a hook that has been stopped.
-			if(m_fRopeExtension-rjc<2f)m_fRopeExtension += Time.deltaTime * RopeExtensionSpeed;
+			if(m_fRopeExtension-hookDistance<2f)m_fRopeExtension += Time.deltaTime * RopeExtensionSpeed;
 			playSound = true;
 		}
 		
@@ -253,9 +253,9 @@ public class VehicleCrane : VehicleBase, ITrigger
 			playSound = true;
 		}
 		
-		JointMotor one = hingeJoint.motor;
-		one.targetVelocity = torque;
-		hingeJoint.motor = one;
+		JointMotor motor = hingeJoint.motor;
+		motor.targetVelocity = torque;
+		hingeJoint.motor = motor;
 		
 		currentZ = Mathf.Clamp(currentZ, -confJoint.linearLimit.limit, confJoint.linearLimit.limit);
 		
