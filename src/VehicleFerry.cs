@@ -38,12 +38,12 @@ public class VehicleFerry : VehicleShip
 
 	public override void FixedUpdate()
 	{
-		bool flag = false;
+		bool playSound = false;
 		if (isActivated)
 		{
 			if (CrossPlatformInputManager.GetButton("Up"))
 			{
-				flag = true;
+				playSound = true;
 				// The check is made before the step, so the angle can overshoot the joint limit by
 				// one frame's step.
 				if (angle > frontFlap.lowAngularXLimit.limit)
@@ -53,7 +53,7 @@ public class VehicleFerry : VehicleShip
 			}
 			if (CrossPlatformInputManager.GetButton("Plus"))
 			{
-				flag = true;
+				playSound = true;
 				if (angle < frontFlap.highAngularXLimit.limit)
 				{
 					angle += Time.deltaTime * 30f;
@@ -69,8 +69,8 @@ public class VehicleFerry : VehicleShip
 		backFlap.gameObject.GetComponent<Rigidbody>().WakeUp();
 		if (forkSound != null)
 		{
-			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, flag ? 1.2f : 0.6f, Time.deltaTime * 2f);
-			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, flag ? 1f : 0f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, playSound ? 1.2f : 0.6f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, playSound ? 1f : 0f, Time.deltaTime * 2f);
 		}
 		base.FixedUpdate();
 	}

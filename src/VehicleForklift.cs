@@ -45,17 +45,17 @@ public class VehicleForklift : VehicleBase
 		{
 			return;
 		}
-		bool flag = false;
+		bool playSound = false;
 		// Down raises currentY. The mapping is kept as is, since the joint's axis sets the real
 		// direction.
 		if (CrossPlatformInputManager.GetButton("Down"))
 		{
-			flag = true;
+			playSound = true;
 			currentY += Time.deltaTime * 1.5f;
 		}
 		if (CrossPlatformInputManager.GetButton("Up"))
 		{
-			flag = true;
+			playSound = true;
 			currentY -= Time.deltaTime * 1.5f;
 		}
 		forkJoint.targetPosition = new Vector3(0f, currentY, 0f);
@@ -64,12 +64,12 @@ public class VehicleForklift : VehicleBase
 		// range.
 		if (currentY < 0f - forkJoint.linearLimit.limit || currentY > forkJoint.linearLimit.limit)
 		{
-			if (flag && !endSoundPlayed)
+			if (playSound && !endSoundPlayed)
 			{
 				MasterAudio.PlaySoundAndForget("door_smash_low", 0.3f);
 				endSoundPlayed = true;
 			}
-			flag = false;
+			playSound = false;
 		}
 		else
 		{
@@ -78,8 +78,8 @@ public class VehicleForklift : VehicleBase
 		currentY = Mathf.Clamp(currentY, 0f - forkJoint.linearLimit.limit, forkJoint.linearLimit.limit);
 		if (forkSound != null)
 		{
-			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, flag ? 1.2f : 0.6f, Time.deltaTime * 2f);
-			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, flag ? 1f : 0f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.pitch = Mathf.Lerp(forkSound.ActingVariation.VarAudio.pitch, playSound ? 1.2f : 0.6f, Time.deltaTime * 2f);
+			forkSound.ActingVariation.VarAudio.volume = Mathf.Lerp(forkSound.ActingVariation.VarAudio.volume, playSound ? 1f : 0f, Time.deltaTime * 2f);
 		}
 	}
 }
