@@ -89,16 +89,16 @@ public class VehicleController : Singleton<VehicleController>
 	void FindNearestTrack(TrackCart cart) {
         
         Track foundTrack = null;
-        float foundDistSqr = Mathf.Infinity;
+        float foundDist = Mathf.Infinity;
         
         foreach (var track in allTracks) {
             Vector3 nearestPoint = track.NearestPointAbsolute(cart.transform.position).position;
             // This is a plain distance, not a squared one; comparing either gives the same nearest
             // track.
-            var distSqr = Vector3.Distance(cart.transform.position, nearestPoint);
-            if (distSqr < foundDistSqr) {
+            var dist = Vector3.Distance(cart.transform.position, nearestPoint);
+            if (dist < foundDist) {
                 foundTrack = track;
-                foundDistSqr = distSqr;
+                foundDist = dist;
             }
         }
         
@@ -116,8 +116,7 @@ public class VehicleController : Singleton<VehicleController>
 		}
 		else
 		{
-			Vector3 camPos = Singleton<CameraController>.Instance.cameraFocusPoint.cameraFocusPoint.transform.position;
-			vehicleDummy.transform.position = camPos;
+			vehicleDummy.transform.position = Singleton<CameraController>.Instance.cameraFocusPoint.cameraFocusPoint.transform.position;
 		}
 	}
 	
