@@ -129,7 +129,7 @@ public class PopUpManager : Singleton<PopUpManager>
         // Worlds hold 30 levels: below 30 the index is incremented before the scene name is built,
         // so the analytics label reports the new level; at 30 the world is finished and play
         // returns to the menu.
-        if (GameManager.Instance().currentLevel < 30)
+        if (GameManager.Instance().currentLevel < GameManager.LEVELCOUNT)
         {
             GameManager.Instance().levelRepeat = false;
             GameManager.Instance().currentLevel++;
