@@ -26,7 +26,7 @@ public class LevelManager : Singleton<LevelManager> {
         // 2011 is just after Unity's opaque geometry queue (2000), so water draws after opaque
         // objects.
         this.waterMaterial.renderQueue = 2011;
-        this.SetAngularVelocity();
+        this.SetMaxAngularVelocity();
 
         // Google Analytics track 
         AndroidGoogleAnalytics.instance.SendEvent(
@@ -42,7 +42,7 @@ public class LevelManager : Singleton<LevelManager> {
         }
     }
 
-    private void SetAngularVelocity() {
+    private void SetMaxAngularVelocity() {
         // This covers only bodies that exist during Awake. Bodies spawned later keep Unity's
         // default cap.
         Rigidbody[] rs = (Rigidbody[])FindObjectsOfType(typeof(Rigidbody));
@@ -76,7 +76,7 @@ public class LevelManager : Singleton<LevelManager> {
     /// length.
     /// </summary>
     public GameObject GetNextCrewGuy(int pNumber) {
-        GameObject go = (GameObject)Instantiate(Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs[this.crewCounter % Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs.Length]);
+        GameObject go = Instantiate(Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs[this.crewCounter % Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs.Length]);
         this.crewCounter++;
         if(this.crewCounter >= Singleton<CrewManager>.Instance.crews[pNumber].crewPrefabs.Length) {
             this.crewCounter = 0;
