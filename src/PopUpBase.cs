@@ -19,12 +19,12 @@ public class PopUpBase : MonoBehaviour
         // Stops an outro still running, so its delayed deactivation cannot hide the pop-up again.
         LeanTween.cancel(gameObject);
         gameObject.SetActive(true);
-        LeanTween.value(gameObject, SetPopUpMissionPosition, startPosition, endPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.value(gameObject, SetPopUpPosition, startPosition, endPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
     }
 
     public virtual void MakeOutro()
     {
-        LeanTween.value(gameObject, SetPopUpMissionPosition, gameObject.GetComponent<RectTransform>().anchoredPosition, outPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.value(gameObject, SetPopUpPosition, gameObject.GetComponent<RectTransform>().anchoredPosition, outPosition, 0.5f).setEase(LeanTweenType.easeInOutSine);
         // Deactivation is timed to match the 0.5 s slide; changing one duration without the other
         // cuts off or leaves the panel visible. It is tied to this object so MakeIntro can cancel it.
         LeanTween.delayedCall(gameObject, 0.5f, Deactivate);
@@ -35,7 +35,7 @@ public class PopUpBase : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void SetPopUpMissionPosition(Vector2 pPosition)
+    void SetPopUpPosition(Vector2 pPosition)
     {
         gameObject.GetComponent<RectTransform>().anchoredPosition = pPosition;
     }
