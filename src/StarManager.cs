@@ -124,16 +124,16 @@ public class StarManager : Singleton<StarManager>
     {
         // Points behind the camera have negative z; flipping the sign keeps the spawn point on the
         // mirrored side.
-        Vector3 VF = Camera.main.WorldToViewportPoint(pPosition);
+        Vector3 viewportPoint = Camera.main.WorldToViewportPoint(pPosition);
 
-        if (VF.z < 0)
-            VF *= -1;
+        if (viewportPoint.z < 0)
+            viewportPoint *= -1;
 
         // Viewport 0 to 1 mapped to canvas units around the centre, e.g. x 0.75 on a 1000-wide
         // canvas gives 250.
-        Vector2 WorldObject_ScreenPosition = new Vector2(((VF.x * pRectTransform.sizeDelta.x) - (pRectTransform.sizeDelta.x * 0.5f)),
-        ((VF.y * pRectTransform.sizeDelta.y) - (pRectTransform.sizeDelta.y * 0.5f)));
+        Vector2 canvasPosition = new Vector2(((viewportPoint.x * pRectTransform.sizeDelta.x) - (pRectTransform.sizeDelta.x * 0.5f)),
+        ((viewportPoint.y * pRectTransform.sizeDelta.y) - (pRectTransform.sizeDelta.y * 0.5f)));
 
-        return WorldObject_ScreenPosition;
+        return canvasPosition;
     }
 }
