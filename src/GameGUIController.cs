@@ -128,9 +128,9 @@ public class GameGUIController : Singleton<GameGUIController> {
 		foreach (GameObject item in alternativeControls) {
 			item.SetActive(pActive);
 		}
-		Vector2 temp = leftBottomControls.anchoredPosition;
-		temp.y = pAlternativePosition ? alternativeControlY : normalControlY;
-		leftBottomControls.anchoredPosition = temp;
+		Vector2 position = leftBottomControls.anchoredPosition;
+		position.y = pAlternativePosition ? alternativeControlY : normalControlY;
+		leftBottomControls.anchoredPosition = position;
 	}
 
 	public void CheckAlternativeSteering(){
@@ -220,10 +220,10 @@ public class GameGUIController : Singleton<GameGUIController> {
 	}
 
 	public void MakeMarker(VehicleBase pVehicle){
-		GameObject temp = GameObject.Instantiate(markerPrefab);
-		temp.GetComponent<RectTransform>().SetParent(markers);
-		temp.transform.localScale = Vector3.one;
-		CarSelect cs = temp.GetComponent<CarSelect>();
+		GameObject marker = GameObject.Instantiate(markerPrefab);
+		marker.GetComponent<RectTransform>().SetParent(markers);
+		marker.transform.localScale = Vector3.one;
+		CarSelect cs = marker.GetComponent<CarSelect>();
 		cs.followCar = pVehicle;
 		// The marker draws against this object's own Canvas, so the controller must sit on the
 		// canvas root.
@@ -232,13 +232,13 @@ public class GameGUIController : Singleton<GameGUIController> {
 	}
 
 	public void MakeExplosionMarker(Transform pTransform){
-		GameObject temp = GameObject.Instantiate(explosionLoadPrefab);
-		temp.GetComponent<RectTransform>().SetParent(markers);
-		temp.transform.localScale = Vector3.one;
+		GameObject marker = GameObject.Instantiate(explosionLoadPrefab);
+		marker.GetComponent<RectTransform>().SetParent(markers);
+		marker.transform.localScale = Vector3.one;
 		// A CameraFocusPoint on the target, when present, gives the point to track instead of the
 		// transform itself.
 		CameraFocusPoint cameraFocusPoint = pTransform.gameObject.GetComponent<CameraFocusPoint>();
-		GrabbableLoad gl = temp.GetComponent<GrabbableLoad>();
+		GrabbableLoad gl = marker.GetComponent<GrabbableLoad>();
 		if(cameraFocusPoint == null){
 			gl.focusPoint = pTransform;
 		}else{
@@ -248,11 +248,11 @@ public class GameGUIController : Singleton<GameGUIController> {
 	}
 
 	public void MakeLoadMarker(Transform pTransform){
-		GameObject temp = GameObject.Instantiate(grabbableLoadPrefab);
-		temp.GetComponent<RectTransform>().SetParent(markers);
-		temp.transform.localScale = Vector3.one;
+		GameObject marker = GameObject.Instantiate(grabbableLoadPrefab);
+		marker.GetComponent<RectTransform>().SetParent(markers);
+		marker.transform.localScale = Vector3.one;
 		CameraFocusPoint cameraFocusPoint = pTransform.gameObject.GetComponent<CameraFocusPoint>();
-		GrabbableLoad gl = temp.GetComponent<GrabbableLoad>();
+		GrabbableLoad gl = marker.GetComponent<GrabbableLoad>();
 		if(cameraFocusPoint == null){
 			gl.focusPoint = pTransform;
 		}else{
@@ -262,10 +262,10 @@ public class GameGUIController : Singleton<GameGUIController> {
 	}
 
 	public void MakeGenericMarker(Transform pTransform){
-		GameObject temp = GameObject.Instantiate(genericMarker);
-		temp.GetComponent<RectTransform>().SetParent(targetMarkers);
-		temp.transform.localScale = Vector3.one;
-		GenericMarker gm = temp.GetComponent<GenericMarker>();
+		GameObject marker = GameObject.Instantiate(genericMarker);
+		marker.GetComponent<RectTransform>().SetParent(targetMarkers);
+		marker.transform.localScale = Vector3.one;
+		GenericMarker gm = marker.GetComponent<GenericMarker>();
 		gm.followTransform = pTransform;
 		gm.canvas = GetComponent<Canvas>();
 	}
@@ -314,9 +314,7 @@ public class GameGUIController : Singleton<GameGUIController> {
 					seconds = "0"+seconds;
 				}
 
-				string timeString = string.Format("{0}:{1}", minutes, seconds);
-				
-				clockTime.text = timeString;
+				clockTime.text = string.Format("{0}:{1}", minutes, seconds);
 			}else{
 				// Setting mission time to 0 makes the check above fail, so the level failure is
 				// requested only once.
@@ -357,15 +355,15 @@ public class GameGUIController : Singleton<GameGUIController> {
 	}
 
 	void SetScale(float pValue){
-		Vector3 temp = missionButtonImage.rectTransform.localScale;
-		temp.x = temp.y = pValue; 
-		missionButtonImage.rectTransform.localScale = temp;
+		Vector3 scale = missionButtonImage.rectTransform.localScale;
+		scale.x = scale.y = pValue; 
+		missionButtonImage.rectTransform.localScale = scale;
 	}
 
 	void SetRotation(float pAngle){
-		Vector3 temp = missionButtonImage.rectTransform.localEulerAngles;
-		temp.z = pAngle; 
-		missionButtonImage.rectTransform.localEulerAngles = temp;
+		Vector3 angles = missionButtonImage.rectTransform.localEulerAngles;
+		angles.z = pAngle; 
+		missionButtonImage.rectTransform.localEulerAngles = angles;
 	}
 	public void ButtonPressedSet(string pName){
 		if (ButtonPressed != null) {
