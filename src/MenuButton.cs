@@ -35,8 +35,8 @@ public class MenuButton : MonoBehaviour
 		if (followObject == null)
 			return;
 
-		RectTransform CanvasRect = this.GetComponent<RectTransform>();	
-		RectTransform UI_Element = canvas.GetComponent<RectTransform>();
+		RectTransform UI_Element = this.GetComponent<RectTransform>();	
+		RectTransform CanvasRect = canvas.GetComponent<RectTransform>();
 
 		//then calculate ViewportPosition:
 		Vector3 ViewportPosition = Camera.main.WorldToViewportPoint(followObject.transform.position); 
@@ -47,10 +47,10 @@ public class MenuButton : MonoBehaviour
 			ViewportPosition *= -1f;
 		}
 		//then calculate ScreenPosition:
-		Vector2 ScreenPosition = new Vector2(ViewportPosition.x * UI_Element.sizeDelta.x - UI_Element.sizeDelta.x * 0.5f,
-											ViewportPosition.y * UI_Element.sizeDelta.y - UI_Element.sizeDelta.y * 0.5f);
+		Vector2 ScreenPosition = new Vector2(ViewportPosition.x * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f,
+											ViewportPosition.y * CanvasRect.sizeDelta.y - CanvasRect.sizeDelta.y * 0.5f);
 		
 		//now you can set the position of the ui element:
-		CanvasRect.localPosition=ScreenPosition;		
+		UI_Element.localPosition=ScreenPosition;		
 	}
 }
