@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CrewPosition : MonoBehaviour
 {
-	GameObject[] p;
+	GameObject[] crewMembers;
 	public void OnDrawGizmos()
 	{
 		Gizmos.color = Color.magenta;
@@ -12,9 +12,9 @@ public class CrewPosition : MonoBehaviour
 	public void CreateCrewMeshes(int pNumber)
 	{
 		// Slot 0 holds the player's current crew and slot 1 the given crew. Both start hidden.
-		p = new GameObject[2];
-		p[0] = GetCrew(GameManager.Instance().currentCrewNumber);
-		p[1] = GetCrew(pNumber);
+		crewMembers = new GameObject[2];
+		crewMembers[0] = GetCrew(GameManager.Instance().currentCrewNumber);
+		crewMembers[1] = GetCrew(pNumber);
 	}
 
 	GameObject GetCrew(int pNumber)
@@ -33,20 +33,20 @@ public class CrewPosition : MonoBehaviour
 	{
 		// Only the slot equal to pNumber is shown, and any other number hides both.
 		// CreateCrewMeshes must run first.
-		for(int i = 0; i < p.Length; i++)
+		for(int i = 0; i < crewMembers.Length; i++)
 		{
 			if(i == pNumber)
 			{
-				if(p[i] != null)
+				if(crewMembers[i] != null)
 				{
-					p[i].SetActive(true);
+					crewMembers[i].SetActive(true);
 				}
 			}
 			else
 			{
-				if(p[i] != null)
+				if(crewMembers[i] != null)
 				{
-					p[i].SetActive(false);
+					crewMembers[i].SetActive(false);
 				}
 			}
 		}
