@@ -37,7 +37,7 @@ public class LevelButton : MonoBehaviour {
 		number.GetComponent<Text>().text = pLevelNumber.ToString();
 
 		//set different rendering
-		if ((int)pState == 0){
+		if (pState == LEVELBUTTONSTATE.LOCKED){
 			number.SetActive(false);
 		}
 		else{

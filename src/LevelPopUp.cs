@@ -78,18 +78,18 @@ public class LevelPopUp : PopUpBase {
 			allButtons.Add(tempLevelButton);
 
 			if (GameManager.Instance().GetStars(worldNumber, i) > -1){
-				int temp = GameManager.Instance().GetStars(worldNumber, i);
+				int stars = GameManager.Instance().GetStars(worldNumber, i);
 
-				if (temp == 0){
+				if (stars == 0){
 					tempLevelButton.SetButton(LEVELBUTTONSTATE.STAR0, (i+1));
 				}
-				if (temp == 1){
+				if (stars == 1){
 					tempLevelButton.SetButton(LEVELBUTTONSTATE.STAR1, (i+1));
 				}
-				if (temp == 2){
+				if (stars == 2){
 					tempLevelButton.SetButton(LEVELBUTTONSTATE.STAR2, (i+1));
 				}
-				if (temp == 3){
+				if (stars == 3){
 					tempLevelButton.SetButton(LEVELBUTTONSTATE.STAR3, (i+1));
 				}
 				
