@@ -169,25 +169,25 @@ public class SettingsPopUp : PopUpBase
 		GameManager.Instance().SetHQ((QUALITY) pValue);
 
 		// Only whole values 0 to 3 get a label; anything else leaves the text empty.
-		string pText = string.Empty;
+		string label = string.Empty;
 		if (pValue == 0)
 		{
-			pText = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_LOW");
+			label = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_LOW");
 		}
 		if (pValue == 1)
 		{
-			pText = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_NORMAL");
+			label = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_NORMAL");
 		}
 		if (pValue == 2)
 		{
-			pText = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_HIGH");
+			label = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_HIGH");
 		}
 		if (pValue == 3)
 		{
-			pText = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_VERYHIGH");
+			label = I2.Loc.LocalizationManager.GetTermTranslation("QUALITY_VERYHIGH");
 		}
 			
-		qualityTextUI.text = pText;
+		qualityTextUI.text = label;
 	}
 
 	public void OnModifyLoc()
