@@ -38,14 +38,14 @@ namespace UnityStandardAssets.CrossPlatformInput
 		
 		void UpdateAxes(Vector3 value )
 		{
-			Vector3 temp = new Vector3();
+			Vector3 axes = new Vector3();
 			// The offset divided by the range gives roughly -1..1 per axis; the two sign flips
 			// give right and up positive.
-			temp+=m_StartPos-value;
-			temp.y = -temp.y;
-			temp/= MovementRange;
-			GameGUIController.Instance.LeftJoyStickHorizontalSet(-temp.x);
-			GameGUIController.Instance.LeftJoyStickVerticalSet(temp.y);
+			axes+=m_StartPos-value;
+			axes.y = -axes.y;
+			axes/= MovementRange;
+			GameGUIController.Instance.LeftJoyStickHorizontalSet(-axes.x);
+			GameGUIController.Instance.LeftJoyStickVerticalSet(axes.y);
 			
 		}
 		
@@ -64,7 +64,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 			delta = Mathf.Clamp(delta, -MovementRange, MovementRange );
 			newPos.y = delta;
 			
-			transform.position = new Vector3(m_StartPos.x, m_StartPos.y, m_StartPos.z) + Vector3.ClampMagnitude(new Vector3(newPos.x, newPos.y, newPos.z), MovementRange);
+			transform.position = m_StartPos + Vector3.ClampMagnitude(newPos, MovementRange);
 			UpdateAxes(transform.position);
 			
 		}	
