@@ -12,8 +12,6 @@ public class CrewSwapManager : Singleton<CrewSwapManager>
 
 	void Awake () {
 
-		int crewAmount = 1;
-		bool special = false;
 		easterEgg = FindObjectOfType(typeof(EasterEgg)) as EasterEgg;
 
 		// Slot 0 holds the current crew and slot 1 the egg crew. Slot 0 stays null for crew 0,
