@@ -29,9 +29,9 @@ public class CameraControllerMenu : MonoBehaviour {
 	/// Moves a share of Time.smoothDeltaTime times 2 of the gap each frame, so the camera eases
 	/// toward the follow point and never overshoots.
 	/// </summary>
-	private void SetCameraPosition(Transform pVehicle){
+	private void SetCameraPosition(Transform pFollowPoint){
 		shouldOffset = cameraOffset;
-		shouldPosition = pVehicle.transform.position + shouldOffset * cameraZoom;
+		shouldPosition = pFollowPoint.transform.position + shouldOffset * cameraZoom;
 		transform.position = Vector3.Lerp(transform.position, shouldPosition, Time.smoothDeltaTime * 2f);
 		// Looks along the negated offset; with offset (-1,1,-1) it looks down toward +x and +z.
 		transform.LookAt(transform.position - shouldOffset);
@@ -39,10 +39,10 @@ public class CameraControllerMenu : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Snaps with no easing; it throws if pVehicle is null, unlike Update.
+	/// Snaps with no easing; it throws if pFollowPoint is null, unlike Update.
 	/// </summary>
-	public void SetCameraPositionDirect(Transform pVehicle){
-		shouldPosition = pVehicle.transform.position + cameraOffset *cameraZoom;
+	public void SetCameraPositionDirect(Transform pFollowPoint){
+		shouldPosition = pFollowPoint.transform.position + cameraOffset *cameraZoom;
 		transform.position = shouldPosition;
 		transform.LookAt(transform.position - cameraOffset);
 		
