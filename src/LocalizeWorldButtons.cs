@@ -24,8 +24,7 @@ public class LocalizeWorldButtons : MonoBehaviour {
 		if(string.IsNullOrEmpty( Localize.MainTranslation ))
 			return;
 		
-		string translation = LocalizationManager.GetTermTranslation( localize.Term );
-		Localize.MainTranslation = worldNumber + ". " + translation;
+		Localize.MainTranslation = worldNumber + ". " + LocalizationManager.GetTermTranslation( localize.Term );
 	}
 
 
