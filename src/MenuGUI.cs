@@ -99,32 +99,32 @@ public class MenuGUI : Singleton<MenuGUI>
 		if (GameManager.Instance().playerLoggedIn)
 		{
 			//check for achievements
-			int stars = GameManager.Instance().GetAllStars();
-			if (stars >= 50)
+			int allStars = GameManager.Instance().GetAllStars();
+			if (allStars >= 50)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_1");
 			}
-			if (stars >= 100)
+			if (allStars >= 100)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_2");
 			}
-			if (stars >= 90)
+			if (allStars >= 90)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_3");
 			}
-			if (stars >= 150)
+			if (allStars >= 150)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_4");
 			}
-			if (stars >= 180)
+			if (allStars >= 180)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_5");
 			}
-			if (stars >= 270)
+			if (allStars >= 270)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_6");
 			}
-			if (stars >= 360)
+			if (allStars >= 360)
 			{
 				GooglePlayManager.Instance.UnlockAchievementById("YOUR_ACHIEVEMENT_ID_7");
 			}
