@@ -3,7 +3,7 @@ using UnityEngine;
 public class TransparentEntity : MonoBehaviour
 {
 	[PreFabOverride] public bool activated = false;
-	Renderer[] renderer;
+	Renderer[] renderers;
 	Color tempColor;
 	
 	bool initialized = false;
@@ -22,10 +22,10 @@ public class TransparentEntity : MonoBehaviour
 			return;
 		}
 
-		renderer = this.GetComponentsInChildren<Renderer>();
+		renderers = this.GetComponentsInChildren<Renderer>();
 		material = new Material(Shader.Find("Standard"));
 		
-		material.mainTexture = renderer[0].sharedMaterial.mainTexture;
+		material.mainTexture = renderers[0].sharedMaterial.mainTexture;
 		
 		SetRenderers();
 	}
@@ -49,16 +49,16 @@ public class TransparentEntity : MonoBehaviour
 	}
 
 	private void SetRenderers() {
-		for (int i = 0; i < this.renderer.Length; i++) {
-			renderer[i].material = material;
+		for (int i = 0; i < this.renderers.Length; i++) {
+			renderers[i].material = material;
 		}
 	}
 
 	void SetAlpha(float pAlpha) {
-		Color c = renderer[0].sharedMaterial.color;
+		Color c = renderers[0].sharedMaterial.color;
 		c.a = pAlpha;
 
-		renderer[0].sharedMaterial.color = c;
+		renderers[0].sharedMaterial.color = c;
 	}
 	
 	void Start () {
