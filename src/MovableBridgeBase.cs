@@ -7,7 +7,7 @@ public class MovableBridgeBase : MonoBehaviour, IButton {
 
     public HingeJoint hingeFlap;
     public Rigidbody body;
-    float angle;
+    float velocity;
     public float higherLimit;
     public float lowerLimit = -75;
     [PreFabOverride]
@@ -75,13 +75,13 @@ public class MovableBridgeBase : MonoBehaviour, IButton {
         // direction reversed when openFromStart is set.
         if (pState)
         {
-            angle = (openFromStart) ? 20 : -20;
+            velocity = (openFromStart) ? 20 : -20;
         }
         else
         {
-            angle = (openFromStart) ? -20 : 20;
+            velocity = (openFromStart) ? -20 : 20;
         }
-        SetAngle(angle);
+        SetAngle(velocity);
     }
     
     // Use this for initialization
@@ -89,11 +89,11 @@ public class MovableBridgeBase : MonoBehaviour, IButton {
     {
         if (openFromStart)
         {
-            angle = -20;
+            velocity = -20;
         }
         else
         {
-            angle = 20;
+            velocity = 20;
         }
         // Hinge limits come from higherLimit and lowerLimit before the first motor push, so the
         // flap stops within that range from the first frame.
@@ -101,7 +101,7 @@ public class MovableBridgeBase : MonoBehaviour, IButton {
         limits.max = higherLimit;
         limits.min = lowerLimit;
         hingeFlap.limits = limits;
-        SetAngle(angle);
+        SetAngle(velocity);
     }
 
     void FixedUpdate()
