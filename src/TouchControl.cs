@@ -82,17 +82,17 @@ public class TouchControl : MonoBehaviour, IDragHandler, IPointerClickHandler, I
 		    Singleton<VehicleController>.Instance.vehicleDummy.transform.position -=  mappedPos;
 
 		    //BOUNDS
-		    Vector3 vehicleBounds =  Singleton<VehicleController>.Instance.vehicleDummy.transform.position;
+		    Vector3 dummyPos =  Singleton<VehicleController>.Instance.vehicleDummy.transform.position;
 		    // Height is ignored for the bounds test and restored afterwards.
-		    vehicleBounds.y = MenuBounds.Instance.transform.position.y;
+		    dummyPos.y = MenuBounds.Instance.transform.position.y;
 
 		    // Past the radius, the dummy is put back on the circle along the line from its centre.
-		    if(Vector3.Distance(vehicleBounds, MenuBounds.Instance.transform.position) > Singleton<MenuBounds>.Instance.radius)
+		    if(Vector3.Distance(dummyPos, MenuBounds.Instance.transform.position) > Singleton<MenuBounds>.Instance.radius)
 		    {
-		    	Vector3 tempSet = MenuBounds.Instance.transform.position -  vehicleBounds;
-		    	tempSet = tempSet.normalized;
+		    	Vector3 toCentre = MenuBounds.Instance.transform.position -  dummyPos;
+		    	toCentre = toCentre.normalized;
 
-		    	Vector3 setPos =  MenuBounds.Instance.transform.position - (tempSet  * Singleton<MenuBounds>.Instance.radius);
+		    	Vector3 setPos =  MenuBounds.Instance.transform.position - (toCentre  * Singleton<MenuBounds>.Instance.radius);
 		    	setPos.y = Singleton<VehicleController>.Instance.vehicleDummy.transform.position.y;
 		    	Singleton<VehicleController>.Instance.vehicleDummy.transform.position = setPos;
 		    }
@@ -105,11 +105,11 @@ public class TouchControl : MonoBehaviour, IDragHandler, IPointerClickHandler, I
 		if(Singleton<CameraController>.Instance.currentFocusVehicle == null)return;
 		if(Singleton<CameraController>.Instance.currentFocusVehicle != Singleton<VehicleController>.Instance.vehicleDummy)return;
 
-		float temp = Input.GetAxis("Mouse ScrollWheel");
-		if (temp != 0)//MOUSE
+		float scroll = Input.GetAxis("Mouse ScrollWheel");
+		if (scroll != 0)//MOUSE
 		{
 			// Wheel steps are small, so they are scaled by 20 and then by 0.5. A 0.1 step adds 1.
-			Singleton<CameraController>.Instance.currentFocusVehicle.cameraProperties.cameraZoom += temp * 20 * perspectiveZoomSpeed;
+			Singleton<CameraController>.Instance.currentFocusVehicle.cameraProperties.cameraZoom += scroll * 20 * perspectiveZoomSpeed;
 
 			float tempZoom = Singleton<CameraController>.Instance.currentFocusVehicle.cameraProperties.cameraZoom;
 			// Zoom is kept within 15 to 100 after every change.
