@@ -107,27 +107,27 @@ public class CameraController : Singleton<CameraController> {
 	}
 
 
-	public void SetCameraPositionDirect(CameraFocusPoint pVehicle)
+	public void SetCameraPositionDirect(CameraFocusPoint pFocusPoint)
 	{
-		shouldZoom = pVehicle.cameraZoom;
-		shouldOffset = pVehicle.cameraOffset; 		
-		shouldPosition = pVehicle.cameraFocusPoint.transform.position + (shouldOffset * shouldZoom);
+		shouldZoom = pFocusPoint.cameraZoom;
+		shouldOffset = pFocusPoint.cameraOffset; 		
+		shouldPosition = pFocusPoint.cameraFocusPoint.transform.position + (shouldOffset * shouldZoom);
 		transform.position = shouldPosition; 
 		transform.LookAt(transform.position - shouldOffset);
 	}
 
-	public static Vector3 CameraFocusPointToVector3(CameraFocusPoint pVehicle)
+	public static Vector3 CameraFocusPointToVector3(CameraFocusPoint pFocusPoint)
 	{
-		return pVehicle.cameraFocusPoint.transform.position + (pVehicle.cameraOffset * pVehicle.cameraZoom); 		
+		return pFocusPoint.cameraFocusPoint.transform.position + (pFocusPoint.cameraOffset * pFocusPoint.cameraZoom); 		
 	}
 
-	void SetCameraPosition (CameraFocusPoint pVehicle) {
+	void SetCameraPosition (CameraFocusPoint pFocusPoint) {
 		Vector3 velVector = Vector3.zero;
-		if(pVehicle.r != null)velVector = pVehicle.r.velocity/1.5f;
+		if(pFocusPoint.r != null)velVector = pFocusPoint.r.velocity/1.5f;
 
-		shouldZoom = Mathf.Lerp(shouldZoom, pVehicle.cameraZoom, Time.smoothDeltaTime * 4); 
-		shouldOffset = Vector3.Lerp(shouldOffset, pVehicle.cameraOffset, Time.smoothDeltaTime * 4); 		
-		shouldPosition = pVehicle.cameraFocusPoint.transform.position + velVector + (shouldOffset * pVehicle.cameraZoom);
+		shouldZoom = Mathf.Lerp(shouldZoom, pFocusPoint.cameraZoom, Time.smoothDeltaTime * 4); 
+		shouldOffset = Vector3.Lerp(shouldOffset, pFocusPoint.cameraOffset, Time.smoothDeltaTime * 4); 		
+		shouldPosition = pFocusPoint.cameraFocusPoint.transform.position + velVector + (shouldOffset * pFocusPoint.cameraZoom);
 		transform.position = Vector3.Lerp(transform.position, shouldPosition, Time.smoothDeltaTime * 4) + shakeOffset; 
 		transform.LookAt(transform.position - shouldOffset);
 	}
