@@ -73,10 +73,10 @@ public class DestructionDamage : MonoBehaviour, IExplosionDamage
 
 	}
 
-	public void OnWheelCollision(Rigidbody rb) {
+	public void OnWheelCollision(Rigidbody pRigidBody) {
 		// True only when the other object's layer bit is already set in layerMask.
-		if (layerMask == (layerMask | (1 << rb.gameObject.layer))) {
-			MakeCollision(rb, 1f);
+		if (layerMask == (layerMask | (1 << pRigidBody.gameObject.layer))) {
+			MakeCollision(pRigidBody, 1f);
 		}
 	}
 
@@ -125,17 +125,17 @@ public class DestructionDamage : MonoBehaviour, IExplosionDamage
 	public void MakeDestruction() 
 	{
 		foreach (DestructionProperties props in destructionProperties) {
-			Transform go = PoolManager.Pools["Particles"].Spawn(props.particleName);
+			Transform particle = PoolManager.Pools["Particles"].Spawn(props.particleName);
 			if (props.burstPosition == null) {
 				if (collisionPosition) {
-					go.position = colPos;
+					particle.position = colPos;
 				} else {
-					go.position = transform.position;
+					particle.position = transform.position;
 				}
 			} else {
-				go.position = props.burstPosition.position;
+				particle.position = props.burstPosition.position;
 			}
-			DestructionParticle ps = go.GetComponent<DestructionParticle>();
+			DestructionParticle ps = particle.GetComponent<DestructionParticle>();
 			ps.MakeDestruction(props);
 		}
 
