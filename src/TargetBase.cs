@@ -221,7 +221,7 @@ public class TargetBase : MonoBehaviour {
                     LeanTween.scale(visualMarkers[i].gameObject, Vector3.zero, 0.5f).setEase(LeanTweenType.easeInSine).setDelay(1f);
                     visualMarkers[i].gameObject.GetComponent<MarkerColor>().SetColor(pActive);
                     // This hides the symbol markers, not the corners.
-                    this.SetMarkersActive(false);
+                    this.SetSymbolMarkersActive(false);
                 }
             }
             else {
@@ -239,7 +239,7 @@ public class TargetBase : MonoBehaviour {
     }
 
     private void DisableMarkers(bool pActive) {
-        this.SetMarkersActive(pActive);
+        this.SetSymbolMarkersActive(pActive);
     }
 
     private void SetCornersActive(bool pActive) {
@@ -247,7 +247,7 @@ public class TargetBase : MonoBehaviour {
             visualMarkers[i].gameObject.SetActive(pActive);
         }
     }
-    private void SetMarkersActive(bool pActive) {
+    private void SetSymbolMarkersActive(bool pActive) {
         for(int i = 0; i < this.symbolMarkers.Length; i++) {
             this.symbolMarkers[i].gameObject.SetActive(pActive);
         }
