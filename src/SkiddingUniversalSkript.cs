@@ -159,7 +159,7 @@ public class SkiddingUniversalSkript : MonoBehaviour {
 		
 		skidMarksGo.GetComponent<Renderer>().material = skidMaterial;
 		skidMarksGo.transform.parent = hit.collider.gameObject.transform;
-		DestroyTimerScript dS = skidMarksGo.AddComponent<DestroyTimerScript>();
+		skidMarksGo.AddComponent<DestroyTimerScript>();
 	}
 
 	void SkidSound(bool s){
