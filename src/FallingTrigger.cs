@@ -33,18 +33,18 @@ public class FallingTrigger : MonoBehaviour
 		if (vehicleBase != null) {
 			VehicleHelicopter vH = rigidB.gameObject.GetComponent<VehicleHelicopter>();
 			if (vH == null) {
-				StartCoroutine(MyFunction(rigidB, 2f));
+				StartCoroutine(FreezeAfterDelay(rigidB, 2f));
 				Singleton<MissionManager>.Instance.MakeLevelFailedDelay(FAILREASON.FALL);
 			}
 		} else {
-			StartCoroutine(MyFunction(rigidB, 2f));
+			StartCoroutine(FreezeAfterDelay(rigidB, 2f));
 		}
 	}
 
 	/// <summary>
 	/// Freezes the body after the delay. This needs the trigger object to stay active until then.
 	/// </summary>
-	IEnumerator MyFunction(Rigidbody pRigidbody, float delayTime) {
+	IEnumerator FreezeAfterDelay(Rigidbody pRigidbody, float delayTime) {
 		yield return new WaitForSeconds(delayTime);
 		pRigidbody.isKinematic = true;
 	}
