@@ -8,7 +8,7 @@ public class CameraFocusPoint : MonoBehaviour {
 	public float angleAdd = 45;
 	public bool speedZoom = true;
 
-	float tempZoom;
+	float baseZoom;
 
 	[HideInInspector]
 	public Rigidbody r;
@@ -24,7 +24,7 @@ public class CameraFocusPoint : MonoBehaviour {
 		cameraZoom *= (1f/1.4f);
 		r = GetComponent<Rigidbody>();
 
-		tempZoom = cameraZoom;
+		baseZoom = cameraZoom;
 	}
 
 	// Update is called once per frame
@@ -33,7 +33,7 @@ public class CameraFocusPoint : MonoBehaviour {
 		{
 			// Zoom grows with speed, so 15 units/s adds 10. It is clamped to 10 to 40 unless
 			// overrideZoomClamp is set.
-			cameraZoom = tempZoom + r.velocity.magnitude / 1.5f;
+			cameraZoom = baseZoom + r.velocity.magnitude / 1.5f;
 			if(!overrideZoomClamp)cameraZoom = Mathf.Clamp(cameraZoom, 10,40);
 		}
 	}
