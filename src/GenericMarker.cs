@@ -58,7 +58,7 @@ public class GenericMarker : MonoBehaviour {
 
 		// Converts the last position's direction from centre into a rotation, adding 180 on the
 		// right half because Atan covers only half the circle.
-		float angle = Mathf.Atan(rt.anchoredPosition.y/rt.anchoredPosition.x)*57.29578f+90;
+		float angle = Mathf.Atan(rt.anchoredPosition.y/rt.anchoredPosition.x)*Mathf.Rad2Deg+90;
 		if(rt.anchoredPosition.x>0){
 			angle+=180;
 		}
@@ -79,13 +79,13 @@ public class GenericMarker : MonoBehaviour {
 			((ViewportPosition.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
 		
 		//now you can set the position of the ui element
-		float aa = 1.50f;
+		float marginDivisor = 1.50f;
 		// The arrow is drawn only when the target falls outside the inner margin; targets already
 		// on screen need no arrow.
-		if (WorldObject_ScreenPosition.x<-CanvasRect.sizeDelta.x/2+rt.sizeDelta.x/aa||WorldObject_ScreenPosition.x>CanvasRect.sizeDelta.x/2-rt.sizeDelta.x/aa||WorldObject_ScreenPosition.y<-CanvasRect.sizeDelta.y/2+rt.sizeDelta.y/aa||WorldObject_ScreenPosition.y>CanvasRect.sizeDelta.y/2-rt.sizeDelta.y/aa) {
+		if (WorldObject_ScreenPosition.x<-CanvasRect.sizeDelta.x/2+rt.sizeDelta.x/marginDivisor||WorldObject_ScreenPosition.x>CanvasRect.sizeDelta.x/2-rt.sizeDelta.x/marginDivisor||WorldObject_ScreenPosition.y<-CanvasRect.sizeDelta.y/2+rt.sizeDelta.y/marginDivisor||WorldObject_ScreenPosition.y>CanvasRect.sizeDelta.y/2-rt.sizeDelta.y/marginDivisor) {
 
-			WorldObject_ScreenPosition.x = Mathf.Clamp (WorldObject_ScreenPosition.x, -CanvasRect.sizeDelta.x / 2 + rt.sizeDelta.x / aa, CanvasRect.sizeDelta.x / 2 - rt.sizeDelta.x / aa);
-			WorldObject_ScreenPosition.y = Mathf.Clamp (WorldObject_ScreenPosition.y, -CanvasRect.sizeDelta.y / 2 + rt.sizeDelta.y / aa, CanvasRect.sizeDelta.y / 2 - rt.sizeDelta.y / aa);
+			WorldObject_ScreenPosition.x = Mathf.Clamp (WorldObject_ScreenPosition.x, -CanvasRect.sizeDelta.x / 2 + rt.sizeDelta.x / marginDivisor, CanvasRect.sizeDelta.x / 2 - rt.sizeDelta.x / marginDivisor);
+			WorldObject_ScreenPosition.y = Mathf.Clamp (WorldObject_ScreenPosition.y, -CanvasRect.sizeDelta.y / 2 + rt.sizeDelta.y / marginDivisor, CanvasRect.sizeDelta.y / 2 - rt.sizeDelta.y / marginDivisor);
 			rt.localPosition = WorldObject_ScreenPosition;
 			image.gameObject.SetActive(true);
 		}else{
