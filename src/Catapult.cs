@@ -5,7 +5,7 @@ public class Catapult : TurnTableBase
     public override void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        Vector3 p2 = myBase.transform.position + this.transform.forward * 20;
+        Vector3 newForward = myBase.transform.position + this.transform.forward * 20;
 
 		if(angles == null)
 		{
@@ -13,7 +13,7 @@ public class Catapult : TurnTableBase
 		}
         for (int i = 0; i < angles.Length; i++)
         {
-            Gizmos.DrawLine(myBase.transform.position, PlatformUtils.RotatePointAroundPivot(p2, myBase.transform.position, new Vector3(0, 0, angles[i])));
+            Gizmos.DrawLine(myBase.transform.position, PlatformUtils.RotatePointAroundPivot(newForward, myBase.transform.position, new Vector3(0, 0, angles[i])));
         }
     }
 

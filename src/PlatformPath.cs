@@ -28,13 +28,13 @@ public class PlatformPath : MonoBehaviour
     }
 
     // Transform[] -> Vector3()[]
-    private Vector3[] GetVector3Array(Transform[] pArray)
+    private Vector3[] GetVector3Array(Transform[] pTransforms)
     {
-        Vector3[] v3 = new Vector3[pArray.Length];
-        for (int i = 0; i < pArray.Length; i++)
+        Vector3[] positions = new Vector3[pTransforms.Length];
+        for (int i = 0; i < pTransforms.Length; i++)
         {
-            v3[i] = pArray[i].position;
+            positions[i] = pTransforms[i].position;
         }
-        return v3;
+        return positions;
     }
 }

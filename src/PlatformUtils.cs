@@ -16,9 +16,9 @@ public class PlatformUtils
 
 	/// <summary>
 	/// Coroutine. It either hands control to the trigger area's car, or drops vehicle control and
-	/// points the camera at pP.
+	/// points the camera at pCameraFocusPoint.
 	/// </summary>
-	public static IEnumerator SetCamera (CameraFocusPoint pP, CameraFocusTriggerArea pCameraFocusArea = null)
+	public static IEnumerator SetCamera (CameraFocusPoint pCameraFocusPoint, CameraFocusTriggerArea pCameraFocusArea = null)
 	{
 		if (pCameraFocusArea != null && pCameraFocusArea.activateCar && pCameraFocusArea.currentCar != null) {
 			// Deselect the old vehicle and disable all of them before taking the new one, so only
@@ -37,7 +37,7 @@ public class PlatformUtils
 		Singleton<GameGUIController>.Instance.SetGUI (null, true);
 		// Assumes a vehicle is focused here; it is dereferenced without a null check.
 		Singleton<CameraController>.Instance.currentFocusVehicle.isActivated = false;
-		Singleton<CameraController>.Instance.cameraFocusPoint = pP;
+		Singleton<CameraController>.Instance.cameraFocusPoint = pCameraFocusPoint;
 		
 		yield return null;
 	}
