@@ -13,15 +13,15 @@ public class TargetDestroy : TargetBase {
     /// Update. It never goes back to not full.
     /// </summary>
     public override void Update() {
-        bool activator = true;
+        bool allInactive = true;
         for(int i = 0; i < destroyGroup.Length; i++) {
             if(destroyGroup[i].activeSelf == true) {
-                activator = false;
+                allInactive = false;
             }
         }
 
-        if(this.isFull != true && activator == true) {
-            this.isFull = activator;
+        if(this.isFull != true && allInactive == true) {
+            this.isFull = allInactive;
             Singleton<MissionManager>.Instance.SetMissionChanged(this);
         }
     }

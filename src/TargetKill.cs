@@ -13,16 +13,16 @@ public class TargetKill : TargetBase {
     /// Only the change to full is reported, and an empty group is full at once.
     /// </summary>
     public override void Update() {
-        bool activator = true;
+        bool allDead = true;
         for(int i = 0; i < deadGroup.Length; i++) {
             if(deadGroup[i] != null) {
-                activator = false;
+                allDead = false;
             }
         }
 
-        if(this.isFull != activator) {
+        if(this.isFull != allDead) {
             if(this.isFull == false) {
-                this.isFull = activator;
+                this.isFull = allDead;
                 Singleton<MissionManager>.Instance.SetMissionChanged(this);
                 Debug.Log("dsjfk");
             }
