@@ -55,8 +55,8 @@ public class GrabbableLoad : MonoBehaviour {
 		rt.localPosition = WorldObject_ScreenPosition;
 	}
 	void SetRotation(float pAngle){
-		Vector3 temp = image.rectTransform.localEulerAngles;
-		temp.z = pAngle; 
-		image.rectTransform.localEulerAngles = temp;
+		Vector3 angles = image.rectTransform.localEulerAngles;
+		angles.z = pAngle; 
+		image.rectTransform.localEulerAngles = angles;
 	}
 }

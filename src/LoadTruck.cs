@@ -38,9 +38,9 @@ public class LoadTruck : LoadBase {
         collider.GetWorldPose(out position, out rotation);
 
         // Every child of the wheel collider takes the wheel's world pose.
-        foreach(Transform vehicleScaleTransform in collider.transform) {
-            vehicleScaleTransform.transform.position = position;
-            vehicleScaleTransform.transform.rotation = rotation;
+        foreach(Transform visualWheel in collider.transform) {
+            visualWheel.transform.position = position;
+            visualWheel.transform.rotation = rotation;
         }
     }
 

@@ -22,16 +22,16 @@ public class TriggerHelper : MonoBehaviour {
 	
 	}
 
-	void OnTriggerEnter(Collider collision) {
-		col.attachedRigidbody.SendMessage("OnTriggerEnter", collision);
+	void OnTriggerEnter(Collider other) {
+		col.attachedRigidbody.SendMessage("OnTriggerEnter", other);
 	}
 	
-	void OnTriggerStay(Collider collision) {
-		col.attachedRigidbody.SendMessage("OnTriggerStay", collision);
+	void OnTriggerStay(Collider other) {
+		col.attachedRigidbody.SendMessage("OnTriggerStay", other);
 	}
 	
-	void OnTriggerExit(Collider collision) {
-		col.attachedRigidbody.SendMessage("OnTriggerExit", collision);
+	void OnTriggerExit(Collider other) {
+		col.attachedRigidbody.SendMessage("OnTriggerExit", other);
 	}
 
 }
