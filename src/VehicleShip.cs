@@ -43,20 +43,20 @@ public class VehicleShip : VehicleBase
         Vector3 pos = transform.position;
         // Cross of forward and up gives a horizontal axis at right angles to the hull; the same
         // axes are built in FixedUpdate.
-        Vector3 forward = Vector3.Cross(transform.forward, Vector3.up);
+        Vector3 sideways = Vector3.Cross(transform.forward, Vector3.up);
 
-        Vector3 right = Vector3.Cross(forward, Vector3.up);
+        Vector3 backward = Vector3.Cross(sideways, Vector3.up);
 
 
-        Vector3 tiltAxis = pos + right * 25f;
+        Vector3 tiltLineEnd = pos + backward * 25f;
         Gizmos.color = Color.red;
-        Gizmos.DrawLine(pos, tiltAxis);
+        Gizmos.DrawLine(pos, tiltLineEnd);
 
         if (Application.isPlaying)
         {
             float tiltV = transform.InverseTransformDirection(rb.velocity).x;
             Gizmos.color = Color.green;
-            Gizmos.DrawLine(pos, pos - forward * tiltV);
+            Gizmos.DrawLine(pos, pos - sideways * tiltV);
         }
     }
 
@@ -310,8 +310,8 @@ public class VehicleShip : VehicleBase
 
         if (buoyancyForce.IsSubmerged)
         {
-            Vector3 forward = Vector3.Cross(transform.forward, Vector3.up);
-            Vector3 up = Vector3.Cross(forward, Vector3.up);
+            Vector3 sideways = Vector3.Cross(transform.forward, Vector3.up);
+            Vector3 backward = Vector3.Cross(sideways, Vector3.up);
 
             // Sideways speed in local space, fed to the anti-drift force.
             float driftV = transform.InverseTransformDirection(rb.velocity).x;
@@ -324,9 +324,9 @@ public class VehicleShip : VehicleBase
                     backWater = true;
                     frontWater = false;
 
-                    // Thrust at the rear engine point along -up times motor, so forward drive
+                    // Thrust at the rear engine point along -backward times motor, so forward drive
                     // (negative motor) pushes the other way from reverse.
-                    rb.AddForceAtPosition(-up * motor, enginePositionBack.position);
+                    rb.AddForceAtPosition(-backward * motor, enginePositionBack.position);
 
                     // The z torque rolls the hull into the turn; the y torque yaws it, with the
                     // sign flipped in reverse so the bow follows the stick.
@@ -339,14 +339,14 @@ public class VehicleShip : VehicleBase
                     backWater = true;
                     frontWater = false;
 
-                    rb.AddForceAtPosition(-up * motor, enginePosition.position);
+                    rb.AddForceAtPosition(-backward * motor, enginePosition.position);
 
                     rb.AddRelativeTorque(0, 0, steering * rotateForceForeward);
                     rb.AddRelativeTorque(0, steering * steeringForce, 0);
                 }
             }
 
-            rb.AddForce(forward * driftV * antiDriftFactor);
+            rb.AddForce(sideways * driftV * antiDriftFactor);
 
             // Yaw between 135 and 315 degrees keeps Left/Right normal; other headings swap them so
             // they still push the same way on screen.
@@ -370,14 +370,14 @@ public class VehicleShip : VehicleBase
 
                     // Side push at half max torque; setting motorTorueS makes the engine sound as
                     // at full power.
-                    rb.AddForce(forward * vehicleProperties.maxMotorTorque / 2f);
+                    rb.AddForce(sideways * vehicleProperties.maxMotorTorque / 2f);
                 }
                 else
                 {
                     frontWater = true;
                     backWater = true;
 
-                    rb.AddForce(-forward * vehicleProperties.maxMotorTorque / 2f);
+                    rb.AddForce(-sideways * vehicleProperties.maxMotorTorque / 2f);
                 }
             }
 
@@ -390,14 +390,14 @@ public class VehicleShip : VehicleBase
                     frontWater = true;
                     backWater = true;
 
-                    rb.AddForce(-forward * vehicleProperties.maxMotorTorque / 2f);
+                    rb.AddForce(-sideways * vehicleProperties.maxMotorTorque / 2f);
                 }
                 else
                 {
                     frontWater = true;
                     backWater = true;
 
-                    rb.AddForce(forward * vehicleProperties.maxMotorTorque / 2f);
+                    rb.AddForce(sideways * vehicleProperties.maxMotorTorque / 2f);
                 }
             }
         }
