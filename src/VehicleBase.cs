@@ -61,8 +61,8 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 	public float LJSAngle;
 	
 	private bool firstPress = true;
-	private Vector2  temp = Vector2.zero;
-	private Vector3  temp3D = Vector3.zero;
+	private Vector2  stick = Vector2.zero;
+	private Vector3  wheelAngles = Vector3.zero;
 	
 	public GameObject[] backlights;
 	
@@ -76,7 +76,7 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 	
 	private float dist;
 	
-	private float tempMagnitude;
+	private float stickMagnitude;
 	
 	[ HideInInspector]
 	public PlaySoundResult engineSoundResult;
@@ -284,10 +284,10 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 		
 		if(LJSActive && isActivated)
 		{
-			temp.x = LJSHorizontal;
-			temp.y = LJSVertical;
-			tempMagnitude = temp.magnitude;
-			dist = tempMagnitude;
+			stick.x = LJSHorizontal;
+			stick.y = LJSVertical;
+			stickMagnitude = stick.magnitude;
+			dist = stickMagnitude;
 			
 			// A small first deflection (under 0.4 of full travel) is ignored so a touch on the
 			// stick does not move the car; once it passes, firstPress stays false until the stick
@@ -336,7 +336,7 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 					// Torque follows stick deflection. Positive motor means reverse (driveBack)
 					// and negative means forward, and the button mode below uses the same
 					// convention.
-					motor = vehicleProperties.maxMotorTorque * tempMagnitude;
+					motor = vehicleProperties.maxMotorTorque * stickMagnitude;
 					steering = -GetAngleInv(LJSAngle)+this.transform.eulerAngles.y;
 					if(steering<-180)steering += 360;
 					if(steering>180)steering -= 360;
@@ -344,7 +344,7 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 				}
 				else
 				{
-					motor = -vehicleProperties.maxMotorTorque * tempMagnitude;
+					motor = -vehicleProperties.maxMotorTorque * stickMagnitude;
 					steering = LJSAngle-this.transform.eulerAngles.y;
 					if(steering<-180)steering += 360;
 					if(steering>180)steering -= 360;
@@ -415,9 +415,9 @@ public class VehicleBase : MonoBehaviour, IReleaseLoad, IDeactiveVehicle {
 			if ( axleInfo.steering ) {
 				float steerAngle = steering;
 				if(axleInfo.inverseSteering)steerAngle *= -1;
-				temp3D.y = steerAngle * axleInfo.steeringFactor;
-				axleInfo.leftUniWheel.transform.localEulerAngles = temp3D;
-				axleInfo.rightUniWheel.transform.localEulerAngles = temp3D;;
+				wheelAngles.y = steerAngle * axleInfo.steeringFactor;
+				axleInfo.leftUniWheel.transform.localEulerAngles = wheelAngles;
+				axleInfo.rightUniWheel.transform.localEulerAngles = wheelAngles;
 			}
 			if ( axleInfo.motor ) {
 				// No throttle means full holding brake on driven wheels.
