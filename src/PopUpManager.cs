@@ -233,19 +233,19 @@ public class PopUpManager : Singleton<PopUpManager>
                 popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Time");
                 break;
             case FAILREASON.EXPLOSION:
-                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Explosion"); ;
+                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Explosion");
                 break;
             case FAILREASON.GENERICFAIL:
-                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Failed"); ;
+                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Failed");
                 break;
             case FAILREASON.CARCRASH:
-                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Crash"); ;
+                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Crash");
                 break;
             case FAILREASON.KILL:
-                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Kill"); ;
+                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Kill");
                 break;
             case FAILREASON.FALL:
-                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Fall"); ;
+                popUpFailed.reason.text = I2.Loc.ScriptLocalization.Get("Mission Fall");
                 break;
             default:
                 break;

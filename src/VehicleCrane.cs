@@ -264,7 +264,7 @@ public class VehicleCrane : VehicleBase, ITrigger
 		// Clamped every step so both buttons stay inside minRopeDistance to maxRopeDistance.
 		m_fRopeExtension = Mathf.Clamp(m_fRopeExtension, minRopeDistance, maxRopeDistance);
 		SoftJointLimit linearLimit = ropeJoint.linearLimit;
-		linearLimit.limit = m_fRopeExtension;;
+		linearLimit.limit = m_fRopeExtension;
 		ropeJoint.linearLimit = linearLimit;
 
 		touchesSomething = false;
